@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class EditorLanguageSwitcher : MonoBehaviour
+{
+	private void Awake()
+	{
+		// Disabled from the start; it must be enabled elsewhere to take effect.
+		base.enabled = false;
+	}
+
+	private void OnGUI()
+	{
+		if (Input.GetKeyDown(KeyCode.L))
+		{
+			PrefMgr.NextLanguage();
+		}
+	}
+}

@@ -1,0 +1,25 @@
+public class LanguageUtil {
+	public LanguageUtil()
+	{
+	}
+	
+	public static TextMgr.Language StringToLanguage(string languageVal, TextMgr.Language defaultLanguage){
+		var result = defaultLanguage;
+		
+		if (languageVal != null){
+			// Only the first 26 enum values are tried; later values never match and yield the
+			// default.
+			int team_count = 26;
+			for(int i = 0; i < team_count; i++)
+			{
+				var current = (TextMgr.Language) i;
+				if (current.ToString() == languageVal) {
+					result = current;
+					break;
+				}
+			}	
+		}
+		
+		return result;
+	}
+}
