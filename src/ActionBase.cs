@@ -40,6 +40,10 @@ public class ActionBase : ActionInterface
     public virtual void ToTheEnd()
     {
     }
+
+    public virtual void EndAction()
+    {
+    }
 }
 #endregion
 

@@ -18,16 +18,15 @@ public static class RectExtension
 	}
 
 	/// <summary>
-	/// Rect is a struct passed by value, so these setters change only the local copy, not the
-	/// caller's rect.
+	/// Rect is a struct, so these setters take the caller's rect by reference and change it in place.
 	/// </summary>
-	public static void SetPosition(this Rect _rct, Vector2 _pos)
+	public static void SetPosition(this ref Rect _rct, Vector2 _pos)
 	{
 		_rct.x = _pos.x;
 		_rct.y = _pos.y;
 	}
 
-	public static void SetSize(this Rect _rct, Vector2 _size)
+	public static void SetSize(this ref Rect _rct, Vector2 _size)
 	{
 		_rct.width = _size.x;
 		_rct.height = _size.y;

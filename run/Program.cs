@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+//****************************************************************************
+// The start: does the engine's part. It sets the screen, registers the scenes
+// and prefabs, loads the first scene and runs frames on the commands it reads.
+//****************************************************************************
+public static class Program
+{
+	public static int Main(string[] _Args)
+	{
+		string aScene = "Init";
+		string aData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
+		for (int i = 0; i + 1 < _Args.Length; i += 2)
+		{
+			switch (_Args[i])
+			{
+				case "--scene": aScene = _Args[i + 1]; break;
+				case "--data": aData = _Args[i + 1]; break;
+				case "--size":
+					string[] aSize = _Args[i + 1].Split('x');
+					Engine.SetScreenSize(int.Parse(aSize[0]), int.Parse(aSize[1]));
+					break;
+				default:
+					Console.Error.WriteLine("unknown option " + _Args[i]);
+					return 2;
+			}
+		}
+		Engine.SetPersistentDataPath(aData);
+		Scenes.Register();
+		Engine.LoadScene(aScene);
+
+		string aLine;
+		while (!Engine.HasQuit && (aLine = Console.ReadLine()) != null)
+		{
+			if (!Command(aLine.Trim()))
+			{
+				break;
+			}
+		}
+		Application.Quit();
+		return 0;
+	}
+
+//****************************************************************************
+	/// <summary>Runs one command; false on quit.</summary>
+	public static bool Command(string _Line)
+	{
+		string[] aWords = _Line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (aWords.Length == 0)
+		{
+			return true;
+		}
+		switch (aWords[0])
+		{
+			case "frames":
+				Engine.Frames(int.Parse(aWords[1]));
+				break;
+			case "screen":
+				foreach (string aDraw in Engine.ScreenLines())
+				{
+					Console.WriteLine(aDraw);
+				}
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("unknown command: " + _Line);
+				break;
+		}
+		return true;
+	}
+}

@@ -1,0 +1,706 @@
+// Stand-in for the Unity engine's player loop: the scene's objects, the messages sent to scripts, the frame,
+// coroutines, scene loads and registered prefabs. Not a Unity class: the start (run/) and the tests drive it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Engine
+	{
+		private static List<GameObject> m_Objects = new List<GameObject>();
+		private static List<Object> m_ToDestroy = new List<Object>();
+		private static List<Coroutine> m_Coroutines = new List<Coroutine>();
+		private static Dictionary<string, Action> m_Scenes = new Dictionary<string, Action>();
+		private static List<string> m_SceneOrder = new List<string>();
+		private static Dictionary<string, MethodInfo> m_Messages = new Dictionary<string, MethodInfo>();
+		private static Dictionary<string, Type> m_Types = new Dictionary<string, Type>();
+		private static string m_PendingLevel;
+		private static int m_AssetDepth;
+		private static List<Component> m_Loading;
+
+		/// <summary>The scene loaded last.</summary>
+		public static string LoadedLevel { get; private set; }
+
+		/// <summary>True once Application.Quit ran.</summary>
+		public static bool HasQuit { get; private set; }
+
+		internal static bool IsBuildingAsset { get { return m_AssetDepth > 0; } }
+
+//****************************************************************************
+// Set up by the start and the tests
+//****************************************************************************
+		public static void RegisterScene(string _Name, Action _Build)
+		{
+			if (!m_Scenes.ContainsKey(_Name))
+			{
+				m_SceneOrder.Add(_Name);
+			}
+			m_Scenes[_Name] = _Build;
+		}
+
+		/// <summary>Registers a prefab that Resources.Load(_Path) gives and Instantiate clones.</summary>
+		public static void RegisterPrefab(string _Path, Action<GameObject> _Build)
+		{
+			Resources.m_Prefabs[_Path.ToLowerInvariant()] = _Build;
+		}
+
+		internal static GameObject BuildPrefab(string _Path, Action<GameObject> _Build)
+		{
+			m_AssetDepth++;
+			try
+			{
+				GameObject aGO = new GameObject(_Path.Substring(_Path.LastIndexOf('/') + 1));
+				_Build(aGO);
+				return aGO;
+			}
+			finally
+			{
+				m_AssetDepth--;
+			}
+		}
+
+		public static void SetScreenSize(int _Width, int _Height)
+		{
+			Screen.m_Width = _Width;
+			Screen.m_Height = _Height;
+		}
+
+		public static void SetPersistentDataPath(string _Path)
+		{
+			System.IO.Directory.CreateDirectory(_Path);
+			Application.m_PersistentDataPath = _Path;
+		}
+
+		/// <summary>Loads a scene now, as the player does with the first scene.</summary>
+		public static void LoadScene(string _Name)
+		{
+			m_PendingLevel = null;
+			DoLoadLevel(_Name);
+		}
+
+		/// <summary>Destroys every object, kept or not, and forgets the pending work: a new player.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject aGO in m_Objects.ToArray())
+			{
+				DestroyNow(aGO);
+			}
+			m_Objects.Clear();
+			m_ToDestroy.Clear();
+			m_Coroutines.Clear();
+			m_PendingLevel = null;
+			m_Loading = null;
+			LoadedLevel = null;
+			HasQuit = false;
+			Application.m_LogCallback = null;
+			Resources.m_Cache.Clear();
+		}
+
+		public static void Frames(int _Count)
+		{
+			for (int i = 0; i < _Count && !HasQuit; i++)
+			{
+				Frame();
+			}
+		}
+
+//****************************************************************************
+// The frame
+//****************************************************************************
+		public static void Frame()
+		{
+			Time.Advance();
+			ForEachBehaviour(b => { EnsureStarted(b); Send(b, "FixedUpdate"); });
+			ForEachBehaviour(b => { EnsureStarted(b); Send(b, "Update"); });
+			RunCoroutines();
+			ForEachBehaviour(b => { EnsureStarted(b); Send(b, "LateUpdate"); });
+			ForEachBehaviour(b => Send(b, "OnGUI"));
+			foreach (Object aObj in m_ToDestroy.ToArray())
+			{
+				DestroyNow(aObj);
+			}
+			m_ToDestroy.Clear();
+			if (m_PendingLevel != null)
+			{
+				string aLevel = m_PendingLevel;
+				m_PendingLevel = null;
+				DoLoadLevel(aLevel);
+			}
+		}
+
+		/// <summary>What the current frame shows: a header line, then one line a draw.</summary>
+		public static List<string> ScreenLines()
+		{
+			return new List<string> { "frame " + Time.frameCount + ", scene " + LoadedLevel + ", " + Screen.width + "x" + Screen.height };
+		}
+
+		private static void ForEachBehaviour(Action<MonoBehaviour> _Action)
+		{
+			foreach (GameObject aGO in m_Objects.ToArray())
+			{
+				foreach (Component aComp in aGO.m_Components.ToArray())
+				{
+					MonoBehaviour aBehaviour = aComp as MonoBehaviour;
+					if ((object)aBehaviour != null && IsLive(aBehaviour))
+					{
+						_Action(aBehaviour);
+					}
+				}
+			}
+		}
+
+		private static bool IsLive(Behaviour _Behaviour)
+		{
+			return !_Behaviour.m_Destroyed && _Behaviour.m_Enabled && _Behaviour.gameObject.activeInHierarchy;
+		}
+
+		private static void EnsureStarted(MonoBehaviour _Behaviour)
+		{
+			if (!_Behaviour.m_Started && IsLive(_Behaviour))
+			{
+				_Behaviour.m_Started = true;
+				Send(_Behaviour, "Start");
+			}
+		}
+
+		/// <summary>Sends a message to every live script, as the player does (OnApplicationPause, ...).</summary>
+		public static void SendToAll(string _Message, params object[] _Args)
+		{
+			ForEachBehaviour(b => Send(b, _Message, _Args));
+		}
+
+		/// <summary>Application.Quit: OnApplicationQuit to every live script, once.</summary>
+		internal static void Quit()
+		{
+			if (HasQuit)
+			{
+				return;
+			}
+			HasQuit = true;
+			SendToAll("OnApplicationQuit");
+		}
+
+//****************************************************************************
+// Messages: found by name on the most-derived type, private or public
+//****************************************************************************
+		internal static void Send(Component _Target, string _Message, params object[] _Args)
+		{
+			MethodInfo aMethod = FindMessage(_Target.GetType(), _Message);
+			if (aMethod == null)
+			{
+				return;
+			}
+			ParameterInfo[] aParams = aMethod.GetParameters();
+			object[] aArgs = new object[aParams.Length];
+			for (int i = 0; i < aArgs.Length; i++)
+			{
+				aArgs[i] = i < _Args.Length ? _Args[i] : null;
+			}
+			try
+			{
+				IEnumerator aRoutine = aMethod.Invoke(_Target, aArgs) as IEnumerator;
+				if (aRoutine != null && _Target is MonoBehaviour)
+				{
+					StartCoroutine((MonoBehaviour)_Target, aRoutine);
+				}
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+			}
+		}
+
+		private static MethodInfo FindMessage(Type _Type, string _Message)
+		{
+			string aKey = _Type.FullName + "." + _Message;
+			MethodInfo aMethod;
+			if (m_Messages.TryGetValue(aKey, out aMethod))
+			{
+				return aMethod;
+			}
+			for (Type aType = _Type; aMethod == null && aType != null && aType.Assembly != typeof(Engine).Assembly; aType = aType.BaseType)
+			{
+				foreach (MethodInfo aCandidate in aType.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (aCandidate.Name == _Message && !aCandidate.IsAbstract && aCandidate.GetParameters().Length <= 1)
+					{
+						aMethod = aCandidate;
+						break;
+					}
+				}
+			}
+			m_Messages[aKey] = aMethod;
+			return aMethod;
+		}
+
+		internal static Type FindType(string _Name)
+		{
+			Type aType;
+			if (m_Types.TryGetValue(_Name, out aType))
+			{
+				return aType;
+			}
+			foreach (Assembly aAssembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				aType = aAssembly.GetType(_Name) ?? aAssembly.GetType("UnityEngine." + _Name);
+				if (aType != null && typeof(Component).IsAssignableFrom(aType))
+				{
+					break;
+				}
+				aType = null;
+			}
+			m_Types[_Name] = aType;
+			return aType;
+		}
+
+//****************************************************************************
+// Objects
+//****************************************************************************
+		internal static void Register(GameObject _GO)
+		{
+			if (!_GO.m_IsAsset)
+			{
+				m_Objects.Add(_GO);
+			}
+		}
+
+		internal static GameObject Find(string _Name)
+		{
+			foreach (GameObject aGO in m_Objects)
+			{
+				if (aGO.name == _Name && aGO.activeInHierarchy)
+				{
+					return aGO;
+				}
+			}
+			return null;
+		}
+
+		internal static GameObject FindWithTag(string _Tag)
+		{
+			foreach (GameObject aGO in m_Objects)
+			{
+				if (aGO.tag == _Tag && aGO.activeInHierarchy)
+				{
+					return aGO;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>Every live object of the scene, in creation order.</summary>
+		public static List<GameObject> Objects { get { return new List<GameObject>(m_Objects); } }
+
+		internal static void OnComponentAdded(Component _Comp)
+		{
+			GameObject aGO = _Comp.gameObject;
+			if (m_Loading != null && !aGO.m_IsAsset)
+			{
+				m_Loading.Add(_Comp);
+			}
+			else if (!aGO.m_IsAsset && aGO.activeInHierarchy)
+			{
+				Wake(_Comp);
+			}
+		}
+
+		private static void Wake(Component _Comp)
+		{
+			MonoBehaviour aBehaviour = _Comp as MonoBehaviour;
+			if ((object)aBehaviour == null)
+			{
+				return;
+			}
+			if (!aBehaviour.m_Awoken)
+			{
+				aBehaviour.m_Awoken = true;
+				Send(aBehaviour, "Awake");
+			}
+			if (aBehaviour.m_Enabled && !aBehaviour.m_Destroyed && aBehaviour.gameObject.activeInHierarchy)
+			{
+				Send(aBehaviour, "OnEnable");
+			}
+		}
+
+		internal static void OnActiveChanged(GameObject _GO, bool _WasActive)
+		{
+			if (_GO.m_IsAsset || _WasActive == _GO.activeInHierarchy)
+			{
+				return;
+			}
+			foreach (GameObject aGO in Hierarchy(_GO))
+			{
+				foreach (Component aComp in aGO.m_Components.ToArray())
+				{
+					MonoBehaviour aBehaviour = aComp as MonoBehaviour;
+					if (_WasActive)
+					{
+						if ((object)aBehaviour != null && aBehaviour.m_Enabled && aBehaviour.m_Awoken)
+						{
+							Send(aComp, "OnDisable");
+						}
+					}
+					else if (aGO.activeInHierarchy && m_Loading == null)
+					{
+						Wake(aComp);
+					}
+				}
+			}
+		}
+
+		internal static void OnEnabledChanged(Behaviour _Behaviour)
+		{
+			GameObject aGO = _Behaviour.gameObject;
+			if ((object)aGO == null || aGO.m_IsAsset || !aGO.activeInHierarchy || !(_Behaviour is MonoBehaviour))
+			{
+				return;
+			}
+			if (_Behaviour.m_Enabled)
+			{
+				if (m_Loading == null)
+				{
+					Wake(_Behaviour);
+				}
+			}
+			else if (((MonoBehaviour)_Behaviour).m_Awoken)
+			{
+				Send(_Behaviour, "OnDisable");
+			}
+		}
+
+		private static List<GameObject> Hierarchy(GameObject _Root)
+		{
+			List<GameObject> aList = new List<GameObject> { _Root };
+			for (int i = 0; i < aList.Count; i++)
+			{
+				foreach (Transform aChild in aList[i].transform.m_Children)
+				{
+					aList.Add(aChild.gameObject);
+				}
+			}
+			return aList;
+		}
+
+		internal static void DestroyAtEndOfFrame(Object _Obj)
+		{
+			if ((object)_Obj != null && !m_ToDestroy.Contains(_Obj))
+			{
+				m_ToDestroy.Add(_Obj);
+			}
+		}
+
+		internal static void DestroyNow(Object _Obj)
+		{
+			if ((object)_Obj == null || _Obj.m_Destroyed)
+			{
+				return;
+			}
+			GameObject aGO = _Obj as GameObject;
+			if ((object)aGO == null)
+			{
+				Component aComp = _Obj as Component;
+				if ((object)aComp != null && (object)aComp.gameObject != null)
+				{
+					if (aComp is Transform)
+					{
+						return;
+					}
+					DestroyComponent(aComp);
+					aComp.gameObject.m_Components.Remove(aComp);
+				}
+				_Obj.m_Destroyed = true;
+				return;
+			}
+			List<GameObject> aAll = Hierarchy(aGO);
+			foreach (GameObject aEach in aAll)
+			{
+				foreach (Component aComp in aEach.m_Components.ToArray())
+				{
+					DestroyComponent(aComp);
+				}
+			}
+			foreach (GameObject aEach in aAll)
+			{
+				aEach.m_Destroyed = true;
+				m_Objects.Remove(aEach);
+			}
+			if ((object)aGO.transform.m_Parent != null)
+			{
+				aGO.transform.m_Parent.m_Children.Remove(aGO.transform);
+			}
+		}
+
+		private static void DestroyComponent(Component _Comp)
+		{
+			MonoBehaviour aBehaviour = _Comp as MonoBehaviour;
+			if ((object)aBehaviour != null && !aBehaviour.m_Destroyed && aBehaviour.m_Awoken)
+			{
+				if (aBehaviour.m_Enabled && aBehaviour.gameObject.activeInHierarchy)
+				{
+					Send(aBehaviour, "OnDisable");
+				}
+				Send(aBehaviour, "OnDestroy");
+			}
+			_Comp.m_Destroyed = true;
+		}
+
+//****************************************************************************
+// Instantiate: a deep copy of an object tree, references inside the tree pointing at the copy
+//****************************************************************************
+		internal static Object Clone(Object _Original)
+		{
+			if (_Original == null)
+			{
+				throw new ArgumentException("The Object you want to instantiate is null.");
+			}
+			Component aComp = _Original as Component;
+			GameObject aSource = (object)aComp != null ? aComp.gameObject : _Original as GameObject;
+			if ((object)aSource == null)
+			{
+				Object aCopy = _Original.CloneAsset();
+				aCopy.m_Destroyed = false;
+				return aCopy;
+			}
+			Dictionary<Object, Object> aMap = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+			List<Component> aNew = new List<Component>();
+			m_AssetDepth++;
+			GameObject aRoot;
+			try
+			{
+				aRoot = CopyTree(aSource, null, aMap, aNew);
+			}
+			finally
+			{
+				m_AssetDepth--;
+			}
+			aRoot.name = aSource.name + "(Clone)";
+			foreach (KeyValuePair<Object, Object> aPair in aMap)
+			{
+				if (aPair.Value is Component && !(aPair.Value is Transform))
+				{
+					CopyFields(aPair.Key, aPair.Value, aMap);
+				}
+			}
+			foreach (GameObject aGO in Hierarchy(aRoot))
+			{
+				aGO.m_IsAsset = false;
+				m_Objects.Add(aGO);
+			}
+			foreach (Component aEach in aNew)
+			{
+				if (aEach.gameObject.activeInHierarchy)
+				{
+					Wake(aEach);
+				}
+			}
+			return (object)aComp != null ? aMap[aComp] : aRoot;
+		}
+
+		private static GameObject CopyTree(GameObject _Source, Transform _Parent, Dictionary<Object, Object> _Map, List<Component> _New)
+		{
+			GameObject aGO = new GameObject(_Source.name);
+			aGO.tag = _Source.tag;
+			aGO.m_ActiveSelf = _Source.m_ActiveSelf;
+			_Map[_Source] = aGO;
+			_Map[_Source.transform] = aGO.transform;
+			aGO.transform.m_Parent = _Parent;
+			if ((object)_Parent != null)
+			{
+				_Parent.m_Children.Add(aGO.transform);
+			}
+			aGO.transform.localPosition = _Source.transform.localPosition;
+			aGO.transform.localScale = _Source.transform.localScale;
+			aGO.transform.rotation = _Source.transform.rotation;
+			foreach (Component aComp in _Source.m_Components)
+			{
+				if (aComp is Transform || aComp.m_Destroyed)
+				{
+					continue;
+				}
+				Component aCopy = (Component)Activator.CreateInstance(aComp.GetType(), true);
+				aCopy.m_GameObject = aGO;
+				aGO.m_Components.Add(aCopy);
+				_Map[aComp] = aCopy;
+				_New.Add(aCopy);
+			}
+			foreach (Transform aChild in _Source.transform.m_Children)
+			{
+				CopyTree(aChild.gameObject, aGO.transform, _Map, _New);
+			}
+			return aGO;
+		}
+
+		private static void CopyFields(Object _From, Object _To, Dictionary<Object, Object> _Map)
+		{
+			for (Type aType = _From.GetType(); aType != typeof(Component) && aType != null; aType = aType.BaseType)
+			{
+				foreach (FieldInfo aField in aType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (aField.Name == "m_Awoken" || aField.Name == "m_Started")
+					{
+						continue;
+					}
+					object aValue = aField.GetValue(_From);
+					Object aRef = aValue as Object;
+					Object aMapped;
+					if ((object)aRef != null && _Map.TryGetValue(aRef, out aMapped))
+					{
+						aValue = aMapped;
+					}
+					aField.SetValue(_To, aValue);
+				}
+			}
+		}
+
+//****************************************************************************
+// Scenes
+//****************************************************************************
+		internal static void RequestLevel(string _Name)
+		{
+			m_PendingLevel = _Name;
+		}
+
+		private static void DoLoadLevel(string _Name)
+		{
+			foreach (GameObject aGO in m_Objects.ToArray())
+			{
+				if (!aGO.transform.root.gameObject.m_KeepOnLoad && (aGO.hideFlags & HideFlags.DontSave) == 0)
+				{
+					DestroyNow(aGO);
+				}
+			}
+			m_Coroutines.RemoveAll(c => c.m_Owner == null);
+			Action aBuild;
+			if (!m_Scenes.TryGetValue(_Name, out aBuild))
+			{
+				Debug.LogError("Level '" + _Name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+				return;
+			}
+			LoadedLevel = _Name;
+			// As a scene's objects are read with their inspector fields before any Awake, the
+			// builder's components wake once it is done.
+			m_Loading = new List<Component>();
+			try
+			{
+				aBuild();
+			}
+			finally
+			{
+				List<Component> aLoaded = m_Loading;
+				m_Loading = null;
+				foreach (Component aComp in aLoaded)
+				{
+					MonoBehaviour aBehaviour = aComp as MonoBehaviour;
+					if ((object)aBehaviour != null && !aBehaviour.m_Awoken && !aComp.m_Destroyed && aComp.gameObject.activeInHierarchy)
+					{
+						Wake(aComp);
+					}
+				}
+			}
+			SendToAll("OnLevelWasLoaded", m_SceneOrder.IndexOf(_Name));
+		}
+
+//****************************************************************************
+// Coroutines
+//****************************************************************************
+		internal static Coroutine StartCoroutine(MonoBehaviour _Owner, IEnumerator _Routine)
+		{
+			Coroutine aCoroutine = new Coroutine(_Owner, _Routine);
+			Advance(aCoroutine);
+			if (!aCoroutine.m_Done)
+			{
+				m_Coroutines.Add(aCoroutine);
+			}
+			return aCoroutine;
+		}
+
+		private static void Advance(Coroutine _Coroutine)
+		{
+			_Coroutine.m_Frame = Time.frameCount;
+			try
+			{
+				if (!_Coroutine.m_Routine.MoveNext())
+				{
+					_Coroutine.m_Done = true;
+					return;
+				}
+				object aCurrent = _Coroutine.m_Routine.Current;
+				WaitForSeconds aWait = aCurrent as WaitForSeconds;
+				if (aWait != null)
+				{
+					aWait.m_Until = Time.time + aWait.m_Seconds;
+				}
+				_Coroutine.m_Wait = aCurrent;
+			}
+			catch (Exception e)
+			{
+				_Coroutine.m_Done = true;
+				Debug.LogException(e);
+			}
+		}
+
+		private static void RunCoroutines()
+		{
+			foreach (Coroutine aCoroutine in m_Coroutines.ToArray())
+			{
+				if (aCoroutine.m_Owner == null)
+				{
+					aCoroutine.m_Done = true;
+				}
+				if (aCoroutine.m_Done || aCoroutine.m_Frame >= Time.frameCount)
+				{
+					continue;
+				}
+				IYieldWait aWait = aCoroutine.m_Wait as IYieldWait;
+				if (aWait == null || !aWait.KeepWaiting)
+				{
+					Advance(aCoroutine);
+				}
+			}
+			m_Coroutines.RemoveAll(c => c.m_Done);
+		}
+	}
+
+	/// <summary>A value a coroutine yields to wait on, until it says it is done.</summary>
+	internal interface IYieldWait
+	{
+		bool KeepWaiting { get; }
+	}
+
+	public class YieldInstruction
+	{
+	}
+
+	public sealed class Coroutine : YieldInstruction, IYieldWait
+	{
+		internal MonoBehaviour m_Owner;
+		internal IEnumerator m_Routine;
+		internal object m_Wait;
+		internal int m_Frame;
+		internal bool m_Done;
+
+		internal Coroutine(MonoBehaviour _Owner, IEnumerator _Routine)
+		{
+			m_Owner = _Owner;
+			m_Routine = _Routine;
+		}
+
+		bool IYieldWait.KeepWaiting { get { return !m_Done; } }
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction, IYieldWait
+	{
+		internal float m_Seconds;
+		internal float m_Until;
+
+		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+
+		bool IYieldWait.KeepWaiting { get { return Time.time < m_Until; } }
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+	}
+}
