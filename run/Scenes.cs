@@ -10,6 +10,7 @@ public static class Scenes
 	{
 		Engine.RegisterScene("Init", BuildInit);
 		Engine.RegisterPrefab("Prefab/GOAllMgrPref", BuildAllMgr);
+		Engine.RegisterPrefab("NotificationMgr", go => go.AddComponent<VALROVIA.NotificationMgr>());
 	}
 
 //****************************************************************************

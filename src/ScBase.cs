@@ -1,4 +1,5 @@
 using UnityEngine;
+using org.apache.log4j;
 using System.Collections;
 
 public class ScBase : MonoBehaviour {

@@ -214,7 +214,7 @@ namespace VALROVIA
 			string GetAppConfigName()
 			{
 				// This id is compared with each AppConfig's m_AppName to exclude the running game.
-				return(DirectoryService._AppConfigService.GetAppConfig().m_ProductId);
+				return(DirectoryService._AppConfigService.GetAppConfig().m_AppName);
 			}
 			
 			static string GetExtraTargetPlatform()

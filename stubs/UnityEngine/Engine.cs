@@ -92,6 +92,10 @@ namespace UnityEngine
 			m_Coroutines.Clear();
 			m_PendingLevel = null;
 			m_Loading = null;
+			m_Hover = null;
+			m_Pressed = null;
+			Input.m_Button = false;
+			Input.m_WasButton = false;
 			LoadedLevel = null;
 			HasQuit = false;
 			Application.m_LogCallback = null;
@@ -112,11 +116,16 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance();
+			MouseMessages();
 			ForEachBehaviour(b => { EnsureStarted(b); Send(b, "FixedUpdate"); });
 			ForEachBehaviour(b => { EnsureStarted(b); Send(b, "Update"); });
 			RunCoroutines();
 			ForEachBehaviour(b => { EnsureStarted(b); Send(b, "LateUpdate"); });
-			ForEachBehaviour(b => Send(b, "OnGUI"));
+			GUI.BeginFrame();
+			ForEachBehaviour(b => { GUI.ResetState(); Send(b, "OnGUI"); });
+			Input.m_WasButton = Input.m_Button;
+			Input.m_Key = KeyCode.None;
+			Input.m_Typed = "";
 			foreach (Object aObj in m_ToDestroy.ToArray())
 			{
 				DestroyNow(aObj);
@@ -130,10 +139,173 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>What the current frame shows: a header line, then one line a draw.</summary>
+//****************************************************************************
+// Input handed in, and what the screen shows
+//****************************************************************************
+		/// <summary>Moves the mouse, in screen pixels with a top-left origin.</summary>
+		public static void SetMouse(float _X, float _Y)
+		{
+			Input.m_Mouse = new Vector3(_X, Screen.height - _Y, 0);
+		}
+
+		public static void SetButton(bool _Down)
+		{
+			Input.m_Button = _Down;
+		}
+
+		/// <summary>A key pressed during the next frame.</summary>
+		public static void PressKey(KeyCode _Key)
+		{
+			Input.m_Key = _Key;
+		}
+
+		/// <summary>Text typed during the next frame, into the text field clicked last.</summary>
+		public static void Type(string _Text)
+		{
+			Input.m_Typed = _Text;
+		}
+
+		private static GameObject m_Hover;
+		private static GameObject m_Pressed;
+
+		/// <summary>OnMouseDown, OnMouseUp, OnMouseUpAsButton and OnMouseExit to the object under the pointer.</summary>
+		private static void MouseMessages()
+		{
+			GameObject aHit = PickUnderMouse();
+			if (m_Hover != null && m_Hover != aHit)
+			{
+				SendToObject(m_Hover, "OnMouseExit");
+			}
+			m_Hover = aHit;
+			if (Input.GetMouseButtonDown(0) && aHit != null)
+			{
+				m_Pressed = aHit;
+				SendToObject(aHit, "OnMouseDown");
+			}
+			if (Input.GetMouseButtonUp(0) && m_Pressed != null)
+			{
+				GameObject aPressed = m_Pressed;
+				m_Pressed = null;
+				SendToObject(aPressed, "OnMouseUp");
+				if (aPressed == aHit)
+				{
+					SendToObject(aPressed, "OnMouseUpAsButton");
+				}
+			}
+		}
+
+		private static void SendToObject(GameObject _GO, string _Message)
+		{
+			foreach (Component aComp in _GO.m_Components.ToArray())
+			{
+				if (aComp is MonoBehaviour && IsLive((MonoBehaviour)aComp))
+				{
+					Send(aComp, _Message);
+				}
+			}
+		}
+
+		private static GameObject PickUnderMouse()
+		{
+			List<Camera> aCameras = new List<Camera>();
+			List<Collider> aColliders = new List<Collider>();
+			foreach (GameObject aGO in m_Objects)
+			{
+				if (!aGO.activeInHierarchy)
+				{
+					continue;
+				}
+				foreach (Component aComp in aGO.m_Components)
+				{
+					if (aComp is Camera && ((Camera)aComp).enabled)
+					{
+						aCameras.Add((Camera)aComp);
+					}
+					else if (aComp is Collider && ((Collider)aComp).enabled && !aComp.m_Destroyed)
+					{
+						aColliders.Add((Collider)aComp);
+					}
+				}
+			}
+			aCameras.Sort((a, b) => b.depth.CompareTo(a.depth));
+			foreach (Camera aCamera in aCameras)
+			{
+				Ray aRay = aCamera.ScreenPointToRay(Input.mousePosition);
+				Collider aBest = null;
+				float aBestDistance = float.MaxValue;
+				foreach (Collider aCollider in aColliders)
+				{
+					RaycastHit aHit;
+					if (aCollider.Raycast(aRay, out aHit, float.MaxValue) && aHit.distance < aBestDistance)
+					{
+						aBest = aCollider;
+						aBestDistance = aHit.distance;
+					}
+				}
+				if (aBest != null)
+				{
+					return aBest.gameObject;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>What the current frame shows: a header line, then every recorded draw and every visible
+		/// GUITexture, GUIText and TextMesh, with rects in screen pixels, top-left origin.</summary>
 		public static List<string> ScreenLines()
 		{
-			return new List<string> { "frame " + Time.frameCount + ", scene " + LoadedLevel + ", " + Screen.width + "x" + Screen.height };
+			List<string> aLines = new List<string> { "frame " + Time.frameCount + ", scene " + LoadedLevel + ", " + Screen.width + "x" + Screen.height };
+			aLines.AddRange(GUI.m_Drawn);
+			List<GUIElement> aElements = new List<GUIElement>();
+			Camera aCamera = Camera.main;
+			foreach (GameObject aGO in m_Objects)
+			{
+				if (!aGO.activeInHierarchy)
+				{
+					continue;
+				}
+				foreach (Component aComp in aGO.m_Components)
+				{
+					if (aComp is GUIElement && ((GUIElement)aComp).enabled)
+					{
+						aElements.Add((GUIElement)aComp);
+					}
+					TextMesh aMesh = aComp as TextMesh;
+					Renderer aRenderer = aGO.renderer;
+					if (aMesh != null && aMesh.text != "" && (aRenderer == null || aRenderer.enabled))
+					{
+						Vector2 aAt = aCamera == null ? Vector2.zero : aCamera.WorldToScreen(aGO.transform.position);
+						aLines.Add("textmesh " + aGO.name + " \"" + aMesh.text + "\" at (" + Math.Round(aAt.x) + ", " + Math.Round(Screen.height - aAt.y) + ")");
+					}
+				}
+			}
+			aElements.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
+			foreach (GUIElement aElement in aElements)
+			{
+				Rect aRect = aElement.GetScreenRect();
+				aRect.y = Screen.height - aRect.y - aRect.height;
+				GUITexture aTexture = aElement as GUITexture;
+				if (aTexture != null && aTexture.texture != null && aTexture.color.a > 0)
+				{
+					aLines.Add("guitexture " + aElement.name + " " + aTexture.texture.name + " " + Format(aRect) + (aTexture.color.a < 0.5f ? " alpha " + Math.Round(aTexture.color.a * 2, 2) : ""));
+				}
+				GUIText aText = aElement as GUIText;
+				if (aText != null && aText.text != "")
+				{
+					aLines.Add("guitext " + aElement.name + " \"" + aText.text + "\" " + Format(aRect));
+				}
+			}
+			return aLines;
+		}
+
+		internal static string Format(Rect _Rect)
+		{
+			return "(" + Math.Round(_Rect.x) + ", " + Math.Round(_Rect.y) + ", " + Math.Round(_Rect.width) + "x" + Math.Round(_Rect.height) + ")";
+		}
+
+		internal static string Format(Color _Color)
+		{
+			return "(" + Math.Round(_Color.r, 2) + ", " + Math.Round(_Color.g, 2) + ", " + Math.Round(_Color.b, 2) + ", " + Math.Round(_Color.a, 2) + ")";
 		}
 
 		private static void ForEachBehaviour(Action<MonoBehaviour> _Action)

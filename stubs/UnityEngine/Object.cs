@@ -210,6 +210,13 @@ namespace UnityEngine
 		}
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
+		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 	}
 
 //****************************************************************************
@@ -233,6 +240,10 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
+
+		public Collider collider { get { return m_GameObject.collider; } }
+		public GUITexture guiTexture { get { return m_GameObject.guiTexture; } }
+		public Renderer renderer { get { return m_GameObject.renderer; } }
 	}
 
 	public class Behaviour : Component
@@ -264,6 +275,7 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
+		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
 	}
 
 //****************************************************************************

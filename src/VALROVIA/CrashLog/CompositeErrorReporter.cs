@@ -8,8 +8,8 @@ using VALROVIA.Persistence;
 namespace VALROVIA.CrashLog
 {
 	public class CompositeErrorReporter : MonoBehaviour {
-		public static IGameInfoService GameInfoServiceInstance;
-		public static ISerializor<string> SerializorInstance;
+		public static IGameInfoService GameInfoServiceInstance = new GameInfoService();
+		public static ISerializor<string> SerializorInstance = new JsonSerializor();
 		
 		private bool disabled = false;
 		public bool enabledInEditor = false;

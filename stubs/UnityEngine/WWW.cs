@@ -1,0 +1,81 @@
+// Stand-in for the Unity engine's WWW: a real HTTP request (GET, or POST with headers) made on another
+// thread, so a loop waiting on isDone ends; HttpClient honours the usual proxy variables (http_proxy, ...).
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class WWW : IDisposable, IYieldWait
+	{
+		private static readonly HttpClient m_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+		private volatile bool m_Done;
+		private string m_Error;
+		private string m_Text = "";
+
+		public WWW(string url) : this(url, null, null) { }
+
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			HttpRequestMessage aRequest;
+			try
+			{
+				aRequest = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+			}
+			catch (Exception e)
+			{
+				m_Error = e.Message;
+				m_Done = true;
+				return;
+			}
+			if (postData != null)
+			{
+				aRequest.Content = new ByteArrayContent(postData);
+				aRequest.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+			}
+			if (headers != null)
+			{
+				foreach (KeyValuePair<string, string> aHeader in headers)
+				{
+					if (!aRequest.Headers.TryAddWithoutValidation(aHeader.Key, aHeader.Value) && aRequest.Content != null)
+					{
+						aRequest.Content.Headers.Remove(aHeader.Key);
+						aRequest.Content.Headers.TryAddWithoutValidation(aHeader.Key, aHeader.Value);
+					}
+				}
+			}
+			Task.Run(() => Send(aRequest));
+		}
+
+		private async Task Send(HttpRequestMessage _Request)
+		{
+			try
+			{
+				using (HttpResponseMessage aResponse = await m_Client.SendAsync(_Request))
+				{
+					m_Text = await aResponse.Content.ReadAsStringAsync();
+					if (!aResponse.IsSuccessStatusCode)
+					{
+						m_Error = (int)aResponse.StatusCode + " " + aResponse.ReasonPhrase;
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
+			}
+			m_Done = true;
+		}
+
+		public bool isDone { get { return m_Done; } }
+		public string error { get { return m_Done ? m_Error : null; } }
+		public string text { get { return m_Done ? m_Text : ""; } }
+
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
+
+		public void Dispose() { }
+
+		bool IYieldWait.KeepWaiting { get { return !m_Done; } }
+	}
+}
