@@ -52,8 +52,8 @@ public class ActionFirstPage
         m_ButQuit = GameObject.Find("ButQuit");
         m_ButQuit.guiTexture.enabled = CanShowQuit();
         m_ButQuit.guiTexture.pixelInset = GUIUtil.AdaptToScreenR(m_ButQuit.guiTexture.pixelInset, false);
-        // ExpandRectAtBottom is applied to the raw GetScreenRect result, so this rect keeps the
-        // bottom-left screen origin, unlike the flipped rects below.
+        // ExpandRectAtBottom takes the raw GetScreenRect result (bottom-left origin) and gives a
+        // GUI-space rect reaching down to the bottom of the screen.
         m_RectQuit = m_ButQuit.guiTexture.GetScreenRect().ExpandRectAtBottom();
 
         m_ButPlay = GameObject.Find("ButPlay");

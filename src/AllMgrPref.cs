@@ -234,7 +234,7 @@ public class AllMgrPref : MonoBehaviour
 		if (_info != null)
 		{
 			// Check the previous answer
-			if (_info.m_RateAct == RateAppMgr.RateAction.FORGET_ME || _info.m_RateAct == RateAppMgr.RateAction.RATE_NOW || _info.m_RateAct == RateAppMgr.RateAction.NEED_WORKS)
+			if (_info.m_RateAct == RateAppMgr.RateAction.FORGET_ME || _info.m_RateAct == RateAppMgr.RateAction.LOVE_IT || _info.m_RateAct == RateAppMgr.RateAction.NEED_WORKS)
 			{
 				return false;
 			}

@@ -75,9 +75,8 @@ public class DebugMgr
 
     public static void NotifyLastExceptionAsString(string _LastExceptionAsString)
     {
-        // The stored text is replaced only when one is already set, and it is null at start and
-        // after Clear.
-        if (m_LastExceptionAsString != null)
+        // A null text leaves the stored one as it is.
+        if (_LastExceptionAsString != null)
         {
             m_LastExceptionAsString = _LastExceptionAsString;
         }
@@ -237,7 +236,7 @@ public class DebugMgr
         GUISkin saveSkin = GUI.skin;
         // The font is changed before the early returns, and the skin is put back only at the end
         // of the full overlay.
-        GUI.skin.font = FontMgr.GetFont(FontMgr.Type.Tuto).font;
+        GUI.skin.font = FontMgr.GetFont(FontMgr.Type.Tuto, 0).font;
 
         if (GetShowDebug() == ShowDebugStatus.Nothing)
         {

@@ -45,7 +45,7 @@ public class MthLevelBk
         m_ChapterData = (IDictionary<string, object>)Json.Deserialize(_Contents);
         // Only the Opening game renumbers ids, and this must happen before CreateLevelInfo, which
         // parses the first two id characters.
-        if (PrefMgr.m_Game == PrefMgr.GameEnum.Opening)
+        if (PrefMgr.m_Game == PrefMgr.Game.Opening)
         {
             ChangeLevelIDFormat();
         }

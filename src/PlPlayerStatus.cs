@@ -493,10 +493,11 @@ public class PlPlayerStatus
 	}
 	
 	/// <summary>
-	/// When the new name equals the old one, the delete that follows wipes the data that was just
-	/// written.
+	/// Renaming onto the same name keeps the data as it is.
 	/// </summary>
 	public static void  Rename(string _newfilename, string _oldfilename) {
+		if (_newfilename == _oldfilename)
+			return;
 		String str = PlayerPrefs.GetString("PlayerStatus_"+ _oldfilename);
 		PlayerPrefs.SetString("PlayerStatus_"+ _newfilename,str);
 		PlayerPrefs.DeleteKey("PlayerStatus_"+ _oldfilename);

@@ -12,12 +12,19 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		Engine.Reset();
-		m_DataPath = Path.Combine(Path.GetTempPath(), "GameTests", GetType().Name);
-		if (Directory.Exists(m_DataPath))
-		{
-			Directory.Delete(m_DataPath, true);
-		}
+		m_DataPath = Path.Combine(Path.GetTempPath(), "GameTests", System.Guid.NewGuid().ToString("N"));
 		Engine.SetPersistentDataPath(m_DataPath);
 		Scenes.Register();
+		PrefMgr.ClearAll();
+		PlPlayerMgr.SetNoPlayer();
+	}
+
+	/// <summary>The persistent managers, as the first scene makes them, started.</summary>
+	protected static GameObject StartManagers()
+	{
+		GOAllMgr.m_IsCreated = false;
+		GOAllMgr.Create();
+		Engine.Frames(1);
+		return GOAllMgr.m_Inst;
 	}
 }

@@ -736,6 +736,12 @@ namespace UnityEngine
 
 		private static void DoLoadLevel(string _Name)
 		{
+			Action aBuild;
+			if (!m_Scenes.TryGetValue(_Name, out aBuild))
+			{
+				Debug.LogError("Level '" + _Name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+				return;
+			}
 			foreach (GameObject aGO in m_Objects.ToArray())
 			{
 				if (!aGO.transform.root.gameObject.m_KeepOnLoad && (aGO.hideFlags & HideFlags.DontSave) == 0)
@@ -744,12 +750,6 @@ namespace UnityEngine
 				}
 			}
 			m_Coroutines.RemoveAll(c => c.m_Owner == null);
-			Action aBuild;
-			if (!m_Scenes.TryGetValue(_Name, out aBuild))
-			{
-				Debug.LogError("Level '" + _Name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
 			LoadedLevel = _Name;
 			// As a scene's objects are read with their inspector fields before any Awake, the
 			// builder's components wake once it is done.

@@ -221,14 +221,27 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
+		public Texture2D(int width, int height)
+		{
+			m_Width = width;
+			m_Height = height;
+		}
+
 		/// <summary>A PNG image: its size is read from the IHDR header.</summary>
 		internal Texture2D(byte[] _Png)
 		{
-			if (_Png.Length >= 24)
+			LoadImage(_Png);
+		}
+
+		public bool LoadImage(byte[] data)
+		{
+			if (data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G')
 			{
-				m_Width = (_Png[16] << 24) | (_Png[17] << 16) | (_Png[18] << 8) | _Png[19];
-				m_Height = (_Png[20] << 24) | (_Png[21] << 16) | (_Png[22] << 8) | _Png[23];
+				return false;
 			}
+			m_Width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+			m_Height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+			return true;
 		}
 	}
 
@@ -239,10 +252,29 @@ namespace UnityEngine
 		internal TextAsset(byte[] _Bytes) { m_Bytes = _Bytes; }
 
 		public string text { get { return System.Text.Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
+
+		public byte[] bytes { get { return m_Bytes; } }
 	}
 
 	public sealed class AudioClip : Object
 	{
+	}
+
+	/// <summary>Plays nothing on this machine: it keeps the clip, the volume and whether it plays.</summary>
+	public sealed class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = clip != null; }
+
+		public void PlayOneShot(AudioClip clip, float volumeScale)
+		{
+			this.clip = clip;
+			volume = volumeScale;
+		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
