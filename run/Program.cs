@@ -8,6 +8,8 @@ using UnityEngine;
 //****************************************************************************
 public static class Program
 {
+	const int DRAG_STEPS = 10;
+
 	public static int Main(string[] _Args)
 	{
 		string aScene = "Init";
@@ -56,6 +58,41 @@ public static class Program
 		{
 			case "frames":
 				Engine.Frames(int.Parse(aWords[1]));
+				break;
+			case "click":
+				Engine.SetMouse(float.Parse(aWords[1]), float.Parse(aWords[2]));
+				Engine.SetButton(true);
+				Engine.Frames(1);
+				Engine.SetButton(false);
+				Engine.Frames(1);
+				break;
+			case "hold":
+				Engine.SetMouse(float.Parse(aWords[1]), float.Parse(aWords[2]));
+				Engine.SetButton(true);
+				Engine.Frames((int)Math.Ceiling(float.Parse(aWords[3]) / Time.fixedDeltaTime));
+				Engine.SetButton(false);
+				Engine.Frames(1);
+				break;
+			case "drag":
+				float aX1 = float.Parse(aWords[1]), aY1 = float.Parse(aWords[2]);
+				float aX2 = float.Parse(aWords[3]), aY2 = float.Parse(aWords[4]);
+				Engine.SetMouse(aX1, aY1);
+				Engine.SetButton(true);
+				for (int i = 0; i <= DRAG_STEPS; i++)
+				{
+					Engine.SetMouse(aX1 + (aX2 - aX1) * i / DRAG_STEPS, aY1 + (aY2 - aY1) * i / DRAG_STEPS);
+					Engine.Frames(1);
+				}
+				Engine.SetButton(false);
+				Engine.Frames(1);
+				break;
+			case "key":
+				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), aWords[1], true));
+				Engine.Frames(1);
+				break;
+			case "type":
+				Engine.Type(_Line.Substring(_Line.IndexOf(' ') + 1));
+				Engine.Frames(1);
 				break;
 			case "screen":
 				foreach (string aDraw in Engine.ScreenLines())
