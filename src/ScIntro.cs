@@ -4,9 +4,6 @@ using System;
 
 using VALROVIA;
 using VALROVIA.UI;
-using VALROVIA.IO;
-using VALROVIA.Lang;
-using VALROVIA.Tilesweeper;
 
 public class ScIntro : ScBase
 {
@@ -967,7 +964,7 @@ public class ScIntro : ScBase
 
 
     //------------------------------------------------------- OPEN URL
-    static public void OpenUrl(string _url, string _title, bool _forceNewPage)
+    static public void OpenUrl(string _url, string _title, bool _forceNewPage = false)
     {
         Application.OpenURL(_url);
     }
