@@ -2,6 +2,8 @@ using System.Reflection;
 using UnityEngine;
 using VALROVIA;
 using VALROVIA.CrashLog;
+using VALROVIA.MoreGames;
+using VALROVIA.UI;
 
 //****************************************************************************
 // The scenes and prefabs: the objects each scene's scripts look up, with their
@@ -12,6 +14,8 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("Init", BuildInit);
+		Engine.RegisterScene("Intro", BuildIntro);
+		Engine.RegisterScene("ScOption", BuildOption);
 		Engine.RegisterScene("ScGameExpired", BuildGameExpired);
 		Engine.RegisterScene("ScTestScene", () => new GameObject("ScTestScene").AddComponent<ScTestScene>());
 		Engine.RegisterPrefab("Prefab/GOAllMgrPref", BuildAllMgr);
@@ -54,6 +58,35 @@ public static class Scenes
 		aText.text = _Text;
 		aText.font = NewFont(24);
 		return aText;
+	}
+
+	/// <summary>A GUITexture: its anchor at a viewport position, its rect in iPad pixels around it.</summary>
+	public static GUITexture Tex(string _Name, float _X, float _Y, string _Texture, Rect _Inset)
+	{
+		GameObject aGO = new GameObject(_Name);
+		aGO.transform.position = new Vector3(_X, _Y, 0);
+		aGO.transform.localScale = Vector3.zero;
+		GUITexture aTex = aGO.AddComponent<GUITexture>();
+		aTex.texture = Resources.Load(_Texture) as Texture2D;
+		aTex.pixelInset = _Inset;
+		return aTex;
+	}
+
+	/// <summary>A GUITexture as big as its texture, centred on a viewport position.</summary>
+	public static GUITexture Tex(string _Name, float _X, float _Y, string _Texture)
+	{
+		Texture2D aTexture = Resources.Load(_Texture) as Texture2D;
+		return Tex(_Name, _X, _Y, _Texture, new Rect(-aTexture.width / 2, -aTexture.height / 2, aTexture.width, aTexture.height));
+	}
+
+	/// <summary>A world object under the camera with a box collider and a renderer.</summary>
+	public static GameObject Box(GameObject _Parent, string _Name, float _X, float _Y, float _W, float _H)
+	{
+		GameObject aGO = _Parent == null ? new GameObject(_Name) : Child(_Parent, _Name);
+		aGO.transform.localPosition = new Vector3(_X, _Y, 0);
+		aGO.AddComponent<BoxCollider>().size = new Vector3(_W, _H, 1);
+		aGO.AddComponent<Renderer>();
+		return aGO;
 	}
 
 	public static TextMesh Mesh(GameObject _Parent, string _Name)
@@ -144,6 +177,109 @@ public static class Scenes
 		GameObject aInit = new GameObject("Init");
 		aInit.AddComponent<GameServerController>();
 		aInit.AddComponent<ScInit>();
+	}
+
+	/// <summary>The main menu: the buttons ActionFirstPage finds, the ten islands and the popups.</summary>
+	public static void BuildIntro()
+	{
+		MainCamera();
+		if (GOAllMgr.m_Inst == null)
+		{
+			Object.Instantiate(Resources.Load("Prefab/GOAllMgrPref"));
+		}
+		Tex("Fond", 0, 0, "Images/IntroDB2/fondA", new Rect(0, 0, 1024, 768));
+		Tex("ButQuit", 0.95f, 0.05f, "Images/Fx/Cross64");
+		Tex("ButPlay", 0.5f, 0.2f, "Images/MenuWin2/BtnSuivant");
+		Tex("AvatarTex", 0.5f, 0.45f, "Images/Avatars/avatarNeutre");
+		Tex("ButPractice", 0.7f, 0.2f, "Images/MenuWin2/BtnSuivant");
+		Tex("ButCreateProfile", 0.5f, 0.65f, "Images/Fx/Tick64");
+		Tex("ButModifyProfile", 0.6f, 0.65f, "Images/Fx/Tick64");
+		Tex("ButNextProfile", 0.65f, 0.45f, "Images/IntroDB2/suivant");
+		Tex("ButPrevProfile", 0.35f, 0.45f, "Images/IntroDB2/precedent");
+		Tex("ButEditor", 0.05f, 0.95f, "Images/Fx/DebugRect");
+		Tex("ButWeb", 0.05f, 0.05f, "Images/Fx/Tick64");
+		for (int i = 0; i < 10; i++)
+		{
+			Tex("Island" + (i + 1), 0.1f + 0.08f * i, 0.8f, "Images/MenuChapter/ile" + (i % 5 + 1), new Rect(-40, -30, 80, 60));
+		}
+		GameObject aIntro = new GameObject("ScIntro");
+		ScIntro aScIntro = aIntro.AddComponent<ScIntro>();
+		aScIntro.m_AvatTex = GameObject.Find("AvatarTex").guiTexture;
+		aScIntro.m_AgeGatePopUp = BuildAgeGate();
+
+		new GameObject("MoreGamesData").AddComponent<MoreGamesMgr>().AllGames = new AppConfig[0];
+		GameObject aMoreGames = new GameObject("MoreGamesPopup");
+		MoreGamesPopup aPopup = aMoreGames.AddComponent<MoreGamesPopup>();
+		aMoreGames.AddComponent<MoreGameScript>();
+		aPopup.m_BtOpenPopup = Box(null, "BtOpenMoreGames", 0, 0, 1, 1);
+		aPopup.m_ColliderBlockInput = Box(aMoreGames, "BlockInput", 0, 0, 20, 20);
+		aPopup.m_BtCloseRender = Box(aMoreGames, "BtClose", 3, 3, 1, 1);
+		aPopup.m_BtCloseRender.AddComponent<BT_ClosePopup>().m_MoreGamesPopup = aMoreGames;
+		aPopup.m_GameItem = Child(aMoreGames, "GameItem");
+		Child(aPopup.m_GameItem, "Icon").AddComponent<Renderer>();
+		Box(aPopup.m_GameItem, "Buy", 0, -1, 2, 1).AddComponent<BT_BuyApp>();
+		Child(aPopup.m_GameItem, "BackGroundItem").AddComponent<Renderer>();
+		BT_OpenPopup aOpenMore = aPopup.m_BtOpenPopup.AddComponent<BT_OpenPopup>();
+		aOpenMore.m_Popup = aMoreGames;
+		aOpenMore.m_Title = Mesh(aPopup.m_BtOpenPopup, "Title");
+		aOpenMore.m_ViewPortAnchor = new Vector3(0.9f, 0.9f, 10);
+		aScIntro.m_BtOpenMoreGames = aOpenMore;
+		aScIntro.m_MoreGamesPopup = aPopup;
+
+		GameObject aExtras = new GameObject("ExtrasPopup");
+		ExtrasPopup aExtrasPopup = aExtras.AddComponent<ExtrasPopup>();
+		aExtrasPopup.m_BtOpenPopup = Box(null, "BtOpenExtras", 0, 0, 1, 1);
+		aExtrasPopup.m_ColliderBlockInput = Box(aExtras, "BlockInput", 0, 0, 20, 20);
+		aExtrasPopup.m_BtCloseRender = Box(aExtras, "BtClose", 3, 3, 1, 1);
+		aExtrasPopup.m_ButtonsGao = Child(aExtras, "Buttons");
+		string[] aScenes = { "ScDiploma", "ChangeSide" };
+		for (int i = 0; i < aScenes.Length; i++)
+		{
+			GameObject aButton = Box(aExtrasPopup.m_ButtonsGao, "BT" + aScenes[i], 0, 1 - 2 * i, 4, 1.5f);
+			Child(aButton, "ExtrasBTRender").AddComponent<Renderer>();
+			Child(aButton, "DiplomaNotifRender").AddComponent<Renderer>();
+			BT_PopupExtras aBt = aButton.AddComponent<BT_PopupExtras>();
+			aBt.m_Title = Mesh(aButton, "Title");
+			aBt.m_ScName = aScenes[i];
+			aBt.m_Popup = aExtras;
+		}
+		BT_OpenPopupExtras aOpenExtras = aExtrasPopup.m_BtOpenPopup.AddComponent<BT_OpenPopupExtras>();
+		aOpenExtras.m_Popup = aExtrasPopup;
+		aOpenExtras.m_ViewPortAnchor = new Vector3(0.1f, 0.9f, 10);
+		aScIntro.m_ExtrasPopup = aExtrasPopup;
+		aScIntro.m_BtOpenExtra = aOpenExtras;
+	}
+
+	/// <summary>The parental gate: hold on it to go on; its locker behind closes it.</summary>
+	public static AgeGatePopUp BuildAgeGate()
+	{
+		GameObject aGate = Box(null, "AgeGatePopUp", 0, 0, 6, 4);
+		aGate.transform.position = new Vector3(0, 0, 1);
+		AgeGatePopUp aPopUp = aGate.AddComponent<AgeGatePopUp>();
+		aPopUp.m_LatinFont = NewFont(24);
+		aPopUp.m_NonLatinFont = NewFont(24);
+		aPopUp.m_Title = Mesh(aGate, "Title");
+		aPopUp.m_Content = Mesh(aGate, "Content");
+		GameObject aLocker = Box(aGate, "AgeGateLocker", 0, 0, 30, 30);
+		aLocker.transform.localPosition = new Vector3(0, 0, 2);
+		aLocker.AddComponent<AgeGateLocker>().m_AgeGate = aPopUp;
+		return aPopUp;
+	}
+
+	/// <summary>The options: language flags, volumes and the work-build toggles.</summary>
+	public static void BuildOption()
+	{
+		MainCamera();
+		string[] aTexts = { "LanguageTxt", "LanguageVal", "LevelDesignTxt", "LevelDesignVal", "LevelDesignVal2", "OptionTutoTxt", "OptionTutoVal", "MusicTxt", "MusicVal", "SoundTxt", "SoundVal", "EditorModeTxt", "EditorModeVal" };
+		for (int i = 0; i < aTexts.Length; i++)
+		{
+			Text(aTexts[i], i % 2 == 0 ? 0.1f : 0.3f, 0.8f - 0.05f * i);
+		}
+		Tex("MusicMinus", 0.45f, 0.4f, "Images/Fx/Cross64");
+		Tex("MusicPlus", 0.55f, 0.4f, "Images/Fx/Tick64");
+		Tex("SoundMinus", 0.45f, 0.3f, "Images/Fx/Cross64");
+		Tex("SoundPlus", 0.55f, 0.3f, "Images/Fx/Tick64");
+		new GameObject("ScOption").AddComponent<ScOption>();
 	}
 
 	public static void BuildGameExpired()

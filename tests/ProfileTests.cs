@@ -18,7 +18,12 @@ public class ProfileTests : GameTest
 		Assert.Equal("Joe", PlPlayerMgr.m_CurrentPlayerAvatar.m_Name);
 		Assert.False(PlPlayerMgr.m_IsPlayerSelected);
 
+		int aSaves = 0;
+		NotifyMgr.AfterSavePrefsListener aListener = () => aSaves++;
+		NotifyMgr.Instance.AfterSavePrefs += aListener;
 		PlPlayerMgr.CreatePlayer("Ann", 3);
+		NotifyMgr.Instance.AfterSavePrefs -= aListener;
+		Assert.Equal(1, aSaves);
 		PlPlayerMgr.SetCurrentLevelDesign();
 		PlPlayerAvatar aAnn = PlPlayerMgr.GetLPlayer().Find(a => a.m_Name == "Ann");
 		Assert.Equal(3, aAnn.m_TexNum);

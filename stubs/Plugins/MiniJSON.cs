@@ -117,7 +117,11 @@ namespace MiniJSON
 				}
 				_Writer.WriteEndArray();
 			}
-			else if (_Value is float || _Value is double || _Value is decimal)
+			else if (_Value is float)
+			{
+				_Writer.WriteRawValue(((float)_Value).ToString("R", CultureInfo.InvariantCulture));
+			}
+			else if (_Value is double || _Value is decimal)
 			{
 				_Writer.WriteRawValue(Convert.ToDouble(_Value).ToString("R", CultureInfo.InvariantCulture));
 			}
