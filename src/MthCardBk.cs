@@ -14,7 +14,7 @@ public class MthCardBk
 	{
 		if (m_CardKey == null)
 		{
-			m_CardKey = new MthCardBase();
+			m_CardKey = new MthCardEltStr("Key", MthCardPto.CardType.Transparent);
 		}
 	}
 

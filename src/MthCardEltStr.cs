@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A single card that shows a value: a letter, x, a number.
+/// </summary>
+public class MthCardEltStr : MthCardBase
+{
+	public string m_StrValue;
+	public MthCardPto m_Pto;
+	public Texture2D m_Tex;
+	public ActionBase m_ActionDraw;
+
+	public MthCardEltStr(string _Str, MthCardPto.CardType _Type)
+	{
+		m_StrValue = _Str;
+		m_Pto = new MthCardPto(_Type);
+	}
+
+	public override MthCardBase Clone()
+	{
+		MthCardEltStr aClone = (MthCardEltStr)MemberwiseClone();
+		aClone.m_Parent = null;
+		return aClone;
+	}
+
+	public override string Print()
+	{
+		return m_StrValue;
+	}
+
+	public override int CountElt()
+	{
+		return 1;
+	}
+
+	public override void CountCard(List<MthCardBase> _LResult, MthCardEltStr _Ref, bool _Recursive)
+	{
+		if (m_StrValue == _Ref.m_StrValue)
+		{
+			_LResult.Add(this);
+		}
+	}
+
+	public override Vector2 Layout(Vector2 _Pos, Vector2 _Zoom)
+	{
+		Vector2 aSize = new Vector2(PrefMgr.m_CardSize * _Zoom.x, PrefMgr.m_CardSize * _Zoom.y);
+		m_WG2 = new Rect(_Pos.x, _Pos.y, aSize.x, aSize.y);
+		m_WL2 = m_Parent == null ? m_WG2 : new Rect(_Pos.x - m_Parent.m_WG2.x, _Pos.y - m_Parent.m_WG2.y, aSize.x, aSize.y);
+		return aSize;
+	}
+
+	public override void Draw()
+	{
+		if (m_Tex != null)
+		{
+			GUI.DrawTexture(m_WG2, m_Tex);
+		}
+		else
+		{
+			GUI.Box(m_WG2, m_StrValue);
+		}
+	}
+}
+
+/// <summary>
+/// A card that shows a number.
+/// </summary>
+public class MthCardEltNum : MthCardEltStr
+{
+	public MthCardEltNum(float _Val, MthCardPto.CardType _Type) : base(_Val.ToString(System.Globalization.CultureInfo.InvariantCulture), _Type)
+	{
+	}
+}

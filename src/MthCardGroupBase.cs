@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+//****************************************************************************
+// A group of cards: a sum (MthCardGroupAdd) or a product (MthCardGroupMult).
+// Each element keeps its sign, and in a product whether it divides.
+//****************************************************************************
+public abstract class MthCardGroupBase : MthCardBase
+{
+	public class EqtGroupElt
+	{
+		public MthCardBase m_Value;
+		public bool m_IsPositiv;
+		public bool m_IsDivisor;
+	}
+
+	public List<EqtGroupElt> m_LEqtGroupElt = new List<EqtGroupElt>();
+
+	public void Add(MthCardBase _Card, bool _IsPositiv, bool _IsDivisor)
+	{
+		EqtGroupElt aElt = new EqtGroupElt();
+		aElt.m_Value = _Card;
+		aElt.m_IsPositiv = _IsPositiv;
+		aElt.m_IsDivisor = _IsDivisor;
+		_Card.m_Parent = this;
+		m_LEqtGroupElt.Add(aElt);
+	}
+
+	/// <summary>
+	/// The text between two elements: + or - in a sum, * or / in a product.
+	/// </summary>
+	protected abstract string Operator(EqtGroupElt _Elt);
+
+	public override MthCardBase Clone()
+	{
+		MthCardGroupBase aClone = (MthCardGroupBase)MemberwiseClone();
+		aClone.m_Parent = null;
+		aClone.m_LEqtGroupElt = new List<EqtGroupElt>();
+		foreach (EqtGroupElt aElt in m_LEqtGroupElt)
+		{
+			aClone.Add(aElt.m_Value.Clone(), aElt.m_IsPositiv, aElt.m_IsDivisor);
+		}
+		return aClone;
+	}
+
+	public override string Print()
+	{
+		string aText = string.Empty;
+		for (int i = 0; i < m_LEqtGroupElt.Count; i++)
+		{
+			string aOp = Operator(m_LEqtGroupElt[i]);
+			string aValue = m_LEqtGroupElt[i].m_Value.Print();
+			if (m_LEqtGroupElt[i].m_Value is MthCardGroupAdd && ((MthCardGroupAdd)m_LEqtGroupElt[i].m_Value).m_LEqtGroupElt.Count > 1)
+			{
+				aValue = "(" + aValue + ")";
+			}
+			aText += (i == 0 && (aOp == "+" || aOp == "*") ? "" : aOp) + aValue;
+		}
+		return aText;
+	}
+
+	public override int CountElt()
+	{
+		int aNb = 0;
+		foreach (EqtGroupElt aElt in m_LEqtGroupElt)
+		{
+			aNb += aElt.m_Value.CountElt();
+		}
+		return aNb;
+	}
+
+	public override void CountCard(List<MthCardBase> _LResult, MthCardEltStr _Ref, bool _Recursive)
+	{
+		foreach (EqtGroupElt aElt in m_LEqtGroupElt)
+		{
+			if (aElt.m_Value is MthCardEltStr || _Recursive)
+			{
+				aElt.m_Value.CountCard(_LResult, _Ref, _Recursive);
+			}
+		}
+	}
+
+	public override Vector2 Layout(Vector2 _Pos, Vector2 _Zoom)
+	{
+		m_WG2 = new Rect(_Pos.x, _Pos.y, 0, 0);
+		Vector2 aSize = Vector2.zero;
+		foreach (EqtGroupElt aElt in m_LEqtGroupElt)
+		{
+			Vector2 aCard = aElt.m_Value.Layout(new Vector2(_Pos.x + aSize.x, _Pos.y), _Zoom);
+			aSize.x += aCard.x;
+			aSize.y = Mathf.Max(aSize.y, aCard.y);
+		}
+		m_WG2 = new Rect(_Pos.x, _Pos.y, aSize.x, aSize.y);
+		m_WL2 = m_Parent == null ? m_WG2 : new Rect(_Pos.x - m_Parent.m_WG2.x, _Pos.y - m_Parent.m_WG2.y, aSize.x, aSize.y);
+		return aSize;
+	}
+
+	public override void Draw()
+	{
+		foreach (EqtGroupElt aElt in m_LEqtGroupElt)
+		{
+			aElt.m_Value.Draw();
+		}
+	}
+}
+
+public class MthCardGroupAdd : MthCardGroupBase
+{
+	public void Add(MthCardBase _Card)
+	{
+		Add(_Card, true, false);
+	}
+
+	protected override string Operator(EqtGroupElt _Elt)
+	{
+		return _Elt.m_IsPositiv ? "+" : "-";
+	}
+}
+
+public class MthCardGroupMult : MthCardGroupBase
+{
+	protected override string Operator(EqtGroupElt _Elt)
+	{
+		return (_Elt.m_IsDivisor ? "/" : "*") + (_Elt.m_IsPositiv ? "" : "-");
+	}
+}
