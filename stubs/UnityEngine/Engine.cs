@@ -205,26 +205,37 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The live components of the active objects.</summary>
+		private static IEnumerable<Component> ActiveComponents()
+		{
+			foreach (GameObject aGO in m_Objects.ToArray())
+			{
+				if (aGO.activeInHierarchy)
+				{
+					foreach (Component aComp in aGO.m_Components.ToArray())
+					{
+						if (!aComp.m_Destroyed)
+						{
+							yield return aComp;
+						}
+					}
+				}
+			}
+		}
+
 		private static GameObject PickUnderMouse()
 		{
 			List<Camera> aCameras = new List<Camera>();
 			List<Collider> aColliders = new List<Collider>();
-			foreach (GameObject aGO in m_Objects)
+			foreach (Component aComp in ActiveComponents())
 			{
-				if (!aGO.activeInHierarchy)
+				if (aComp is Camera && ((Camera)aComp).enabled)
 				{
-					continue;
+					aCameras.Add((Camera)aComp);
 				}
-				foreach (Component aComp in aGO.m_Components)
+				else if (aComp is Collider && ((Collider)aComp).enabled)
 				{
-					if (aComp is Camera && ((Camera)aComp).enabled)
-					{
-						aCameras.Add((Camera)aComp);
-					}
-					else if (aComp is Collider && ((Collider)aComp).enabled && !aComp.m_Destroyed)
-					{
-						aColliders.Add((Collider)aComp);
-					}
+					aColliders.Add((Collider)aComp);
 				}
 			}
 			aCameras.Sort((a, b) => b.depth.CompareTo(a.depth));
@@ -258,25 +269,18 @@ namespace UnityEngine
 			aLines.AddRange(GUI.m_Drawn);
 			List<GUIElement> aElements = new List<GUIElement>();
 			Camera aCamera = Camera.main;
-			foreach (GameObject aGO in m_Objects)
+			foreach (Component aComp in ActiveComponents())
 			{
-				if (!aGO.activeInHierarchy)
+				if (aComp is GUIElement && ((GUIElement)aComp).enabled)
 				{
-					continue;
+					aElements.Add((GUIElement)aComp);
 				}
-				foreach (Component aComp in aGO.m_Components)
+				TextMesh aMesh = aComp as TextMesh;
+				Renderer aRenderer = aComp.gameObject.renderer;
+				if (aMesh != null && aMesh.text != "" && (aRenderer == null || aRenderer.enabled))
 				{
-					if (aComp is GUIElement && ((GUIElement)aComp).enabled)
-					{
-						aElements.Add((GUIElement)aComp);
-					}
-					TextMesh aMesh = aComp as TextMesh;
-					Renderer aRenderer = aGO.renderer;
-					if (aMesh != null && aMesh.text != "" && (aRenderer == null || aRenderer.enabled))
-					{
-						Vector2 aAt = aCamera == null ? Vector2.zero : aCamera.WorldToScreen(aGO.transform.position);
-						aLines.Add("textmesh " + aGO.name + " \"" + aMesh.text + "\" at (" + Math.Round(aAt.x) + ", " + Math.Round(Screen.height - aAt.y) + ")");
-					}
+					Vector2 aAt = aCamera == null ? Vector2.zero : aCamera.WorldToScreen(aComp.transform.position);
+					aLines.Add("textmesh " + aComp.name + " \"" + aMesh.text + "\" at (" + Math.Round(aAt.x) + ", " + Math.Round(Screen.height - aAt.y) + ")");
 				}
 			}
 			aElements.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
