@@ -17,7 +17,7 @@ public class MouseFinger
 		{
 			return TestTouches(_R, TouchPhase.Moved) || TestTouches(_R, TouchPhase.Stationary) || TestTouches(_R, TouchPhase.Began);
 		}
-		return Input.GetButton("Fire1") && _R.Contains(GuiMouse());
+		return Input.GetButton("Fire1") && _R.Contains(ToGui(Input.mousePosition));
 	}
 
 	public static bool TestButtonDown(Rect _R)
@@ -26,7 +26,7 @@ public class MouseFinger
 		{
 			return TestTouches(_R, TouchPhase.Began);
 		}
-		return Input.GetMouseButtonDown(0) && _R.Contains(GuiMouse());
+		return Input.GetMouseButtonDown(0) && _R.Contains(ToGui(Input.mousePosition));
 	}
 
 	public static bool TestButtonUp(Rect _R)
@@ -35,7 +35,7 @@ public class MouseFinger
 		{
 			return TestTouches(_R, TouchPhase.Ended);
 		}
-		return Input.GetMouseButtonUp(0) && _R.Contains(GuiMouse());
+		return Input.GetMouseButtonUp(0) && _R.Contains(ToGui(Input.mousePosition));
 	}
 
 	public static bool TestButtonDown(GUIElement _E)
@@ -62,17 +62,19 @@ public class MouseFinger
 		return TestButtonDown(aElement != null ? aElement : _GO.guiText);
 	}
 
-	static Vector2 GuiMouse()
+	/// <summary>
+	/// A screen point (bottom-left origin) in GUI space (top-left origin).
+	/// </summary>
+	static Vector2 ToGui(Vector2 _Point)
 	{
-		Vector3 aMouse = Input.mousePosition;
-		return new Vector2(aMouse.x, Screen.height - aMouse.y);
+		return new Vector2(_Point.x, Screen.height - _Point.y);
 	}
 
 	static bool TestTouches(Rect _R, TouchPhase _Phase)
 	{
 		foreach (Touch aTouch in Input.touches)
 		{
-			if (aTouch.phase == _Phase && _R.Contains(new Vector2(aTouch.position.x, Screen.height - aTouch.position.y)))
+			if (aTouch.phase == _Phase && _R.Contains(ToGui(aTouch.position)))
 			{
 				return true;
 			}

@@ -36,6 +36,16 @@ public abstract class MthCardBase
 
 	public abstract void Draw();
 
+	/// <summary>
+	/// Places the card at _Pos with _Size on the screen (m_WG2) and in its parent (m_WL2); gives _Size.
+	/// </summary>
+	protected Vector2 Place(Vector2 _Pos, Vector2 _Size)
+	{
+		m_WG2 = new Rect(_Pos.x, _Pos.y, _Size.x, _Size.y);
+		m_WL2 = m_Parent == null ? m_WG2 : new Rect(_Pos.x - m_Parent.m_WG2.x, _Pos.y - m_Parent.m_WG2.y, _Size.x, _Size.y);
+		return _Size;
+	}
+
 	public Vector2 GetGlobalPos()
 	{
 		return new Vector2(m_WG2.x, m_WG2.y);

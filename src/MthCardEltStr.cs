@@ -44,10 +44,7 @@ public class MthCardEltStr : MthCardBase
 
 	public override Vector2 Layout(Vector2 _Pos, Vector2 _Zoom)
 	{
-		Vector2 aSize = new Vector2(PrefMgr.m_CardSize * _Zoom.x, PrefMgr.m_CardSize * _Zoom.y);
-		m_WG2 = new Rect(_Pos.x, _Pos.y, aSize.x, aSize.y);
-		m_WL2 = m_Parent == null ? m_WG2 : new Rect(_Pos.x - m_Parent.m_WG2.x, _Pos.y - m_Parent.m_WG2.y, aSize.x, aSize.y);
-		return aSize;
+		return Place(_Pos, new Vector2(PrefMgr.m_CardSize * _Zoom.x, PrefMgr.m_CardSize * _Zoom.y));
 	}
 
 	public override void Draw()

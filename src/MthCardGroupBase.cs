@@ -90,9 +90,7 @@ public abstract class MthCardGroupBase : MthCardBase
 			aSize.x += aCard.x;
 			aSize.y = Mathf.Max(aSize.y, aCard.y);
 		}
-		m_WG2 = new Rect(_Pos.x, _Pos.y, aSize.x, aSize.y);
-		m_WL2 = m_Parent == null ? m_WG2 : new Rect(_Pos.x - m_Parent.m_WG2.x, _Pos.y - m_Parent.m_WG2.y, aSize.x, aSize.y);
-		return aSize;
+		return Place(_Pos, aSize);
 	}
 
 	public override void Draw()

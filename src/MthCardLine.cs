@@ -52,9 +52,7 @@ public class MthCardLine : MthCardBase
 		float aEqualWidth = MthCardLineList.m_ShowEqual ? PrefMgr.m_CardSize * _Zoom.x / 2 : 0;
 		m_REqual = new Rect(_Pos.x + aLeft.x, _Pos.y, aEqualWidth, aLeft.y);
 		Vector2 aRight = m_RightSide.Layout(new Vector2(_Pos.x + aLeft.x + aEqualWidth, _Pos.y), _Zoom);
-		m_WG2 = new Rect(_Pos.x, _Pos.y, aLeft.x + aEqualWidth + aRight.x, Mathf.Max(aLeft.y, aRight.y));
-		m_WL2 = m_WG2;
-		return new Vector2(m_WG2.width, m_WG2.height);
+		return Place(_Pos, new Vector2(aLeft.x + aEqualWidth + aRight.x, Mathf.Max(aLeft.y, aRight.y)));
 	}
 
 	public void DrawLine()

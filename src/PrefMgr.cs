@@ -110,7 +110,7 @@ public class PrefMgr
 			{ "Slot", m_SlotToSave },
 			{ "SlotNames", new List<string>(m_ASlotAvatarName) },
 			{ "SlotTexNums", new List<int>(m_ASlotAvatarTexNum) },
-			{ "LevelDesign", GameDataMgr.Instance.SelectedLevelDesignLoaderKey() == "Practice" ? "AppDB2" : GameDataMgr.Instance.SelectedLevelDesignLoaderKey() }
+			{ "LevelDesign", GameDataMgr.Instance.SelectedLevelDesignLoaderKey() }
 		};
 		PreviewLabs.PlayerPrefs.SetString("Prefs", MiniJSON.Json.Serialize(aPrefs, false));
 		PreviewLabs.PlayerPrefs.Save();
