@@ -80,7 +80,7 @@ namespace UnityEngine
 			DoLoadLevel(_Name);
 		}
 
-		/// <summary>Destroys every object, kept or not, and forgets the pending work: a new player.</summary>
+		/// <summary>Destroys every object, kept or not, forgets the pending work and sets the clock back to zero: a new player.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject aGO in m_Objects.ToArray())
@@ -98,6 +98,7 @@ namespace UnityEngine
 			Input.m_WasButton = false;
 			LoadedLevel = null;
 			HasQuit = false;
+			Time.Reset();
 			Application.m_LogCallback = null;
 			Resources.m_Cache.Clear();
 		}

@@ -103,6 +103,12 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)m_Clock.Elapsed.TotalSeconds; } }
 
+		internal static void Reset()
+		{
+			frameCount = 0;
+			time = fixedTime = 0;
+		}
+
 		internal static void Advance()
 		{
 			frameCount++;
