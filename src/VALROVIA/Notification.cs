@@ -451,9 +451,8 @@ namespace VALROVIA
       //If no defined->display only once
       if (aSecond == -1)
       {
-        // For units without a fixed length the span divides by itself and gives 1, so the
-        // notification counts as fired only once.
-        aSecond = (float)(aTimeSpan.TotalSeconds);
+        // Units without a fixed length count as fired only once.
+        return 1;
       }
 
       return Mathf.FloorToInt((float)(aTimeSpan.TotalSeconds / aSecond));
