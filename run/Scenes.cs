@@ -17,7 +17,7 @@ public static class Scenes
 		Engine.RegisterScene("Intro", BuildIntro);
 		Engine.RegisterScene("ScOption", BuildOption);
 		Engine.RegisterScene("ScGameExpired", BuildGameExpired);
-		Engine.RegisterScene("ScTestScene", () => new GameObject("ScTestScene").AddComponent<ScTestScene>());
+		Engine.RegisterScene("ScTestScene", () => { Managers(); new GameObject("ScTestScene").AddComponent<ScTestScene>(); });
 		Engine.RegisterPrefab("Prefab/GOAllMgrPref", BuildAllMgr);
 		Engine.RegisterPrefab("RateAppMgr", BuildRateAppMgr);
 		Engine.RegisterPrefab("NotificationMgr", go => go.AddComponent<NotificationMgr>());
@@ -101,6 +101,15 @@ public static class Scenes
 		_Target.GetType().GetField(_Field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_Target, _Value);
 	}
 
+	/// <summary>The persistent managers, held by every scene: a copy is put in only while GOAllMgr keeps none.</summary>
+	public static void Managers()
+	{
+		if (GOAllMgr.m_Inst == null)
+		{
+			Object.Instantiate(Resources.Load("Prefab/GOAllMgrPref"));
+		}
+	}
+
 	public static Camera MainCamera()
 	{
 		GameObject aGO = new GameObject("Main Camera");
@@ -170,10 +179,7 @@ public static class Scenes
 	public static void BuildInit()
 	{
 		MainCamera();
-		if (GOAllMgr.m_Inst == null)
-		{
-			Object.Instantiate(Resources.Load("Prefab/GOAllMgrPref"));
-		}
+		Managers();
 		GameObject aInit = new GameObject("Init");
 		aInit.AddComponent<GameServerController>();
 		aInit.AddComponent<ScInit>();
@@ -183,10 +189,7 @@ public static class Scenes
 	public static void BuildIntro()
 	{
 		MainCamera();
-		if (GOAllMgr.m_Inst == null)
-		{
-			Object.Instantiate(Resources.Load("Prefab/GOAllMgrPref"));
-		}
+		Managers();
 		Tex("Fond", 0, 0, "Images/IntroDB2/fondA", new Rect(0, 0, 1024, 768));
 		Tex("ButQuit", 0.95f, 0.05f, "Images/Fx/Cross64");
 		Tex("ButPlay", 0.5f, 0.2f, "Images/MenuWin2/BtnSuivant");
@@ -270,10 +273,13 @@ public static class Scenes
 	public static void BuildOption()
 	{
 		MainCamera();
+		Managers();
 		string[] aTexts = { "LanguageTxt", "LanguageVal", "LevelDesignTxt", "LevelDesignVal", "LevelDesignVal2", "OptionTutoTxt", "OptionTutoVal", "MusicTxt", "MusicVal", "SoundTxt", "SoundVal", "EditorModeTxt", "EditorModeVal" };
-		for (int i = 0; i < aTexts.Length; i++)
+		float aY = 0.85f;
+		foreach (string aName in aTexts)
 		{
-			Text(aTexts[i], i % 2 == 0 ? 0.1f : 0.3f, 0.8f - 0.05f * i);
+			aY -= aName.EndsWith("Txt") ? 0.07f : 0f;
+			Text(aName, aName.EndsWith("Txt") ? 0.1f : aName.EndsWith("2") ? 0.5f : 0.3f, aY);
 		}
 		Tex("MusicMinus", 0.45f, 0.4f, "Images/Fx/Cross64");
 		Tex("MusicPlus", 0.55f, 0.4f, "Images/Fx/Tick64");
@@ -285,6 +291,7 @@ public static class Scenes
 	public static void BuildGameExpired()
 	{
 		MainCamera();
+		Managers();
 		new GameObject("ScGameExpired").AddComponent<ScGameExpired>();
 		Text("StopDate", 0.3f, 0.55f);
 	}

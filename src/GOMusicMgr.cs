@@ -15,6 +15,9 @@ public class GOMusicMgr : MonoBehaviour
 
 	void Awake()
 	{
+		// The persistent managers wake before any scene script, whichever scene comes first, so
+		// the saved settings (the volumes among them) are read here.
+		PrefMgr.EnsureLoaded();
 		m_Instance = this;
 		m_Music = gameObject.AddComponent<AudioSource>();
 		m_Music.loop = true;

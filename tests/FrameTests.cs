@@ -56,7 +56,6 @@ public class FrameTests : GameTest
 	[Fact]
 	public void GOAllMgrCreatesThePersistentManagersOnce()
 	{
-		GOAllMgr.m_IsCreated = false;
 		GOAllMgr.Create();
 		GameObject aMgr = GOAllMgr.m_Inst;
 		GOAllMgr.Create();

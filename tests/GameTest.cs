@@ -17,12 +17,13 @@ public abstract class GameTest
 		Scenes.Register();
 		PrefMgr.ClearAll();
 		PlPlayerMgr.SetNoPlayer();
+		GOAllMgr.m_IsCreated = false;
+		ScIntro.m_WasAwaken = false;
 	}
 
 	/// <summary>The persistent managers, as the first scene makes them, started.</summary>
 	protected static GameObject StartManagers()
 	{
-		GOAllMgr.m_IsCreated = false;
 		GOAllMgr.Create();
 		Engine.Frames(1);
 		return GOAllMgr.m_Inst;

@@ -23,20 +23,30 @@ public class SceneTests : GameTest
 	}
 
 	[Fact]
-	public void OptionsChangeTheVolumeAndBackKeepsIt()
+	public void OptionsStartOnTheirOwnAndBackKeepsTheSettings()
 	{
-		Engine.LoadScene("Intro");
-		Engine.Frames(1);
 		Engine.LoadScene("ScOption");
 		Engine.Frames(2);
 		Assert.Contains(Engine.ScreenLines(), l => l.StartsWith("guitext MusicTxt \"Music\""));
 
 		Click(460, 460);
+		Click(537, 166);
 		Assert.Equal(0.9f, GOMusicMgr.m_MusicVol, 3);
+		Assert.Contains(Engine.ScreenLines(), l => l.StartsWith("guitext MusicTxt \"Musique\""));
 		Click(48, 48);
 		Engine.Frames(40);
 		Assert.Equal("Intro", Engine.LoadedLevel);
 		Assert.Contains("\"MusicVol\":0.9", PreviewLabs.PlayerPrefs.GetString("Prefs"));
+
+		// The next start, on the same data.
+		Engine.Reset();
+		PrefMgr.SetCurrentLanguage(TextMgr.Language.English);
+		GOMusicMgr.AddMusicVol(1f);
+		typeof(PrefMgr).GetField("m_Loaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		Engine.LoadScene("ScOption");
+		Engine.Frames(2);
+		Assert.Contains(Engine.ScreenLines(), l => l.StartsWith("guitext MusicVal \"9\""));
+		Assert.Contains(Engine.ScreenLines(), l => l.StartsWith("guitext MusicTxt \"Musique\""));
 		GOMusicMgr.AddMusicVol(1f);
 	}
 
