@@ -79,20 +79,29 @@ public static class Scenes
 		return Tex(_Name, _X, _Y, _Texture, new Rect(-aTexture.width / 2, -aTexture.height / 2, aTexture.width, aTexture.height));
 	}
 
-	/// <summary>A world object under the camera with a box collider and a renderer.</summary>
+	/// <summary>A world object under the camera: a box of its size (its scale) that catches clicks.</summary>
 	public static GameObject Box(GameObject _Parent, string _Name, float _X, float _Y, float _W, float _H)
 	{
 		GameObject aGO = _Parent == null ? new GameObject(_Name) : Child(_Parent, _Name);
 		aGO.transform.localPosition = new Vector3(_X, _Y, 0);
-		aGO.AddComponent<BoxCollider>().size = new Vector3(_W, _H, 1);
-		aGO.AddComponent<Renderer>();
+		aGO.transform.localScale = new Vector3(_W, _H, 1);
+		aGO.AddComponent<BoxCollider>();
 		return aGO;
 	}
 
-	public static TextMesh Mesh(GameObject _Parent, string _Name)
+	/// <summary>Gives the object a renderer, with a blank placeholder material named after it.</summary>
+	public static GameObject Shown(GameObject _GO)
+	{
+		_GO.AddComponent<Renderer>().material = new Material { name = _GO.name };
+		return _GO;
+	}
+
+	/// <summary>A text mesh with the words the editor saved in it.</summary>
+	public static TextMesh Mesh(GameObject _Parent, string _Name, string _Text = "")
 	{
 		TextMesh aMesh = Child(_Parent, _Name).AddComponent<TextMesh>();
 		aMesh.gameObject.AddComponent<Renderer>();
+		aMesh.text = _Text;
 		return aMesh;
 	}
 
@@ -190,81 +199,125 @@ public static class Scenes
 	{
 		MainCamera();
 		Managers();
-		Tex("Fond", 0, 0, "Images/IntroDB2/fondA", new Rect(0, 0, 1024, 768));
+		Tex("Fond", 0.5f, 0.5f, "Images/IntroDB2/fondA", new Rect(-512, -384, 1024, 768));
 		Tex("ButQuit", 0.95f, 0.05f, "Images/Fx/Cross64");
 		Tex("ButPlay", 0.5f, 0.2f, "Images/MenuWin2/BtnSuivant");
 		Tex("AvatarTex", 0.5f, 0.45f, "Images/Avatars/avatarNeutre");
+		Tex("ButProfileName", 0.5f, 0.3f, "Images/MenuWin2/BtnSuivant");
 		Tex("ButPractice", 0.7f, 0.2f, "Images/MenuWin2/BtnSuivant");
 		Tex("ButCreateProfile", 0.5f, 0.65f, "Images/Fx/Tick64");
 		Tex("ButModifyProfile", 0.6f, 0.65f, "Images/Fx/Tick64");
 		Tex("ButNextProfile", 0.65f, 0.45f, "Images/IntroDB2/suivant");
 		Tex("ButPrevProfile", 0.35f, 0.45f, "Images/IntroDB2/precedent");
 		Tex("ButEditor", 0.05f, 0.95f, "Images/Fx/DebugRect");
-		Tex("ButWeb", 0.05f, 0.05f, "Images/Fx/Tick64");
+		Tex("ButWeb", 0.2f, 0.05f, "Images/Fx/Tick64");
 		for (int i = 0; i < 10; i++)
 		{
-			Tex("Island" + (i + 1), 0.1f + 0.08f * i, 0.8f, "Images/MenuChapter/ile" + (i % 5 + 1), new Rect(-40, -30, 80, 60));
+			Tex("Island" + (i + 1), 0.1f + 0.08f * i, 0.8f, "Images/MenuChapter/ile" + (i % 5 + 1));
 		}
+		// ScIntro starts before the popups, which show the Extras button once it has selected a player.
 		GameObject aIntro = new GameObject("ScIntro");
-		ScIntro aScIntro = aIntro.AddComponent<ScIntro>();
-		aScIntro.m_AvatTex = GameObject.Find("AvatarTex").guiTexture;
-		aScIntro.m_AgeGatePopUp = BuildAgeGate();
+		AgeGatePopUp aAgeGate = BuildAgeGate();
 
-		new GameObject("MoreGamesData").AddComponent<MoreGamesMgr>().AllGames = new AppConfig[0];
+		AppConfig[] aGames = { Game("Game", "Game", "", ""), Game("WordGarden", "Word Garden", "Grow words letter by letter.", "wordgarden.osx"), Game("StarMaze", "Star Maze", "Find the way between the stars.", "starmaze.osx") };
+		new GameObject("MoreGamesData").AddComponent<MoreGamesMgr>().AllGames = aGames;
 		GameObject aMoreGames = new GameObject("MoreGamesPopup");
+		aMoreGames.transform.position = new Vector3(0, 0, 10);
 		MoreGamesPopup aPopup = aMoreGames.AddComponent<MoreGamesPopup>();
-		aMoreGames.AddComponent<MoreGameScript>();
-		aPopup.m_BtOpenPopup = Box(null, "BtOpenMoreGames", 0, 0, 1, 1);
+		MoreGameScript aList = aMoreGames.AddComponent<MoreGameScript>();
+		aPopup.m_BtOpenPopup = Shown(Box(null, "BtOpenMoreGames", 0, 0, 2, 1));
 		aPopup.m_ColliderBlockInput = Box(aMoreGames, "BlockInput", 0, 0, 20, 20);
-		aPopup.m_BtCloseRender = Box(aMoreGames, "BtClose", 3, 3, 1, 1);
-		aPopup.m_BtCloseRender.AddComponent<BT_ClosePopup>().m_MoreGamesPopup = aMoreGames;
+		aPopup.m_ColliderBlockInput.transform.localPosition = new Vector3(0, 0, 5);
+		aPopup.m_BtCloseRender = Shown(Box(aMoreGames, "BtClose", 0, 0, 0.8f, 0.8f));
+		BT_ClosePopup aClose = aPopup.m_BtCloseRender.AddComponent<BT_ClosePopup>();
+		aClose.m_MoreGamesPopup = aMoreGames;
+		aClose.m_ViewPortAnchor = new Vector3(0.8f, 0.8f, 10);
+		// The list copies the item 6 further along z, in front of the input blocker.
 		aPopup.m_GameItem = Child(aMoreGames, "GameItem");
-		Child(aPopup.m_GameItem, "Icon").AddComponent<Renderer>();
-		Box(aPopup.m_GameItem, "Buy", 0, -1, 2, 1).AddComponent<BT_BuyApp>();
-		Child(aPopup.m_GameItem, "BackGroundItem").AddComponent<Renderer>();
+		aPopup.m_GameItem.transform.localPosition = new Vector3(0, 0, -16);
+		Shown(Box(aPopup.m_GameItem, "BackGroundItem", 0, 0.5f, 6, 4)).GetComponent<BoxCollider>().enabled = false;
+		Shown(Box(aPopup.m_GameItem, "Buy", 0, -1.2f, 2, 0.8f)).AddComponent<BT_BuyApp>();
+		BT_MoreGame_Arrow.Direction[] aDirections = { BT_MoreGame_Arrow.Direction.Left, BT_MoreGame_Arrow.Direction.Right };
+		foreach (BT_MoreGame_Arrow.Direction aDirection in aDirections)
+		{
+			GameObject aArrow = Shown(Box(aMoreGames, "Arrow" + aDirection, aDirection == BT_MoreGame_Arrow.Direction.Left ? -4 : 4, 0, 1, 1));
+			aArrow.transform.localPosition = new Vector3(aArrow.transform.localPosition.x, 0, -10);
+			BT_MoreGame_Arrow aScript = aArrow.AddComponent<BT_MoreGame_Arrow>();
+			aScript.m_Direction = aDirection;
+			aScript.mgs = aList;
+		}
 		BT_OpenPopup aOpenMore = aPopup.m_BtOpenPopup.AddComponent<BT_OpenPopup>();
+		aOpenMore.m_LatinFont = aOpenMore.m_NonLatinFont = NewFont(24);
 		aOpenMore.m_Popup = aMoreGames;
-		aOpenMore.m_Title = Mesh(aPopup.m_BtOpenPopup, "Title");
-		aOpenMore.m_ViewPortAnchor = new Vector3(0.9f, 0.9f, 10);
-		aScIntro.m_BtOpenMoreGames = aOpenMore;
-		aScIntro.m_MoreGamesPopup = aPopup;
+		aOpenMore.m_Title = Mesh(aPopup.m_BtOpenPopup, "Title", "More games");
+		aOpenMore.m_ViewPortAnchor = new Vector3(0.88f, 0.9f, 10);
 
 		GameObject aExtras = new GameObject("ExtrasPopup");
+		aExtras.transform.position = new Vector3(0, 0, 10);
 		ExtrasPopup aExtrasPopup = aExtras.AddComponent<ExtrasPopup>();
-		aExtrasPopup.m_BtOpenPopup = Box(null, "BtOpenExtras", 0, 0, 1, 1);
+		aExtrasPopup.m_BtOpenPopup = Shown(Box(null, "BtOpenExtras", 0, 0, 2, 1));
 		aExtrasPopup.m_ColliderBlockInput = Box(aExtras, "BlockInput", 0, 0, 20, 20);
-		aExtrasPopup.m_BtCloseRender = Box(aExtras, "BtClose", 3, 3, 1, 1);
+		aExtrasPopup.m_ColliderBlockInput.transform.localPosition = new Vector3(0, 0, 5);
+		aExtrasPopup.m_BtCloseRender = Shown(Box(aExtras, "BtClose", 3, 3, 0.8f, 0.8f));
 		aExtrasPopup.m_ButtonsGao = Child(aExtras, "Buttons");
+		aExtrasPopup.m_ButtonsGao.transform.localPosition = Vector3.zero;
 		string[] aScenes = { "ScDiploma", "ChangeSide" };
 		for (int i = 0; i < aScenes.Length; i++)
 		{
-			GameObject aButton = Box(aExtrasPopup.m_ButtonsGao, "BT" + aScenes[i], 0, 1 - 2 * i, 4, 1.5f);
-			Child(aButton, "ExtrasBTRender").AddComponent<Renderer>();
-			Child(aButton, "DiplomaNotifRender").AddComponent<Renderer>();
+			GameObject aButton = Box(aExtrasPopup.m_ButtonsGao, "BT" + aScenes[i], 0, 0, 4, 1.5f);
+			Child(aButton, "ExtrasBTRender").AddComponent<Renderer>().transform.localScale = new Vector3(4, 1.5f, 1);
+			if (i == 0)
+			{
+				Shown(Child(aButton, "DiplomaNotifRender")).transform.localPosition = new Vector3(1.8f, 0.6f, -0.1f);
+			}
 			BT_PopupExtras aBt = aButton.AddComponent<BT_PopupExtras>();
-			aBt.m_Title = Mesh(aButton, "Title");
+			aBt.m_LatinFont = aBt.m_NonLatinFont = NewFont(24);
+			aBt.m_Title = Mesh(aButton, "Title", i == 0 ? "Diploma" : "");
 			aBt.m_ScName = aScenes[i];
+			aBt.m_SelectedAction = i == 0 ? BT_PopupExtras.PopupAction.LoadScene : BT_PopupExtras.PopupAction.ChangeSide;
+			aBt.m_ViewPortAnchor = new Vector3(0.5f, 0.6f - 0.2f * i, 10);
 			aBt.m_Popup = aExtras;
 		}
 		BT_OpenPopupExtras aOpenExtras = aExtrasPopup.m_BtOpenPopup.AddComponent<BT_OpenPopupExtras>();
+		Mesh(aExtrasPopup.m_BtOpenPopup, "Title", "Extras");
 		aOpenExtras.m_Popup = aExtrasPopup;
-		aOpenExtras.m_ViewPortAnchor = new Vector3(0.1f, 0.9f, 10);
+		aOpenExtras.m_ViewPortAnchor = new Vector3(0.88f, 0.76f, 10);
+
+		ScIntro aScIntro = aIntro.AddComponent<ScIntro>();
+		aScIntro.m_AvatTex = GameObject.Find("AvatarTex").guiTexture;
+		aScIntro.m_AgeGatePopUp = aAgeGate;
+		aScIntro.m_BtOpenMoreGames = aOpenMore;
+		aScIntro.m_MoreGamesPopup = aPopup;
 		aScIntro.m_ExtrasPopup = aExtrasPopup;
 		aScIntro.m_BtOpenExtra = aOpenExtras;
+	}
+
+	/// <summary>A game of the studio, as the More Games list holds it.</summary>
+	public static AppConfig Game(string _AppName, string _FullName, string _Description, string _OsxId)
+	{
+		AppConfig aGame = ScriptableObject.CreateInstance<AppConfig>();
+		aGame.m_AppName = _AppName;
+		aGame.m_FullProductName = _FullName;
+		aGame.m_DefaultDescription = _Description;
+		aGame.m_AppIdOSX = _OsxId;
+		aGame.m_Icon = new Texture2D(64, 64);
+		return aGame;
 	}
 
 	/// <summary>The parental gate: hold on it to go on; its locker behind closes it.</summary>
 	public static AgeGatePopUp BuildAgeGate()
 	{
-		GameObject aGate = Box(null, "AgeGatePopUp", 0, 0, 6, 4);
-		aGate.transform.position = new Vector3(0, 0, 1);
+		GameObject aGate = Shown(Box(null, "AgeGatePopUp", 0, 0, 6, 4));
+		aGate.transform.position = new Vector3(0, 0, -8);
 		AgeGatePopUp aPopUp = aGate.AddComponent<AgeGatePopUp>();
 		aPopUp.m_LatinFont = NewFont(24);
 		aPopUp.m_NonLatinFont = NewFont(24);
-		aPopUp.m_Title = Mesh(aGate, "Title");
-		aPopUp.m_Content = Mesh(aGate, "Content");
-		GameObject aLocker = Box(aGate, "AgeGateLocker", 0, 0, 30, 30);
-		aLocker.transform.localPosition = new Vector3(0, 0, 2);
+		aPopUp.m_Title = Mesh(aGate, "Title", "Parents only");
+		aPopUp.m_Title.transform.localPosition = new Vector3(0, 1.2f, -0.1f);
+		aPopUp.m_Content = Mesh(aGate, "Content", "Hold for 3 seconds to go on");
+		aPopUp.m_Content.transform.localPosition = new Vector3(0, -0.5f, -0.1f);
+		GameObject aLocker = Shown(Box(aGate, "AgeGateLocker", 0, 0, 30, 30));
+		aLocker.transform.localPosition = new Vector3(0, 0, 1);
 		aLocker.AddComponent<AgeGateLocker>().m_AgeGate = aPopUp;
 		return aPopUp;
 	}

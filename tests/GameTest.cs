@@ -19,6 +19,10 @@ public abstract class GameTest
 		PlPlayerMgr.SetNoPlayer();
 		GOAllMgr.m_IsCreated = false;
 		ScIntro.m_WasAwaken = false;
+		ScIntro.m_IsSideA = true;
+		GameDataMgr.Instance.SwitchToDefault();
+		ExtrasPopup.m_IsOpen = false;
+		VALROVIA.MoreGames.MoreGamesPopup.m_IsOpen = false;
 	}
 
 	/// <summary>The persistent managers, as the first scene makes them, started.</summary>

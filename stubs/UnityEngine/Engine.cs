@@ -263,7 +263,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>What the current frame shows: a header line, then every recorded draw and every visible
-		/// GUITexture, GUIText and TextMesh, with rects in screen pixels, top-left origin.</summary>
+		/// GUITexture, GUIText, TextMesh and other Renderer, with rects in screen pixels, top-left origin.</summary>
 		public static List<string> ScreenLines()
 		{
 			List<string> aLines = new List<string> { "frame " + Time.frameCount + ", scene " + LoadedLevel + ", " + Screen.width + "x" + Screen.height };
@@ -282,6 +282,15 @@ namespace UnityEngine
 				{
 					Vector2 aAt = aCamera == null ? Vector2.zero : aCamera.WorldToScreen(aComp.transform.position);
 					aLines.Add("textmesh " + aComp.name + " \"" + aMesh.text + "\" at (" + Math.Round(aAt.x) + ", " + Math.Round(Screen.height - aAt.y) + ")");
+				}
+				// A renderer draws a unit quad centred on its object, scaled by the object's scale.
+				if (aComp is Renderer && aRenderer.enabled && aCamera != null && aComp.gameObject.GetComponent<TextMesh>() == null)
+				{
+					Vector3 aSize = aComp.transform.localScale;
+					Vector2 aMin = aCamera.WorldToScreen(aComp.transform.position - aSize * 0.5f);
+					Vector2 aMax = aCamera.WorldToScreen(aComp.transform.position + aSize * 0.5f);
+					Rect aRect = new Rect(aMin.x, Screen.height - aMax.y, aMax.x - aMin.x, aMax.y - aMin.y);
+					aLines.Add("renderer " + aComp.name + " " + (aRenderer.material == null ? "none" : aRenderer.material.name) + " " + Format(aRect));
 				}
 			}
 			aElements.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
@@ -791,6 +800,11 @@ namespace UnityEngine
 				m_Coroutines.Add(aCoroutine);
 			}
 			return aCoroutine;
+		}
+
+		internal static void StopCoroutines(MonoBehaviour _Owner)
+		{
+			m_Coroutines.RemoveAll(c => ReferenceEquals(c.m_Owner, _Owner));
 		}
 
 		private static void Advance(Coroutine _Coroutine)

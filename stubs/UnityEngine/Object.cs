@@ -271,6 +271,8 @@ namespace UnityEngine
 		internal bool m_Started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
 	public class ScriptableObject : Object

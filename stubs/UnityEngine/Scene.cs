@@ -10,10 +10,15 @@ namespace UnityEngine
 //****************************************************************************
 	public class GUIElement : Behaviour
 	{
+		/// <summary>The viewport rect of its position and scale, the scale of its parents included.</summary>
 		public virtual Rect GetScreenRect()
 		{
 			Vector3 aPos = transform.position;
 			Vector3 aScale = transform.localScale;
+			for (Transform aParent = transform.parent; aParent != null; aParent = aParent.parent)
+			{
+				aScale = new Vector3(aScale.x * aParent.localScale.x, aScale.y * aParent.localScale.y, aScale.z);
+			}
 			return new Rect(aPos.x * Screen.width, aPos.y * Screen.height, aScale.x * Screen.width, aScale.y * Screen.height);
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's services: Application, Time, Screen, Debug, Resources and the assets it
-// loads (Texture2D with the image's real size, TextAsset, AudioClip), Random, and the attribute types.
+// loads (Texture2D with the image's real size, TextAsset, AudioClip, Material), Random, and the attribute types.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -39,7 +39,8 @@ namespace UnityEngine
 		internal static LogCallback m_LogCallback;
 		internal static string m_PersistentDataPath = Path.Combine(Path.GetTempPath(), "UnityPlayer");
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		/// <summary>The desktop player the game is built for (the code has no case for a Linux player).</summary>
+		public static RuntimePlatform platform { get { return RuntimePlatform.OSXPlayer; } }
 
 		public static bool isEditor { get { return false; } }
 
@@ -207,6 +208,8 @@ namespace UnityEngine
 				case ".ogg":
 				case ".mp3":
 					return new AudioClip();
+				case ".mat":
+					return new Material();
 				default:
 					return new TextAsset(File.ReadAllBytes(_File));
 			}
