@@ -18,6 +18,17 @@ public static class Scenes
 		Engine.RegisterScene("ScOption", BuildOption);
 		Engine.RegisterScene("ScGameExpired", BuildGameExpired);
 		Engine.RegisterScene("ScTestScene", () => { Managers(); new GameObject("ScTestScene").AddComponent<ScTestScene>(); });
+		Engine.RegisterScene("ScAbout", BuildAbout);
+		Engine.RegisterScene("ScMenuChap", BuildMenuChap);
+		Engine.RegisterScene("ScMenuChap_DB2", () => { MainCamera(); Managers(); new GameObject("ScMenuChap_DB2").AddComponent<ScMenuChap_DB2>(); });
+		Engine.RegisterScene("IntroLevel1", BuildIntroLevel1);
+		Engine.RegisterScene("ScIntroDream", BuildIntroDream);
+		Engine.RegisterScene("ScIntroDreamMovie", BuildIntroDreamMovie);
+		Engine.RegisterScene("ScWin1", BuildWin1);
+		Engine.RegisterScene("ScVictoryAll", BuildVictoryAll);
+		Engine.RegisterScene("ScDiploma", () => BuildDiploma(true));
+		Engine.RegisterScene("ScDiplomaInter", () => BuildDiploma(false));
+		Engine.RegisterScene("ScTestFacebook", () => { Managers(); new GameObject("ScTestFacebook").AddComponent<ScTestFacebook>(); });
 		Engine.RegisterPrefab("Prefab/GOAllMgrPref", BuildAllMgr);
 		Engine.RegisterPrefab("RateAppMgr", BuildRateAppMgr);
 		Engine.RegisterPrefab("NotificationMgr", go => go.AddComponent<NotificationMgr>());
@@ -77,6 +88,12 @@ public static class Scenes
 	{
 		Texture2D aTexture = Resources.Load(_Texture) as Texture2D;
 		return Tex(_Name, _X, _Y, _Texture, new Rect(-aTexture.width / 2, -aTexture.height / 2, aTexture.width, aTexture.height));
+	}
+
+	/// <summary>A GUITexture with no texture: the rect the script lays something out in.</summary>
+	public static GUITexture Area(string _Name, float _X, float _Y, float _W, float _H)
+	{
+		return Tex(_Name, _X, _Y, "", new Rect(-_W / 2, -_H / 2, _W, _H));
 	}
 
 	/// <summary>A world object under the camera: a box of its size (its scale) that catches clicks.</summary>
@@ -157,13 +174,20 @@ public static class Scenes
 	{
 		RateAppMgr aMgr = _GO.AddComponent<RateAppMgr>();
 		aMgr.m_Font = NewFont(24);
-		aMgr.m_Title = Mesh(_GO, "Title");
-		aMgr.m_Message = Mesh(_GO, "Message");
-		aMgr.m_Collider = Child(_GO, "Collider");
-		aMgr.m_Background = Child(_GO, "Background");
-		aMgr.m_Logo = Child(_GO, "Logo");
+		aMgr.m_Title = Mesh(_GO, "Title", "Do you like the game?");
+		aMgr.m_Title.transform.localPosition = new Vector3(0, 2, 0);
+		aMgr.m_Message = Mesh(_GO, "Message", "Tell us what you think of it.");
+		aMgr.m_Message.transform.localPosition = new Vector3(0, 1, 0);
+		aMgr.m_Collider = Box(_GO, "Collider", 0, 0, 20, 20);
+		aMgr.m_Collider.transform.localPosition = new Vector3(0, 0, 1);
+		aMgr.m_Background = Shown(Box(_GO, "Background", 0, -1, 7, 7));
+		aMgr.m_Background.GetComponent<BoxCollider>().enabled = false;
+		aMgr.m_Logo = Shown(Child(_GO, "Logo"));
+		aMgr.m_Logo.transform.localPosition = new Vector3(-2.5f, 2, 0);
 		aMgr.m_RateCam = Child(_GO, "RateCam").AddComponent<Camera>();
+		aMgr.m_RateCam.depth = -1;
 		RateAppMgr.RateAction[] aActions = { RateAppMgr.RateAction.LOVE_IT, RateAppMgr.RateAction.MAYBE_LATER, RateAppMgr.RateAction.NEED_WORKS, RateAppMgr.RateAction.FORGET_ME };
+		string[] aWords = { "Love it", "Maybe later", "Needs work", "Forget me" };
 		RateButton[] aButtons = new RateButton[aActions.Length];
 		for (int i = 0; i < aActions.Length; i++)
 		{
@@ -173,7 +197,7 @@ public static class Scenes
 			aButtons[i] = aButton.AddComponent<RateButton>();
 			aButtons[i].m_RAMgr = aMgr;
 			aButtons[i].m_RateAction = aActions[i];
-			aButtons[i].m_Text = Mesh(aButton, "Text");
+			aButtons[i].m_Text = Mesh(aButton, "Text", aWords[i]);
 		}
 		aMgr.m_BTLoveIt = aButtons[0];
 		aMgr.m_BTLater = aButtons[1];
@@ -347,5 +371,152 @@ public static class Scenes
 		Managers();
 		new GameObject("ScGameExpired").AddComponent<ScGameExpired>();
 		Text("StopDate", 0.3f, 0.55f);
+	}
+
+	/// <summary>About: the credits, the links and the privacy text its popup camera shows.</summary>
+	public static void BuildAbout()
+	{
+		MainCamera();
+		Managers();
+		Tex("Background", 0.5f, 0.5f, "Images/IntroDB2/fond", new Rect(-512, -384, 1024, 768));
+		string[] aButtons = { "Privacy", "Credits", "EULA", "DBA", "VALROVIA", "Rate", "Share" };
+		for (int i = 0; i < aButtons.Length; i++)
+		{
+			Tex(aButtons[i], i < 5 ? 0.15f : 0.3f + 0.15f * (i - 5), i < 5 ? 0.85f - 0.15f * i : 0.12f, "Images/Fx/Tick64");
+		}
+		Area("Version", 0.15f, 0.05f, 100, 20);
+		ScAbout aAbout = new GameObject("ScAbout").AddComponent<ScAbout>();
+		aAbout.m_LatinFont = aAbout.m_NonLatinFont = aAbout.m_DefaultFont = NewFont(20);
+		aAbout.m_CamPopup = new GameObject("CamPopup").AddComponent<Camera>();
+		GameObject aPolicy = new GameObject("PrivacyPolicy");
+		aPolicy.transform.position = new Vector3(2, 0, 0);
+		aAbout.m_Title = Mesh(aPolicy, "Title", "Privacy");
+		aAbout.m_Title.transform.localPosition = new Vector3(0, 2.5f, 0);
+		aAbout.m_Content = Mesh(aPolicy, "Content", "Read our privacy policy on the studio's website.");
+	}
+
+	/// <summary>The chapter menu: the background and the ten islands it scrolls. ScMenuChap makes the persistent managers itself.</summary>
+	public static void BuildMenuChap()
+	{
+		MainCamera();
+		Tex("Fondall", 0, 0, "Images/fond/water", new Rect(-50, 0, 2048, 768));
+		for (int i = 0; i < 10; i++)
+		{
+			Tex("ile" + (i + 1), 0, 0, "Images/MenuChapter/ile" + (i % 5 + 1), new Rect(0, 0, 300, 225));
+		}
+		BuildAgeGate();
+		new GameObject("ScMenuChap").AddComponent<ScMenuChap>();
+	}
+
+	/// <summary>The cinematic before the first level: forest, halo, box and its eyes, and the fade.</summary>
+	public static void BuildIntroLevel1()
+	{
+		MainCamera();
+		Managers();
+		Tex("Background", 0.5f, 0.5f, "Images/fond/water", new Rect(-512, -384, 1024, 768));
+		Tex("Forest", 0.5f, 0.5f, "Images/IntroLevel1/forest", new Rect(-512, -384, 1024, 256)).enabled = false;
+		Tex("Halo", 0.5f, 0.45f, "Images/Fx/haloN");
+		Tex("Box", 0.5f, 0.45f, "Images/IntroLevel1/box");
+		Tex("BoxEyes", 0.5f, 0.47f, "Images/IntroLevel1/eyes");
+		Tex("FadeToBlack", 0.5f, 0.5f, "Images/Fx/black64", new Rect(-512, -384, 1024, 768));
+		new GameObject("ScIntroLevel1").AddComponent<ScIntroLevel1>();
+	}
+
+	/// <summary>The second game's storyboard: seven frames and a skip button.</summary>
+	public static void BuildIntroDream()
+	{
+		MainCamera();
+		Managers();
+		for (int i = 0; i < 7; i++)
+		{
+			Tex("storyboard" + i, 0.5f, 0.5f, "Images/IntroDream/storyboard");
+		}
+		new GameObject("ScIntroDream").AddComponent<ScIntroDream>().m_ButSkip = Tex("ButSkip", 0.88f, 0.1f, "Images/MenuWin2/BtnSuivant").gameObject;
+	}
+
+	/// <summary>The second game's intro movie: the avatar speaks, with a skip button.</summary>
+	public static void BuildIntroDreamMovie()
+	{
+		MainCamera();
+		Managers();
+		new GameObject("ScIntroDreamMovie").AddComponent<ScIntroDreamMovie>().m_ButSkip = Tex("ButSkip", 0.88f, 0.1f, "Images/MenuWin2/BtnSuivant").gameObject;
+	}
+
+	/// <summary>
+	/// What the screens after a level rely on: the play scene leaves a player loaded and a chapter
+	/// started. A win screen started on its own gets the first chapter of the selected player.
+	/// </summary>
+	static void ChapterPlayed()
+	{
+		if (MthChapterMgr.m_ChapterCurrent == null)
+		{
+			ScIntro.AwakeAllMgr();
+			PlPlayerMgr.SetCurrentLevelDesign();
+			MthChapterMgr.StartChapter(0);
+		}
+	}
+
+	/// <summary>The win screens' objects: background, halo, rate and share buttons, and the age gate they open.</summary>
+	static AgeGatePopUp WinScreen()
+	{
+		MainCamera();
+		Managers();
+		ChapterPlayed();
+		Tex("Background", 0.5f, 0.5f, "Images/fond/water", new Rect(-512, -384, 1024, 768));
+		Tex("Halo", 0.5f, 0.5f, "Images/Fx/haloN");
+		Tex("ButRate", 0.1f, 0.08f, "Images/Fx/Tick64");
+		Tex("ButFacebook", 0.22f, 0.08f, "Images/Fx/Tick64");
+		return BuildAgeGate();
+	}
+
+	/// <summary>A chapter's win screen, loaded by the play scene after the chapter's last level.</summary>
+	public static void BuildWin1()
+	{
+		AgeGatePopUp aGate = WinScreen();
+		Area("Dragon", 0.5f, 0.5f, 0, 0).enabled = false;
+		new GameObject("ScWin1").AddComponent<ScWin1>().m_AgeGatePopUp = aGate;
+	}
+
+	/// <summary>The whole game's win screen, after the last chapter.</summary>
+	public static void BuildVictoryAll()
+	{
+		AgeGatePopUp aGate = WinScreen();
+		new GameObject("ScWinAll").AddComponent<ScWinAll>().m_AgeGatePopUp = aGate;
+	}
+
+	/// <summary>A diploma, master or intermediate: the diploma itself, then the form behind the age gate.</summary>
+	public static void BuildDiploma(bool _IsMaster)
+	{
+		MainCamera();
+		Managers();
+		Tex("Background", 0.5f, 0.5f, "Images/IntroDB2/fond", new Rect(-512, -384, 1024, 768));
+		Tex("BtnValidate", 0.5f, 0.15f, "Images/MenuWin2/BtnSuivant");
+		Mesh(new GameObject("Diploma"), "TitleDB").transform.localPosition = new Vector3(0, -0.3f, 0);
+		Area("TitleDiploma", 0.5f, 0.85f, 600, 80);
+		Area("TitleAwardedTo", 0.5f, 0.74f, 400, 40);
+		Area("TitleName", 0.5f, 0.64f, 500, 60);
+		Area("TitleFor", 0.5f, 0.54f, 600, 40);
+		Tex("Avatar", 0.5f, 0.38f, "Images/Avatars/avatarNeutre");
+		// The form's layers, hidden until the age gate is passed, in front of the diploma.
+		GUITexture[] aForm = { Tex("BlackFilter", 0.5f, 0.5f, "Images/Fx/black64", new Rect(-512, -384, 1024, 768)), Tex("FormBg", 0.5f, 0.5f, "Images/MenuWin2/FondWin", new Rect(-400, -300, 800, 600)), Tex("BtnSend", 0.5f, 0.15f, "Images/MenuWin2/BtnSuivant"), Tex("BtnCheckBox", 0.25f, 0.27f, "Images/Diploma/tickOff") };
+		for (int i = 0; i < aForm.Length; i++)
+		{
+			aForm[i].enabled = false;
+			aForm[i].transform.position += new Vector3(0, 0, 1 + System.Math.Min(i, 2));
+		}
+		Area("FormHelp", 0.5f, 0.82f, 700, 40);
+		Area("PlayerInfo", 0.3f, 0.72f, 300, 40);
+		Area("ParentalInfo", 0.7f, 0.72f, 300, 40);
+		Area("NotifyText", 0.5f, 0.27f, 400, 30);
+		string[] aFields = { "PlayerInfoName", "PlayerInfoNickname", "ParentalInfoName", "ParentalInfoEmail" };
+		for (int i = 0; i < aFields.Length; i++)
+		{
+			float aX = i < 2 ? 0.3f : 0.7f, aY = i % 2 == 0 ? 0.62f : 0.45f;
+			Area(aFields[i], aX, aY, 300, 30);
+			Area("TF" + aFields[i], aX, aY - 0.07f, 300, 36);
+		}
+		ScDiploma aDiploma = new GameObject("ScDiploma").AddComponent<ScDiploma>();
+		aDiploma.m_IsMasterDiploma = _IsMaster;
+		aDiploma.m_AgeGatePopUp = BuildAgeGate();
 	}
 }

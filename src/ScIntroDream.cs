@@ -1,5 +1,4 @@
 using UnityEngine;
-using MthSerializableXml;
 
 public class ScIntroDream : ScBase
 {

@@ -123,8 +123,7 @@ public class ScOption : ScBase {
 			}
 		}
 
-		// Always shows "Normal" on entry, whatever PrefMgr.m_EditorMode holds.
-		m_EditorModeVal.guiText.text = "Normal";
+		m_EditorModeVal.guiText.text = PrefMgr.m_EditorMode.ToString();
 		
 		SetLevelDesign();
 		// Must follow the lookups above, since it writes into every text object found there.

@@ -1,10 +1,5 @@
 using UnityEngine;
 using System;
-using MathLib;
-using MathGraph;
-using MathActionBuilder;
-using MthSkinableGUI;
-using MthSerializableXml;
 using MthLevelRecorder;
 #if SAMPLE_DEFINE_HAS_PARSE
 using ParsePackage;

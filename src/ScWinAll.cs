@@ -1,10 +1,4 @@
 using UnityEngine;
-using MathLib;
-using MathGraph;
-using MathActionBuilder;
-using MthSkinableGUI;
-using MthSerializableXml;
-using MthLevelRecorder;
 #if SAMPLE_DEFINE_HAS_PARSE
 using ParsePackage;
 #endif

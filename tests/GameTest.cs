@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,11 @@ public abstract class GameTest
 		GameDataMgr.Instance.SwitchToDefault();
 		ExtrasPopup.m_IsOpen = false;
 		VALROVIA.MoreGames.MoreGamesPopup.m_IsOpen = false;
+		MthChapterMgr.m_ChapterCurrent = null;
+		MthChapterBk.GetInstance().ClearChapterList();
+		ScMenuChap.m_DoRateAppPopupCheck = false;
+		ScMenuChapBase.SetCurrentIsleCurrentLevelDesign(0);
+		typeof(ScDiploma).GetField("m_PlayerInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>The persistent managers, as the first scene makes them, started.</summary>
@@ -31,5 +37,44 @@ public abstract class GameTest
 		GOAllMgr.Create();
 		Engine.Frames(1);
 		return GOAllMgr.m_Inst;
+	}
+
+	protected static void Click(float _X, float _Y)
+	{
+		Engine.SetMouse(_X, _Y);
+		Engine.SetButton(true);
+		Engine.Frames(1);
+		Engine.SetButton(false);
+		Engine.Frames(1);
+	}
+
+	protected static void Hold(float _X, float _Y, float _Seconds)
+	{
+		Engine.SetMouse(_X, _Y);
+		Engine.SetButton(true);
+		Engine.Frames((int)(_Seconds / Time.fixedDeltaTime));
+		Engine.SetButton(false);
+		Engine.Frames(1);
+	}
+
+	protected static void Key(KeyCode _Key)
+	{
+		Engine.PressKey(_Key);
+		Engine.Frames(1);
+	}
+
+	/// <summary>True when a line of what the screen shows starts so.</summary>
+	protected static bool Shows(string _Start)
+	{
+		return Engine.ScreenLines().Exists(l => l.StartsWith(_Start));
+	}
+
+	/// <summary>The scene a screen went to once its fade is over: the one loaded, or the one asked for that the start does not build.</summary>
+	protected static string SceneAskedFor()
+	{
+		int aFrom = Engine.Logs.Count;
+		Engine.Frames(40);
+		string aMissing = Engine.Logs.GetRange(aFrom, Engine.Logs.Count - aFrom).FindLast(l => l.StartsWith("Error: Level '"));
+		return aMissing != null ? aMissing.Split('\'')[1] : Engine.LoadedLevel;
 	}
 }

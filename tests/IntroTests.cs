@@ -1,13 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class IntroTests : GameTest
 {
-	private readonly List<string> m_Logs = new List<string>();
-
 	/// <summary>The Intro, behind the expiry check: the check asks for ScGameExpired, and the test drops that scene change.</summary>
-	private ScIntro StartIntro()
+	private static ScIntro StartIntro()
 	{
 		Engine.LoadScene("Intro");
 		ScIntro aIntro = ScIntro.m_Inst;
@@ -15,7 +12,6 @@ public class IntroTests : GameTest
 		aIntro.StopAllCoroutines();
 		aIntro.ScAwake();
 		Engine.Frames(2);
-		Application.RegisterLogCallback((c, s, t) => m_Logs.Add(c));
 		return aIntro;
 	}
 
@@ -30,43 +26,6 @@ public class IntroTests : GameTest
 		PrefMgr.m_ASlotAvatarTexNum[0] = 3;
 		PrefMgr.m_ASlotAvatarName[1] = "Bob";
 		PrefMgr.m_ASlotAvatarTexNum[1] = 5;
-	}
-
-	private static void Click(float _X, float _Y)
-	{
-		Engine.SetMouse(_X, _Y);
-		Engine.SetButton(true);
-		Engine.Frames(1);
-		Engine.SetButton(false);
-		Engine.Frames(1);
-	}
-
-	private static void Hold(float _X, float _Y, float _Seconds)
-	{
-		Engine.SetMouse(_X, _Y);
-		Engine.SetButton(true);
-		Engine.Frames((int)(_Seconds / Time.fixedDeltaTime));
-		Engine.SetButton(false);
-		Engine.Frames(1);
-	}
-
-	private static void Key(KeyCode _Key)
-	{
-		Engine.PressKey(_Key);
-		Engine.Frames(1);
-	}
-
-	private static bool Shows(string _Start)
-	{
-		return Engine.ScreenLines().Exists(l => l.StartsWith(_Start));
-	}
-
-	/// <summary>The scene the Intro went to once its fade is over: the one loaded, or the one asked for that the start does not build.</summary>
-	private string SceneAskedFor()
-	{
-		Engine.Frames(40);
-		string aMissing = m_Logs.FindLast(l => l.StartsWith("Level '"));
-		return aMissing != null ? aMissing.Split('\'')[1] : Engine.LoadedLevel;
 	}
 
 	[Fact]
@@ -96,7 +55,6 @@ public class IntroTests : GameTest
 
 		PlPlayerMgr.m_CurrentPlayer.GetOrCreateLevelStatus(0, "00").SetWon(2);
 		PlPlayerMgr.SaveCurrentPlayer();
-		m_Logs.Clear();
 		StartIntro();
 		Click(512, 614);
 		Assert.Equal(PrefMgr.m_Game_MenuChapitre, SceneAskedFor());
@@ -209,7 +167,7 @@ public class IntroTests : GameTest
 		Click(901, 77);
 		Click(512, 475);
 		Hold(512, 384, 3.2f);
-		Assert.Contains("StoreService: buy dialog for StarMaze (not on a store, nothing bought)", m_Logs);
+		Assert.Contains("StoreService: buy dialog for StarMaze (not on a store, nothing bought)", Engine.Logs);
 		Assert.False(Shows("renderer BackGroundItem"));
 	}
 
@@ -236,7 +194,6 @@ public class IntroTests : GameTest
 		Click(512, 307);
 		Assert.Equal("ScDiplomaInter", SceneAskedFor());
 
-		m_Logs.Clear();
 		StartIntro();
 		Click(901, 184);
 		Click(512, 461);

@@ -80,6 +80,31 @@ public class ProfileTests : GameTest
 	}
 
 	[Fact]
+	public void DiplomasUnlockWithTheirChapters()
+	{
+		PlPlayerMgr.CreatePlayer("Ann", 3);
+		PlPlayerMgr.SetCurrentLevelDesign();
+		Assert.False(ScDiploma.IsDiplomaInterUnlocked());
+		PlPlayerMgr.m_CurrentPlayer.OpenChapter(4);
+		Assert.True(ScDiploma.IsDiplomaInterUnlocked());
+		Assert.False(ScDiploma.IsDiplomaUnlocked());
+		PlPlayerMgr.m_CurrentPlayer.GetOrCreateChapterStatus(9).m_LastLevelWon = true;
+		Assert.True(ScDiploma.IsDiplomaUnlocked());
+	}
+
+	[Fact]
+	public void TheDiplomaFormWantsEveryNameAndAnEmail()
+	{
+		ScDiploma.PlayerInfo aInfo = new ScDiploma.PlayerInfo();
+		Assert.False(aInfo.IsNameValid() || aInfo.IsNicknameValid() || aInfo.IsParentNameValid() || aInfo.IsEmailValid());
+		aInfo.m_EMailValue = "ann@mail";
+		Assert.False(aInfo.IsEmailValid());
+		aInfo.m_EMailValue = "ann@mail.org";
+		aInfo.m_NameValue = "Ann";
+		Assert.True(aInfo.IsEmailValid() && aInfo.IsNameValid());
+	}
+
+	[Fact]
 	public void AStuckProfileIsRepairedWhenRead()
 	{
 		PlPlayerMgr.CreatePlayer("Ann", 3);

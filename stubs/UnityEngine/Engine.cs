@@ -23,6 +23,9 @@ namespace UnityEngine
 		/// <summary>The scene loaded last.</summary>
 		public static string LoadedLevel { get; private set; }
 
+		/// <summary>Every line Debug wrote since the last Reset, as the console shows it.</summary>
+		public static List<string> Logs { get; } = new List<string>();
+
 		/// <summary>True once Application.Quit ran.</summary>
 		public static bool HasQuit { get; private set; }
 
@@ -101,6 +104,7 @@ namespace UnityEngine
 			Time.Reset();
 			Application.m_LogCallback = null;
 			Resources.m_Cache.Clear();
+			Logs.Clear();
 		}
 
 		public static void Frames(int _Count)
@@ -239,8 +243,7 @@ namespace UnityEngine
 					aColliders.Add((Collider)aComp);
 				}
 			}
-			aCameras.Sort((a, b) => b.depth.CompareTo(a.depth));
-			foreach (Camera aCamera in aCameras)
+			foreach (Camera aCamera in System.Linq.Enumerable.OrderByDescending(aCameras, c => c.depth))
 			{
 				Ray aRay = aCamera.ScreenPointToRay(Input.mousePosition);
 				Collider aBest = null;

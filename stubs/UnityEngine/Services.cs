@@ -80,7 +80,9 @@ namespace UnityEngine
 		private static void Write(object _Message, LogType _Type, string _StackTrace)
 		{
 			string aText = _Message == null ? "Null" : _Message.ToString();
-			Console.WriteLine(_Type == LogType.Log ? aText : _Type + ": " + aText);
+			string aLine = _Type == LogType.Log ? aText : _Type + ": " + aText;
+			Console.WriteLine(aLine);
+			Engine.Logs.Add(aLine);
 			Application.LogCallback aCallback = Application.m_LogCallback;
 			if (aCallback != null)
 			{

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+//****************************************************************************
+// The player's avatar in the corner of a scene, and the line it speaks
+//****************************************************************************
+public class MthDecorAvatar
+{
+	public bool m_ShowAvatar = true;
+
+	static MthDecorAvatar m_Inst = null;
+
+	Texture2D m_AvatarTex;
+	string m_Text;
+	Rect m_RText;
+	int m_FontSize;
+	float m_NbLetterPerSec;
+	float m_NbLetterShown;
+
+	public static MthDecorAvatar GetInstance()
+	{
+		if (m_Inst == null)
+		{
+			m_Inst = new MthDecorAvatar();
+		}
+		return m_Inst;
+	}
+
+	/// <summary>
+	/// Takes the current player's avatar, shown, and says nothing.
+	/// </summary>
+	public void Start()
+	{
+		m_AvatarTex = PlPlayerMgr.m_CurrentPlayerAvatar == null ? null : PlPlayerMgr.GetCurrentAvatarTex();
+		m_ShowAvatar = true;
+		HideText();
+	}
+
+	/// <summary>
+	/// _Pos is in iPad units; the line is centred in the width right of it.
+	/// </summary>
+	public void Speak(string _Text, Vector2 _Pos, int _FontSize, float _NbLetterPerSec)
+	{
+		m_Text = _Text;
+		m_RText = GUIUtil.AdaptToScreenR(new Rect(_Pos.x, _Pos.y, GUIUtil.IpadScreen.x - _Pos.x, 100), false);
+		m_FontSize = _FontSize;
+		m_NbLetterPerSec = _NbLetterPerSec;
+		m_NbLetterShown = 0;
+	}
+
+	public void HideText()
+	{
+		m_Text = null;
+	}
+
+	/// <summary>
+	/// The spoken line shows a few more letters each step.
+	/// </summary>
+	public void FixedUpdate()
+	{
+		m_NbLetterShown += m_NbLetterPerSec * Time.fixedDeltaTime;
+	}
+
+	public void OnGUI()
+	{
+		if (m_ShowAvatar && m_AvatarTex != null)
+		{
+			GUI.DrawTexture(GUIUtil.AdaptToScreenR(new Rect(20, GUIUtil.IpadScreen.y - m_AvatarTex.height - 20, m_AvatarTex.width, m_AvatarTex.height)), m_AvatarTex);
+		}
+		if (m_Text != null)
+		{
+			string aText = m_NbLetterPerSec > 0 ? m_Text.Substring(0, Mathf.Min(m_Text.Length, (int)m_NbLetterShown)) : m_Text;
+			FontMgr.GUILabelCenteredInRect(m_RText, aText, FontMgr.Type.Title, m_FontSize, false);
+		}
+	}
+}
