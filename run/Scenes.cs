@@ -29,7 +29,9 @@ public static class Scenes
 		Engine.RegisterScene("ScDiploma", () => BuildDiploma(true));
 		Engine.RegisterScene("ScDiplomaInter", () => BuildDiploma(false));
 		Engine.RegisterScene("ScTestFacebook", () => { Managers(); new GameObject("ScTestFacebook").AddComponent<ScTestFacebook>(); });
+		Engine.RegisterScene("MathPlay", BuildMathPlay);
 		Engine.RegisterPrefab("Prefab/GOAllMgrPref", BuildAllMgr);
+		Engine.RegisterPrefab("Anims/FxBox/FxBoxPrefab", go => go.AddComponent<FxBox>().m_Tex = Resources.Load("Anims/FxBox/FxBox") as Texture2D);
 		Engine.RegisterPrefab("RateAppMgr", BuildRateAppMgr);
 		Engine.RegisterPrefab("NotificationMgr", go => go.AddComponent<NotificationMgr>());
 	}
@@ -518,5 +520,24 @@ public static class Scenes
 		ScDiploma aDiploma = new GameObject("ScDiploma").AddComponent<ScDiploma>();
 		aDiploma.m_IsMasterDiploma = _IsMaster;
 		aDiploma.m_AgeGatePopUp = BuildAgeGate();
+	}
+
+	/// <summary>The play scene: the gauge, the x boxes' particles and ScPlayHelp, which builds the rest from the level.</summary>
+	public static void BuildMathPlay()
+	{
+		MainCamera();
+		Managers();
+		string[] aGauge = { "JaugeFond", "JaugeBottom", "JaugeMiddle", "JaugeTop" };
+		float[] aY = { 0, 0, 64, 464 };
+		float[] aHeight = { 528, 64, 400, 64 };
+		for (int i = 0; i < aGauge.Length; i++)
+		{
+			Tex(aGauge[i], 0.94f, 0.25f, i < 3 ? "Anims/Jauge/" + aGauge[i] : "Anims/Jauge/J_a0001", new Rect(-32, aY[i], 64, aHeight[i])).transform.position += new Vector3(0, 0, i);
+		}
+		new GameObject("ParticleCaisseAll");
+		GameObject aParticle = new GameObject("ParticleCaisseSeule");
+		aParticle.AddComponent<ParticleEmitter>();
+		aParticle.AddComponent<ParticleAnimator>();
+		new GameObject("ScPlayHelp").AddComponent<ScPlayHelp>();
 	}
 }

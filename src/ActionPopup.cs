@@ -42,8 +42,7 @@ public class ActionPopup : ActionBase
 
         m_BtValidation = new Button("BTValidation" + Time.time.ToString(), Vector2.zero, new Vector2(m_TxtValidation.width, m_TxtValidation.height), 
                                     m_TxtValidation, null, null);
-        // Both buttons share the "BTValidation" name prefix and the same timestamp.
-        m_BtCancel = new Button("BTValidation" + Time.time.ToString(), Vector2.zero, new Vector2(m_TxtCancel.width, m_TxtCancel.height), 
+        m_BtCancel = new Button("BTCancel" + Time.time.ToString(), Vector2.zero, new Vector2(m_TxtCancel.width, m_TxtCancel.height), 
                                     m_TxtCancel, null, null);
 
         m_BtValidation.m_BtPixelInset.x  = m_PopupRect.x + m_BtValidation.m_Size.x / 2;

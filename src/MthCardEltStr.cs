@@ -47,15 +47,23 @@ public class MthCardEltStr : MthCardBase
 		return Place(_Pos, new Vector2(PrefMgr.m_CardSize * _Zoom.x, PrefMgr.m_CardSize * _Zoom.y));
 	}
 
+	/// <summary>
+	/// Draws its picture, or its value, scaled from iPad units to the screen, then the action drawn over it until that one is done.
+	/// </summary>
 	public override void Draw()
 	{
+		Rect aRect = GUIUtil.AdaptToScreenR(m_WG2, false);
 		if (m_Tex != null)
 		{
-			GUI.DrawTexture(m_WG2, m_Tex);
+			GUI.DrawTexture(aRect, m_Tex);
 		}
 		else
 		{
-			GUI.Box(m_WG2, m_StrValue);
+			GUI.Box(aRect, m_StrValue);
+		}
+		if (m_ActionDraw != null && !m_ActionDraw.OnGUI())
+		{
+			m_ActionDraw = null;
 		}
 	}
 }

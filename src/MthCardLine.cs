@@ -65,7 +65,7 @@ public class MthCardLine : MthCardBase
 		m_LeftSide.Draw();
 		if (MthCardLineList.m_ShowEqual)
 		{
-			GUI.Label(m_REqual, "=");
+			GUI.Label(GUIUtil.AdaptToScreenR(m_REqual, false), "=");
 		}
 		m_RightSide.Draw();
 	}

@@ -64,7 +64,7 @@ public class MthDecorAvatar
 	{
 		if (m_ShowAvatar && m_AvatarTex != null)
 		{
-			GUI.DrawTexture(GUIUtil.AdaptToScreenR(new Rect(20, GUIUtil.IpadScreen.y - m_AvatarTex.height - 20, m_AvatarTex.width, m_AvatarTex.height)), m_AvatarTex);
+			GUI.DrawTexture(GUIUtil.AdaptToScreenR(new Rect(GUIUtil.IpadScreen.x - m_AvatarTex.width - 20, GUIUtil.IpadScreen.y - m_AvatarTex.height - 20, m_AvatarTex.width, m_AvatarTex.height)), m_AvatarTex);
 		}
 		if (m_Text != null)
 		{

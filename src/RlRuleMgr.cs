@@ -1,8 +1,14 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// The rules of play a level allows.
+/// The rules of play a level allows: it switches the toolbar's rules on or off by the level's list,
+/// and moves the card the player drags.
 /// </summary>
 public class RlRuleMgr
 {
+	public delegate void DragCardHandler(MouseUtil.Evt _Evt);
+
 	/// <summary>
 	/// A rule of a level, by name: whether it is on and whether its button shows.
 	/// </summary>
@@ -17,6 +23,120 @@ public class RlRuleMgr
 			m_Name = _Name;
 			m_Enabled = _Enabled;
 			m_Visible = _Visible;
+		}
+	}
+
+	public static RlRuleMgr m_Inst = null;
+
+	/// <summary>
+	/// The type the cards the level makes take.
+	/// </summary>
+	public static MthCardPto.CardType PreferedCardType = MthCardPto.CardType.Transparent;
+
+	static DragCardHandler m_DragCardHandler = null;
+
+	/// <summary>
+	/// A rule the player has begun and must finish before switching tools; null when none.
+	/// </summary>
+	public RlRuleBase m_NonAutoRule = null;
+
+	/// <summary>
+	/// The card the player drags, null when none.
+	/// </summary>
+	public MthCardBase m_CardDragged = null;
+
+	RlToolMgr m_ToolMgr;
+	List<RlRuleBase> m_LRule = new List<RlRuleBase>();
+	Vector2 m_DragOffset;
+
+	/// <summary>
+	/// Switches on the tools' rules that the level names, and every other one off.
+	/// </summary>
+	public RlRuleMgr(RlToolMgr _ToolMgr, List<RuleInfo> _LRuleInfo)
+	{
+		m_Inst = this;
+		m_ToolMgr = _ToolMgr;
+		foreach (RlToolBase aTool in _ToolMgr.m_LTool)
+		{
+			foreach (RlRuleBase aRule in aTool.GetAllRules())
+			{
+				aRule.m_IsActive = false;
+				if (!m_LRule.Contains(aRule))
+				{
+					m_LRule.Add(aRule);
+				}
+			}
+		}
+		foreach (RuleInfo aInfo in _LRuleInfo)
+		{
+			SetRuleAttribute(aInfo.m_Name, aInfo.m_Enabled, aInfo.m_Visible);
+		}
+		SetUpCardDrag(UpdateDragCard);
+	}
+
+	/// <summary>
+	/// Switches the rules of that name on or off; the toolbar then shows the tools with a rule on.
+	/// </summary>
+	public void SetRuleAttribute(string _RuleName, bool _Enabled, bool _Visible)
+	{
+		foreach (RlRuleBase aRule in m_LRule)
+		{
+			if (aRule.m_Name == _RuleName)
+			{
+				aRule.m_IsActive = _Enabled;
+			}
+		}
+		m_ToolMgr.ComputeAvailability();
+	}
+
+	/// <summary>
+	/// The code that moves a dragged card; null stops cards from being dragged.
+	/// </summary>
+	public static void SetUpCardDrag(DragCardHandler _Handler)
+	{
+		m_DragCardHandler = _Handler;
+	}
+
+	/// <summary>
+	/// Hands a drag of the pointer to the code set up for it.
+	/// </summary>
+	public static void DragCard(MouseUtil.Evt _Evt)
+	{
+		if (m_DragCardHandler != null)
+		{
+			m_DragCardHandler(_Evt);
+		}
+	}
+
+	/// <summary>
+	/// A card follows the pointer while the current tool has a drag rule on, and is laid back in
+	/// its place when dropped.
+	/// </summary>
+	public void UpdateDragCard(MouseUtil.Evt _Evt)
+	{
+		switch (_Evt.m_Type)
+		{
+			case MouseUtil.Type.DragStart:
+				m_CardDragged = m_ToolMgr.m_CurrentTool.m_LRuleDrag.Exists(r => r.IsActive()) ? MthLevelInst.m_Instance.FindCard(_Evt.m_StartPos) : null;
+				if (m_CardDragged != null)
+				{
+					m_DragOffset = m_CardDragged.GetGlobalPos() - _Evt.m_StartPos;
+				}
+				break;
+			case MouseUtil.Type.DragMove:
+				if (m_CardDragged != null)
+				{
+					Vector2 aPos = _Evt.m_Pos + m_DragOffset;
+					m_CardDragged.m_WG2 = new Rect(aPos.x, aPos.y, m_CardDragged.m_WG2.width, m_CardDragged.m_WG2.height);
+				}
+				break;
+			case MouseUtil.Type.DragEnd:
+				if (m_CardDragged != null)
+				{
+					m_CardDragged = null;
+					MthLevelInst.m_Instance.Layout();
+				}
+				break;
 		}
 	}
 }

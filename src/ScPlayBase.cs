@@ -1,5 +1,5 @@
 /// <summary>
-/// The play scene: the level being played and the touches on it.
+/// The play scene: the level being played, its result and the touches on it.
 /// </summary>
 public class ScPlayBase : ScBase
 {
@@ -8,4 +8,6 @@ public class ScPlayBase : ScBase
 
 	public string m_CurrentLevelStringId;
 	public int m_CurrentLevelIntIdx;
+	public MthLevelInst m_LvlInstance;
+	public MelmezaLevelResult m_LvlResult;
 }

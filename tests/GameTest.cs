@@ -28,6 +28,8 @@ public abstract class GameTest
 		MthChapterBk.GetInstance().ClearChapterList();
 		ScMenuChap.m_DoRateAppPopupCheck = false;
 		ScMenuChapBase.SetCurrentIsleCurrentLevelDesign(0);
+		MouseUtil.m_InputBlocked = false;
+		ScInfoMgr.m_LevelToLoad = null;
 		typeof(ScDiploma).GetField("m_PlayerInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
