@@ -30,6 +30,9 @@ public static class Scenes
 		Engine.RegisterScene("ScDiplomaInter", () => BuildDiploma(false));
 		Engine.RegisterScene("ScTestFacebook", () => { Managers(); new GameObject("ScTestFacebook").AddComponent<ScTestFacebook>(); });
 		Engine.RegisterScene("MathPlay", BuildMathPlay);
+		Engine.RegisterScene("ScPlayAllHelp", () => new GameObject("ScPlayAllHelp").AddComponent<ScPlayAllHelp>());
+		Engine.RegisterPrefab("Prefab/MenuWin", BuildMenuWin);
+		Engine.RegisterPrefab("Prefab/MenuWinDream", BuildMenuWinDream);
 		Engine.RegisterPrefab("Prefab/GOAllMgrPref", BuildAllMgr);
 		Engine.RegisterPrefab("Anims/FxBox/FxBoxPrefab", go => go.AddComponent<FxBox>().m_Tex = Resources.Load("Anims/FxBox/FxBox") as Texture2D);
 		Engine.RegisterPrefab("RateAppMgr", BuildRateAppMgr);
@@ -539,5 +542,43 @@ public static class Scenes
 		aParticle.AddComponent<ParticleEmitter>();
 		aParticle.AddComponent<ParticleAnimator>();
 		new GameObject("ScPlayHelp").AddComponent<ScPlayHelp>();
+	}
+
+	/// <summary>A GUITexture of a prefab, under its root, hidden until its window shows it.</summary>
+	static GUITexture Part(GameObject _Root, string _Name, float _X, float _Y, string _Texture)
+	{
+		GUITexture aTex = Tex(_Name, _X, _Y, _Texture);
+		aTex.transform.parent = _Root.transform;
+		aTex.enabled = false;
+		return aTex;
+	}
+
+	/// <summary>The win windows of the first game (medals and stars by star type) and of the second (three stars).</summary>
+	public static void BuildMenuWin(GameObject _GO)
+	{
+		Part(_GO, "VictoryHaloOpen", 0.5f, 0.55f, "Images/MenuWin2/FondWin");
+		for (int i = 1; i <= 3; i++)
+		{
+			Part(_GO, "Medal" + i, 0.5f, 0.55f, "Images/MenuWin2/Medal");
+			Part(_GO, "Etoile" + i, 0.3f + 0.1f * i, 0.8f, "Images/MenuWin2/etoile");
+			for (int j = 1; j <= i; j++)
+			{
+				Part(_GO, "EtoileM" + i + "_" + j, 0.5f + 0.08f * (j - (i + 1) / 2f), 0.55f, "Images/MenuWin2/etoile");
+			}
+		}
+		Part(_GO, "BetterThanBest", 0.75f, 0.7f, "Images/MenuWin2/BetterThanBest");
+		Part(_GO, "ButPlay", 0.5f, 0.2f, "Images/MenuWin2/BtnSuivant");
+	}
+
+	/// <summary>The second game's win window for a level that brings a new power.</summary>
+	public static void BuildMenuWinDream(GameObject _GO)
+	{
+		Part(_GO, "VictoryRays", 0.5f, 0.5f, "Images/MenuWin2/VictoryRays");
+		Part(_GO, "VictoryPic", 0.5f, 0.55f, "Images/MenuWin2/VictoryPic");
+		for (int i = 1; i <= 3; i++)
+		{
+			Part(_GO, "Etoile" + i, 0.3f + 0.1f * i, 0.8f, "Images/MenuWin2/etoile");
+		}
+		Part(_GO, "ButPlay", 0.5f, 0.2f, "Images/MenuWin2/BtnSuivant");
 	}
 }

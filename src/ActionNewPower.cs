@@ -70,7 +70,7 @@ public class ActionNewPower : ActionBase
         // fading.
         if (m_ActionSerie.GetCurrentAction() == 1)
         {
-            FontMgr.GUILabelCenteredInRect(m_Rect, "Play.NewPower");
+            FontMgr.GUILabelCenteredInRect(m_Rect, "Play.NewPower", FontMgr.Type.Title, 3);
         }
 
         return isDone;

@@ -6,8 +6,9 @@ using UnityEngine;
 public class MthDecorAvatar
 {
 	public bool m_ShowAvatar = true;
+	public Color m_TextColor = Color.white;
 
-	static MthDecorAvatar m_Inst = null;
+	protected static MthDecorAvatar m_Inst = null;
 
 	Texture2D m_AvatarTex;
 	string m_Text;
@@ -15,6 +16,7 @@ public class MthDecorAvatar
 	int m_FontSize;
 	float m_NbLetterPerSec;
 	float m_NbLetterShown;
+	float m_HideTime;
 
 	public static MthDecorAvatar GetInstance()
 	{
@@ -32,14 +34,17 @@ public class MthDecorAvatar
 	{
 		m_AvatarTex = PlPlayerMgr.m_CurrentPlayerAvatar == null ? null : PlPlayerMgr.GetCurrentAvatarTex();
 		m_ShowAvatar = true;
+		m_TextColor = Color.white;
 		HideText();
 	}
 
 	/// <summary>
-	/// _Pos is in iPad units; the line is centred in the width right of it.
+	/// _Pos is in iPad units; the line is centred in the width right of it, and goes after _Duration
+	/// seconds.
 	/// </summary>
-	public void Speak(string _Text, Vector2 _Pos, int _FontSize, float _NbLetterPerSec)
+	public void Speak(string _Text, Vector2 _Pos, int _FontSize, float _NbLetterPerSec, float _Duration = float.PositiveInfinity)
 	{
+		m_HideTime = Time.time + _Duration;
 		m_Text = _Text;
 		m_RText = GUIUtil.AdaptToScreenR(new Rect(_Pos.x, _Pos.y, GUIUtil.IpadScreen.x - _Pos.x, 100), false);
 		m_FontSize = _FontSize;
@@ -53,11 +58,15 @@ public class MthDecorAvatar
 	}
 
 	/// <summary>
-	/// The spoken line shows a few more letters each step.
+	/// The spoken line shows a few more letters each step, until its time is over.
 	/// </summary>
 	public void FixedUpdate()
 	{
 		m_NbLetterShown += m_NbLetterPerSec * Time.fixedDeltaTime;
+		if (Time.time > m_HideTime)
+		{
+			HideText();
+		}
 	}
 
 	public void OnGUI()
@@ -69,7 +78,10 @@ public class MthDecorAvatar
 		if (m_Text != null)
 		{
 			string aText = m_NbLetterPerSec > 0 ? m_Text.Substring(0, Mathf.Min(m_Text.Length, (int)m_NbLetterShown)) : m_Text;
+			Color aOldColor = GUI.color;
+			GUI.color = m_TextColor;
 			FontMgr.GUILabelCenteredInRect(m_RText, aText, FontMgr.Type.Title, m_FontSize, false);
+			GUI.color = aOldColor;
 		}
 	}
 }

@@ -3,7 +3,8 @@ using System.Globalization;
 
 //****************************************************************************
 // A level as its chapter file's "config" gives it: the equation, the deck, the
-// rules, the best move count and the recorded solution (the equation after each move)
+// rules, the best move count, the recorded solution (the equation after each move),
+// the new power it brings and the tutorial it plays
 //****************************************************************************
 public class MthLevelPto
 {
@@ -18,6 +19,10 @@ public class MthLevelPto
 	public List<string> m_LSolutionStr = new List<string>();
 	public MthCardBase m_BestSolution;
 	public string m_NewPowerKey = "";
+	/// <summary>
+	/// The tutorial the level plays, by its class name less "MthTuto"; empty for none.
+	/// </summary>
+	public string m_TutoName = "";
 	public bool m_ShowStarNbCoup = true;
 	public bool m_ShowStarYum = false;
 
@@ -46,6 +51,7 @@ public class MthLevelPto
 		aPto.m_NbMoveBest = aConfig.OptionalIntField("bestMoves", 0);
 		aPto.m_LSolutionStr = Strings(aConfig.OptionalField("solution", null));
 		aPto.m_NewPowerKey = aConfig.DecodeOptionalString("newPower", "");
+		aPto.m_TutoName = aConfig.DecodeOptionalString("tuto", "");
 		if (_DoCreateEquation)
 		{
 			aPto.m_EqtLine = aPto.ParseLine(aConfig.DecodeOptionalString("equation", "="));

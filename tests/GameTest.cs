@@ -16,6 +16,7 @@ public abstract class GameTest
 		m_DataPath = Path.Combine(Path.GetTempPath(), "GameTests", System.Guid.NewGuid().ToString("N"));
 		Engine.SetPersistentDataPath(m_DataPath);
 		Scenes.Register();
+		GOMusicMgr.m_MusicVol = GOMusicMgr.m_SoundEffectVol = 1f;
 		PrefMgr.ClearAll();
 		PlPlayerMgr.SetNoPlayer();
 		GOAllMgr.m_IsCreated = false;
@@ -29,6 +30,9 @@ public abstract class GameTest
 		ScMenuChap.m_DoRateAppPopupCheck = false;
 		ScMenuChapBase.SetCurrentIsleCurrentLevelDesign(0);
 		MouseUtil.m_InputBlocked = false;
+		ScreenMgr.m_ForceIpadScreen = false;
+		ButtonMgr.getSingleton().m_BtList.Clear();
+		ButtonMgr.getSingleton().m_BtListToAdd.Clear();
 		ScInfoMgr.m_LevelToLoad = null;
 		typeof(ScDiploma).GetField("m_PlayerInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}

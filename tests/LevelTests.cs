@@ -40,7 +40,7 @@ public class LevelTests : GameTest
 		Assert.Equal(MthCardPto.CardType.X, ((MthCardEltStr)((MthCardGroupAdd)aLevel.m_EqtLine.m_LeftSide).m_LEqtGroupElt[0].m_Value).m_Pto.m_CardType);
 		Assert.Equal(3, aLevel.m_EqtLine.CountElt());
 		Assert.Equal("3", aLevel.m_BestSolution.Print());
-		Assert.Equal(new[] { "x=5-2", "x=3" }, aLevel.m_LSolutionStr);
+		Assert.Equal(new[] { "x+2-2=5-2", "x=3" }, aLevel.m_LSolutionStr);
 		Assert.Equal(2, aLevel.m_NbMoveBest);
 		Assert.Equal("NAddN", aLevel.m_LRule[0].m_Name);
 		Assert.Equal(new[] { "2" }, aLevel.m_LDeckCardStr);
