@@ -12,7 +12,17 @@ public static class Program
 
 	public static int Main(string[] _Args)
 	{
+		// The code's fixed addresses go through the http proxy: unless one is set, it is this
+		// machine's stand-in servers, so that no request leaves it.
+		foreach (string aProxy in new[] { "http_proxy", "https_proxy" })
+		{
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(aProxy)))
+			{
+				Environment.SetEnvironmentVariable(aProxy, "http://127.0.0.1:8642");
+			}
+		}
 		string aScene = "Init";
+		string aServer = null;
 		string aData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game");
 		for (int i = 0; i + 1 < _Args.Length; i += 2)
 		{
@@ -20,6 +30,7 @@ public static class Program
 			{
 				case "--scene": aScene = _Args[i + 1]; break;
 				case "--data": aData = _Args[i + 1]; break;
+				case "--server": aServer = _Args[i + 1]; break;
 				case "--size":
 					string[] aSize = _Args[i + 1].Split('x');
 					Engine.SetScreenSize(int.Parse(aSize[0]), int.Parse(aSize[1]));
@@ -32,6 +43,14 @@ public static class Program
 		Engine.SetPersistentDataPath(aData);
 		Scenes.Register();
 		Engine.LoadScene(aScene);
+		if (aServer != null && aScene == "Init")
+		{
+			ConnectServer(aServer);
+		}
+		else if (aServer != null)
+		{
+			Console.Error.WriteLine("--server is for the first scene, Init, where the page hosting the game names the server");
+		}
 
 		string aLine;
 		while (!Engine.HasQuit && (aLine = Console.ReadLine()) != null)
@@ -43,6 +62,16 @@ public static class Program
 		}
 		Application.Quit();
 		return 0;
+	}
+
+//****************************************************************************
+	/// <summary>What the web page hosting the game does: it names the game server, the game and the user's token.</summary>
+	public static void ConnectServer(string _Url)
+	{
+		GameServerController aController = GameServerController.GetInstance();
+		aController.SetServerURL(_Url);
+		aController.SetGameName(VALROVIA.App.Mgr.DirectoryService._AppConfigService.GetAppConfig().m_AppName);
+		aController.SetCSRF("start");
 	}
 
 //****************************************************************************

@@ -172,6 +172,7 @@ public static class Scenes
 		aAll.m_NotMgr = aNotif;
 		SetPrivate(_GO.AddComponent<CrashReporterScript>(), "appID", "game");
 		_GO.AddComponent<CompositeErrorReporter>();
+		_GO.AddComponent<GameServerController>();
 	}
 
 	/// <summary>The rate-app popup: title, message and four answer buttons.</summary>
@@ -213,14 +214,12 @@ public static class Scenes
 //****************************************************************************
 // Scenes
 //****************************************************************************
-	/// <summary>The first scene: ScInit and GameServerController, with the persistent managers.</summary>
+	/// <summary>The first scene: ScInit, with the persistent managers (GameServerController among them).</summary>
 	public static void BuildInit()
 	{
 		MainCamera();
 		Managers();
-		GameObject aInit = new GameObject("Init");
-		aInit.AddComponent<GameServerController>();
-		aInit.AddComponent<ScInit>();
+		new GameObject("Init").AddComponent<ScInit>();
 	}
 
 	/// <summary>The main menu: the buttons ActionFirstPage finds, the ten islands and the popups.</summary>

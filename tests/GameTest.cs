@@ -8,7 +8,17 @@ using Xunit;
 /// <summary>Each test starts a new player: no objects, the start's scenes and prefabs, an empty data folder.</summary>
 public abstract class GameTest
 {
+	/// <summary>The stand-in servers, on a free port; the code's fixed addresses reach them as the proxy.</summary>
+	protected static readonly StandInServer m_Servers = new StandInServer(0);
+
 	protected readonly string m_DataPath;
+
+	static GameTest()
+	{
+		m_Servers.Start();
+		System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + m_Servers.m_Port);
+		System.Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + m_Servers.m_Port);
+	}
 
 	protected GameTest()
 	{
@@ -33,6 +43,8 @@ public abstract class GameTest
 		ScreenMgr.m_ForceIpadScreen = false;
 		ButtonMgr.getSingleton().m_BtList.Clear();
 		ButtonMgr.getSingleton().m_BtListToAdd.Clear();
+		NotifyMgr.Instance.AfterSavePrefs = null;
+		VALROVIA.GameServer.Api.GameServer.SetError(string.Empty);
 		ScInfoMgr.m_LevelToLoad = null;
 		typeof(ScDiploma).GetField("m_PlayerInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
@@ -67,6 +79,17 @@ public abstract class GameTest
 	{
 		Engine.PressKey(_Key);
 		Engine.Frames(1);
+	}
+
+	/// <summary>Runs frames, giving the requests on other threads real time, until _Done.</summary>
+	protected static void FramesUntil(System.Func<bool> _Done)
+	{
+		for (int i = 0; i < 1000 && !_Done(); i++)
+		{
+			Engine.Frames(1);
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(_Done());
 	}
 
 	/// <summary>True when a line of what the screen shows starts so.</summary>

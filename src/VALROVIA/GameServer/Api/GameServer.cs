@@ -12,11 +12,7 @@ public class GameServer
     private static string serverURL ;
 
     private static string errorMsg = string.Empty;
-    /// <summary>
-    /// Static initialisers run in textual order, so serverURL is still null here and SetServerURL
-    /// does not rebuild postURL.
-    /// </summary>
-    private static string postURL = serverURL + "/api/user_game_data";
+    private static string postURL { get { return serverURL + "/api/user_game_data"; } }
 
     static System.Text.Encoding encoding = new System.Text.UTF8Encoding();
 
