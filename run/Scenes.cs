@@ -455,7 +455,6 @@ public static class Scenes
 		if (MthChapterMgr.m_ChapterCurrent == null)
 		{
 			ScIntro.AwakeAllMgr();
-			PlPlayerMgr.SetCurrentLevelDesign();
 			MthChapterMgr.StartChapter(0);
 		}
 	}

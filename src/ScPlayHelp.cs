@@ -34,7 +34,6 @@ public class ScPlayHelp : ScPlayBase
 		if (!ScIntro.m_WasAwaken)
 		{
 			ScIntro.AwakeAllMgr();
-			PlPlayerMgr.SetCurrentLevelDesign();
 		}
 		if (MthChapterMgr.m_ChapterCurrent == null)
 		{
