@@ -57,28 +57,20 @@ public abstract class GameTest
 		return GOAllMgr.m_Inst;
 	}
 
+	/// <summary>The start's own input commands, as a player gives them.</summary>
 	protected static void Click(float _X, float _Y)
 	{
-		Engine.SetMouse(_X, _Y);
-		Engine.SetButton(true);
-		Engine.Frames(1);
-		Engine.SetButton(false);
-		Engine.Frames(1);
+		Program.Command("click " + _X + " " + _Y);
 	}
 
 	protected static void Hold(float _X, float _Y, float _Seconds)
 	{
-		Engine.SetMouse(_X, _Y);
-		Engine.SetButton(true);
-		Engine.Frames((int)(_Seconds / Time.fixedDeltaTime));
-		Engine.SetButton(false);
-		Engine.Frames(1);
+		Program.Command("hold " + _X + " " + _Y + " " + _Seconds);
 	}
 
 	protected static void Key(KeyCode _Key)
 	{
-		Engine.PressKey(_Key);
-		Engine.Frames(1);
+		Program.Command("key " + _Key);
 	}
 
 	/// <summary>Runs frames, giving the requests on other threads real time, until _Done.</summary>

@@ -4,15 +4,6 @@ using Xunit;
 
 public class SceneTests : GameTest
 {
-	private static void Click(float _X, float _Y)
-	{
-		Engine.SetMouse(_X, _Y);
-		Engine.SetButton(true);
-		Engine.Frames(1);
-		Engine.SetButton(false);
-		Engine.Frames(1);
-	}
-
 	[Fact]
 	public void TheGameStartsAndStopsOnTheExpiredScreen()
 	{
