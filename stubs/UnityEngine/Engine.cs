@@ -360,7 +360,7 @@ namespace UnityEngine
 			ForEachBehaviour(b => Send(b, _Message, _Args));
 		}
 
-		/// <summary>Application.Quit: OnApplicationQuit to every live script, once.</summary>
+		/// <summary>Application.Quit: OnApplicationQuit to every live script, once, then every object is destroyed as the player does on closing.</summary>
 		internal static void Quit()
 		{
 			if (HasQuit)
@@ -369,6 +369,10 @@ namespace UnityEngine
 			}
 			HasQuit = true;
 			SendToAll("OnApplicationQuit");
+			foreach (GameObject aGO in m_Objects.ToArray())
+			{
+				DestroyNow(aGO);
+			}
 		}
 
 //****************************************************************************
