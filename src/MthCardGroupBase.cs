@@ -49,14 +49,10 @@ public abstract class MthCardGroupBase : MthCardBase
 		for (int i = 0; i < m_LEqtGroupElt.Count; i++)
 		{
 			string aOp = Operator(m_LEqtGroupElt[i]);
-			string aValue = m_LEqtGroupElt[i].m_Value.Print();
-			if (m_LEqtGroupElt[i].m_Value is MthCardGroupAdd && ((MthCardGroupAdd)m_LEqtGroupElt[i].m_Value).m_LEqtGroupElt.Count > 1)
-			{
-				aValue = "(" + aValue + ")";
-			}
-			aText += (i == 0 && (aOp == "+" || aOp == "*") ? "" : aOp) + aValue;
+			aText += (i == 0 && (aOp == "+" || aOp == "*") ? "" : aOp) + m_LEqtGroupElt[i].m_Value.Print();
 		}
-		return aText;
+		// A sum prints between brackets, which the side B win window strips from the best solution.
+		return this is MthCardGroupAdd ? "(" + aText + ")" : aText;
 	}
 
 	public override int CountElt()

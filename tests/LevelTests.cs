@@ -36,10 +36,10 @@ public class LevelTests : GameTest
 	{
 		StartChapter(0);
 		MthLevelPto aLevel = MthLevelBk.GetInstance().LoadLevelById("10");
-		Assert.Equal("x+2=5", aLevel.m_EqtLine.Print());
+		Assert.Equal("(x+2)=(5)", aLevel.m_EqtLine.Print());
 		Assert.Equal(MthCardPto.CardType.X, ((MthCardEltStr)((MthCardGroupAdd)aLevel.m_EqtLine.m_LeftSide).m_LEqtGroupElt[0].m_Value).m_Pto.m_CardType);
 		Assert.Equal(3, aLevel.m_EqtLine.CountElt());
-		Assert.Equal("3", aLevel.m_BestSolution.Print());
+		Assert.Equal("(3)", aLevel.m_BestSolution.Print());
 		Assert.Equal(new[] { "x+2-2=5-2", "x=3" }, aLevel.m_LSolutionStr);
 		Assert.Equal(2, aLevel.m_NbMoveBest);
 		Assert.Equal("NAddN", aLevel.m_LRule[0].m_Name);
@@ -52,11 +52,11 @@ public class LevelTests : GameTest
 	{
 		MthLevelPto aPto = new MthLevelPto();
 		MthCardLine aLine = aPto.ParseLine("2*(x+1)-3/y=7");
-		Assert.Equal("2*(x+1)-3/y=7", aLine.Print());
+		Assert.Equal("(2*(x+1)-3/y)=(7)", aLine.Print());
 		Assert.Equal(6, aLine.CountElt());
 		MthCardLine aCopy = (MthCardLine)aLine.Clone();
 		((MthCardGroupAdd)aCopy.m_RightSide).Add(new MthCardEltStr("b", MthCardPto.CardType.Letter));
-		Assert.Equal("7", aLine.m_RightSide.Print());
+		Assert.Equal("(7)", aLine.m_RightSide.Print());
 		Assert.Throws<FormatException>(() => aPto.ParseLine("x+1"));
 		Assert.Throws<FormatException>(() => aPto.ParseLine("x+=1"));
 	}
@@ -67,7 +67,7 @@ public class LevelTests : GameTest
 		MthCardBk.Start();
 		MthLevelPto aProto = MthLevelEditor.CreateEditorProto();
 		Assert.Equal("Editor", aProto.m_FullName);
-		Assert.Equal("8+b", aProto.m_EqtLine.m_RightSide.Print());
+		Assert.Equal("(8+b)", aProto.m_EqtLine.m_RightSide.Print());
 		Assert.Equal(4, aProto.m_EqtLine.CountElt());
 		Assert.Equal(8, aProto.m_LDeckCardStr.Count);
 		Assert.Contains(aProto.m_LRule, r => r.m_Name == "NAddN" && r.m_Enabled);
