@@ -12,6 +12,10 @@ public abstract class MthCardGroupBase : MthCardBase
 		public MthCardBase m_Value;
 		public bool m_IsPositiv;
 		public bool m_IsDivisor;
+		/// <summary>
+		/// Where its sign shows, before it; no width when none shows.
+		/// </summary>
+		public Rect m_RSign;
 	}
 
 	public List<EqtGroupElt> m_LEqtGroupElt = new List<EqtGroupElt>();
@@ -43,13 +47,21 @@ public abstract class MthCardGroupBase : MthCardBase
 		return aClone;
 	}
 
+	/// <summary>
+	/// The operator shown before element _Idx: none before a first one that adds or multiplies.
+	/// </summary>
+	string ShownOperator(int _Idx)
+	{
+		string aOp = Operator(m_LEqtGroupElt[_Idx]);
+		return _Idx == 0 && (aOp == "+" || aOp == "*") ? "" : aOp;
+	}
+
 	public override string Print()
 	{
 		string aText = string.Empty;
 		for (int i = 0; i < m_LEqtGroupElt.Count; i++)
 		{
-			string aOp = Operator(m_LEqtGroupElt[i]);
-			aText += (i == 0 && (aOp == "+" || aOp == "*") ? "" : aOp) + m_LEqtGroupElt[i].m_Value.Print();
+			aText += ShownOperator(i) + m_LEqtGroupElt[i].m_Value.Print();
 		}
 		// A sum prints between brackets, which the side B win window strips from the best solution.
 		return this is MthCardGroupAdd ? "(" + aText + ")" : aText;
@@ -80,8 +92,11 @@ public abstract class MthCardGroupBase : MthCardBase
 	{
 		m_WG2 = new Rect(_Pos.x, _Pos.y, 0, 0);
 		Vector2 aSize = Vector2.zero;
-		foreach (EqtGroupElt aElt in m_LEqtGroupElt)
+		for (int i = 0; i < m_LEqtGroupElt.Count; i++)
 		{
+			EqtGroupElt aElt = m_LEqtGroupElt[i];
+			aElt.m_RSign = new Rect(_Pos.x + aSize.x, _Pos.y, ShownOperator(i) == "" ? 0 : PrefMgr.m_CardSize * _Zoom.x / 2, PrefMgr.m_CardSize * _Zoom.y);
+			aSize.x += aElt.m_RSign.width;
 			Vector2 aCard = aElt.m_Value.Layout(new Vector2(_Pos.x + aSize.x, _Pos.y), _Zoom);
 			aSize.x += aCard.x;
 			aSize.y = Mathf.Max(aSize.y, aCard.y);
@@ -89,11 +104,18 @@ public abstract class MthCardGroupBase : MthCardBase
 		return Place(_Pos, aSize);
 	}
 
+	/// <summary>
+	/// Each element with the sign before it.
+	/// </summary>
 	public override void Draw()
 	{
-		foreach (EqtGroupElt aElt in m_LEqtGroupElt)
+		for (int i = 0; i < m_LEqtGroupElt.Count; i++)
 		{
-			aElt.m_Value.Draw();
+			if (m_LEqtGroupElt[i].m_RSign.width > 0)
+			{
+				GUI.Label(GUIUtil.AdaptToScreenR(m_LEqtGroupElt[i].m_RSign, false), ShownOperator(i));
+			}
+			m_LEqtGroupElt[i].m_Value.Draw();
 		}
 	}
 }

@@ -91,9 +91,10 @@ public class MthLevelInst
 	}
 
 	/// <summary>
-	/// The single card of the equation, or of the deck while it shows, under _Pos (iPad units).
+	/// The single card of the equation, or of the deck while it shows, under _Pos (iPad units),
+	/// other than _Except.
 	/// </summary>
-	public MthCardBase FindCard(Vector2 _Pos)
+	public MthCardBase FindCard(Vector2 _Pos, MthCardBase _Except)
 	{
 		List<MthCardBase> aLCard = new List<MthCardBase>();
 		AddCards(m_EqtLine, aLCard);
@@ -101,7 +102,21 @@ public class MthLevelInst
 		{
 			aLCard.AddRange(m_LDeckCard);
 		}
-		return aLCard.Find(c => c.m_WG2.Contains(_Pos));
+		return aLCard.Find(c => c != _Except && c.m_WG2.Contains(_Pos));
+	}
+
+	/// <summary>
+	/// The side of the equation _Pos (iPad units) is on: level with the equation, left or right of
+	/// where the right side begins; null elsewhere.
+	/// </summary>
+	public MthCardBase FindSide(Vector2 _Pos)
+	{
+		Rect aLine = m_EqtLine.m_WG2;
+		if (_Pos.y < aLine.y - PrefMgr.m_CardSize || _Pos.y > aLine.y + aLine.height + PrefMgr.m_CardSize)
+		{
+			return null;
+		}
+		return _Pos.x < m_EqtLine.m_RightSide.m_WG2.x ? m_EqtLine.m_LeftSide : m_EqtLine.m_RightSide;
 	}
 
 	static void AddCards(MthCardBase _Card, List<MthCardBase> _LCard)

@@ -3,8 +3,9 @@ using System.Globalization;
 
 //****************************************************************************
 // A level as its chapter file's "config" gives it: the equation, the deck, the
-// rules, the best move count, the recorded solution (the equation after each move),
-// the new power it brings and the tutorial it plays
+// rules, the best move count, the recorded solution (the gestures of its moves, as
+// InputInfoReader reads them), the side facing x it ends with, the new power it
+// brings and the tutorial it plays
 //****************************************************************************
 public class MthLevelPto
 {
@@ -55,9 +56,10 @@ public class MthLevelPto
 		if (_DoCreateEquation)
 		{
 			aPto.m_EqtLine = aPto.ParseLine(aConfig.DecodeOptionalString("equation", "="));
-			if (aPto.m_LSolutionStr.Count > 0)
+			string aBest = aConfig.DecodeOptionalString("bestSolution", "");
+			if (aBest != string.Empty)
 			{
-				aPto.m_BestSolution = aPto.ParseLine(aPto.m_LSolutionStr[aPto.m_LSolutionStr.Count - 1]).m_RightSide;
+				aPto.m_BestSolution = aPto.ParseLine("x=" + aBest).m_RightSide;
 			}
 		}
 		return aPto;

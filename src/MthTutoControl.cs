@@ -71,6 +71,14 @@ public class MthTutoControl : MthTutoBase
 		m_StartTime = Time.time;
 	}
 
+	/// <summary>
+	/// A gesture of the player, or of the recorded solution, stops the hand as a touch does.
+	/// </summary>
+	public void Touch()
+	{
+		AbortAll();
+	}
+
 	protected virtual void AbortAll()
 	{
 		SetInGameMode();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The rules of play a level allows: it switches the toolbar's rules on or off by the level's list,
-/// and moves the card the player drags.
+/// moves the card the player drags, and hands each gesture to the current tool's rules for it.
 /// </summary>
 public class RlRuleMgr
 {
@@ -71,6 +71,7 @@ public class RlRuleMgr
 		{
 			SetRuleAttribute(aInfo.m_Name, aInfo.m_Enabled, aInfo.m_Visible);
 		}
+		RlRuleAntiCreateCard.m_DTwin.Clear();
 		SetUpCardDrag(UpdateDragCard);
 	}
 
@@ -109,15 +110,16 @@ public class RlRuleMgr
 	}
 
 	/// <summary>
-	/// A card follows the pointer while the current tool has a drag rule on, and is laid back in
-	/// its place when dropped.
+	/// A card follows the pointer while the current tool has a drag rule on. Dropped, it goes to the
+	/// drag rules with the card, or else the side, under its centre; it is laid back in its place
+	/// when none applies.
 	/// </summary>
 	public void UpdateDragCard(MouseUtil.Evt _Evt)
 	{
 		switch (_Evt.m_Type)
 		{
 			case MouseUtil.Type.DragStart:
-				m_CardDragged = m_ToolMgr.m_CurrentTool.m_LRuleDrag.Exists(r => r.IsActive()) ? MthLevelInst.m_Instance.FindCard(_Evt.m_StartPos) : null;
+				m_CardDragged = m_ToolMgr.m_CurrentTool.m_LRuleDrag.Exists(r => r.IsActive()) ? FindCard(_Evt.m_StartPos) : null;
 				if (m_CardDragged != null)
 				{
 					m_DragOffset = m_CardDragged.GetGlobalPos() - _Evt.m_StartPos;
@@ -133,10 +135,67 @@ public class RlRuleMgr
 			case MouseUtil.Type.DragEnd:
 				if (m_CardDragged != null)
 				{
+					MthCardBase aCard = m_CardDragged;
 					m_CardDragged = null;
-					MthLevelInst.m_Instance.Layout();
+					DebugMgr.RecordLastMovedCardPosition(aCard);
+					MthLevelInst aLevel = MthLevelInst.m_Instance;
+					Vector2 aDrop = aCard.m_WG2.center;
+					Execute(m_ToolMgr.m_CurrentTool.m_LRuleDrag, aCard, aLevel.FindCard(aDrop, aCard) ?? aLevel.FindSide(aDrop), _Evt, "Drag");
+					aLevel.Layout();
 				}
 				break;
+		}
+	}
+
+	/// <summary>
+	/// A tap, double tap or long press on a card goes to the current tool's rules for it.
+	/// </summary>
+	public void ReceiveEvt(MouseUtil.Evt _Evt)
+	{
+		RlToolBase aTool = m_ToolMgr.m_CurrentTool;
+		switch (_Evt.m_Type)
+		{
+			case MouseUtil.Type.Clic:
+				Execute(aTool.m_LRuleClic, FindCard(_Evt.m_Pos), null, _Evt, "Clic");
+				break;
+			case MouseUtil.Type.DoubleClic:
+				Execute(aTool.m_LRuleDoubleClic, FindCard(_Evt.m_Pos), null, _Evt, "DoubleClic");
+				break;
+			case MouseUtil.Type.LongClic:
+				Execute(aTool.m_LRuleLongClic, FindCard(_Evt.m_Pos), null, _Evt, "LongClic");
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The card under _Pos (iPad units): of the create-card tool's row while that tool is current,
+	/// else of the equation or the deck.
+	/// </summary>
+	MthCardBase FindCard(Vector2 _Pos)
+	{
+		RlToolCreateCard aTool = m_ToolMgr.m_CurrentTool as RlToolCreateCard;
+		MthCardBase aCard = aTool != null ? aTool.m_RuleCreateCard.FindCard(_Pos) : null;
+		return aCard ?? MthLevelInst.m_Instance.FindCard(_Pos, null);
+	}
+
+	/// <summary>
+	/// The first active rule of the list that applies changes the equation: the move is recorded and
+	/// counted, and the normal tool is current again.
+	/// </summary>
+	void Execute(List<RlRuleBase> _LRule, MthCardBase _Card, MthCardBase _Target, MouseUtil.Evt _Evt, string _ClicType)
+	{
+		foreach (RlRuleBase aRule in _LRule)
+		{
+			if (_Card != null && aRule.IsActive() && aRule.Execute(_Card, _Target))
+			{
+				DebugMgr.RegisterRuleExecute(aRule, _Evt, _ClicType);
+				MthLevelInst.m_Instance.SetEqtLine(MthLevelInst.m_Instance.GetEqtLine());
+				if (m_ToolMgr.m_CurrentTool != m_ToolMgr.m_ToolNormal)
+				{
+					m_ToolMgr.SetTool(m_ToolMgr.m_ToolNormal.GetType().Name);
+				}
+				return;
+			}
 		}
 	}
 }

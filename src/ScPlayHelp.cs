@@ -142,6 +142,9 @@ public class ScPlayHelp : ScPlayBase
 		PlPlayerMgr.SaveCurrentPlayer();
 		AllMgrPref.m_NbrLevelSolved++;
 		m_DrawX.FxBoxStartDisappear();
+		ActionFreeXEndLevel aFreeX = new ActionFreeXEndLevel(MthLevelFunc.FindAllX()[0]);
+		aFreeX.StartAction();
+		aFreeX.DoAction();
 
 		if (PrefMgr.m_Game == PrefMgr.Game.Dream)
 		{
@@ -205,15 +208,7 @@ public class ScPlayHelp : ScPlayBase
 		m_MouseUtil.Update();
 		if (m_MouseUtil.m_DoEmit && m_LvlInstance.m_State == MthLevelInst.State.Playing)
 		{
-			MouseUtil.Evt aEvt = m_MouseUtil.m_CurrentEvt;
-			if (aEvt.m_Type == MouseUtil.Type.Clic)
-			{
-				m_ToolMgr.ReceiveClic(aEvt);
-			}
-			else if (aEvt.m_Type == MouseUtil.Type.DragStart || aEvt.m_Type == MouseUtil.Type.DragMove || aEvt.m_Type == MouseUtil.Type.DragEnd)
-			{
-				RlRuleMgr.DragCard(aEvt);
-			}
+			ReceiveGesture(m_MouseUtil.m_CurrentEvt);
 		}
 		m_ToolMgr.Update();
 		m_ToolMgr.UpdateWaiting();
@@ -240,6 +235,26 @@ public class ScPlayHelp : ScPlayBase
 		m_DrawX.XParticleMove(MthLevelFunc.FindAllX());
 		m_Timer.UpdateTime();
 		m_Gauge.UpdateGauge(m_Timer.m_PercentRemaining);
+	}
+
+	/// <summary>
+	/// A gesture of the player, or of the level's recorded solution: it stops the tutorial's hand; a
+	/// tap on the toolbar switches tools, a drag moves a card, and the rules take the rest.
+	/// </summary>
+	public void ReceiveGesture(MouseUtil.Evt _Evt)
+	{
+		if (m_Tuto is MthTutoControl)
+		{
+			((MthTutoControl)m_Tuto).Touch();
+		}
+		if (_Evt.m_Type == MouseUtil.Type.DragStart || _Evt.m_Type == MouseUtil.Type.DragMove || _Evt.m_Type == MouseUtil.Type.DragEnd)
+		{
+			RlRuleMgr.DragCard(_Evt);
+		}
+		else if (_Evt.m_Type != MouseUtil.Type.Clic || !(m_ToolMgr.ReceiveClic(_Evt) || m_ToolMgr.ClicIsInsideATool(_Evt)))
+		{
+			RlRuleMgr.m_Inst.ReceiveEvt(_Evt);
+		}
 	}
 
 	void FixedUpdate()

@@ -63,6 +63,11 @@ public abstract class GameTest
 		Program.Command("click " + _X + " " + _Y);
 	}
 
+	protected static void Drag(float _X1, float _Y1, float _X2, float _Y2)
+	{
+		Program.Command("drag " + _X1 + " " + _Y1 + " " + _X2 + " " + _Y2);
+	}
+
 	protected static void Hold(float _X, float _Y, float _Seconds)
 	{
 		Program.Command("hold " + _X + " " + _Y + " " + _Seconds);

@@ -35,15 +35,15 @@ public class LevelTests : GameTest
 	public void ALevelIsBuiltFromItsConfig()
 	{
 		StartChapter(0);
-		MthLevelPto aLevel = MthLevelBk.GetInstance().LoadLevelById("10");
-		Assert.Equal("(x+2)=(5)", aLevel.m_EqtLine.Print());
+		MthLevelPto aLevel = MthLevelBk.GetInstance().LoadLevelById("20");
+		Assert.Equal("(x+3)=(7)", aLevel.m_EqtLine.Print());
 		Assert.Equal(MthCardPto.CardType.X, ((MthCardEltStr)((MthCardGroupAdd)aLevel.m_EqtLine.m_LeftSide).m_LEqtGroupElt[0].m_Value).m_Pto.m_CardType);
 		Assert.Equal(3, aLevel.m_EqtLine.CountElt());
-		Assert.Equal("(3)", aLevel.m_BestSolution.Print());
-		Assert.Equal(new[] { "x+2-2=5-2", "x=3" }, aLevel.m_LSolutionStr);
-		Assert.Equal(2, aLevel.m_NbMoveBest);
-		Assert.Equal("NAddN", aLevel.m_LRule[0].m_Name);
-		Assert.Equal(new[] { "2" }, aLevel.m_LDeckCardStr);
+		Assert.Equal("(4)", aLevel.m_BestSolution.Print());
+		Assert.Equal(new[] { "Drag C1 L", "Drag R1 R0", "Drag L2 L1", "Clic L1" }, aLevel.m_LSolutionStr);
+		Assert.Equal(4, aLevel.m_NbMoveBest);
+		Assert.Equal("CreateCard", aLevel.m_LRule[0].m_Name);
+		Assert.Equal(new[] { "3", "-3" }, aLevel.m_LDeckCardStr);
 		Assert.Null(MthLevelBk.GetInstance().LoadLevelById("10", false).m_EqtLine);
 	}
 

@@ -3,56 +3,113 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-	private static ScPlayHelp StartLevel()
+	/// <summary>The play scene on a level of a chapter, as a menu starts it.</summary>
+	private static ScPlayHelp StartLevel(int _Chapter = 0, string _LevelId = "00")
 	{
+		MthChapterMgr.StartChapter(_Chapter);
+		ScInfoMgr.m_LevelToLoad = _LevelId;
 		Engine.LoadScene("MathPlay");
 		Engine.Frames(2);
 		return (ScPlayHelp)ScPlayBase.m_CurrentScene;
 	}
 
-	[Fact]
-	public void TheFirstLevelLoadsWithItsEquationDeckToolbarAndXBox()
+	private static string Equation()
 	{
-		ScPlayHelp aPlay = StartLevel();
-		Assert.Equal("00", aPlay.m_CurrentLevelStringId);
-		Assert.True(Shows("box \"x\" (372, 250, 80x80)"));
-		Assert.True(Shows("label \"=\""));
+		return MthLevelFunc.GetEqtLine().Print();
+	}
+
+	/// <summary>A double tap: two clicks, the second within the double tap's delay.</summary>
+	private static void DoubleClick(float _X, float _Y)
+	{
+		Click(_X, _Y);
+		Click(_X, _Y);
+		Engine.Frames(10);
+	}
+
+	[Fact]
+	public void TheFirstLevelLoadsWithItsSignedEquationAndXBox()
+	{
+		StartLevel();
+		Assert.True(Shows("box \"x\" (292, 250, 80x80)"));
+		Assert.True(Shows("label \"+\" (372, 250, 40x80)"));
+		Assert.True(Shows("label \"-\" (492, 250, 40x80)"));
+		Assert.True(Shows("label \"=\" (612, 250, 40x80)"));
 		Assert.True(Shows("box \"3\""));
-		Assert.True(Shows("box \"1\" (341, 608, 80x80)"));
-		Assert.True(Shows("texture ToolCreateCardOff"));
 		Assert.True(Shows("texture chain01"));
 		Assert.True(Shows("texture FxBox"));
+		Assert.False(Shows("texture ToolCreateCard"));
 		Key(KeyCode.R);
 		Assert.True(Shows("texture haloN"));
 	}
 
 	[Fact]
-	public void TheToolbarSwitchesToolsAndShowsOnlyWhenThereIsAChoice()
+	public void TheFirstLevelIsWonByHandInItsBestMoves()
 	{
 		ScPlayHelp aPlay = StartLevel();
+		Drag(572, 290, 452, 350);
+		Assert.Equal("(x+0)=(3)", Equation());
+		Click(512, 290);
+		Engine.Frames(10);
+		Assert.Equal("(x)=(3)", Equation());
+		Assert.Equal(MthLevelInst.State.Won, aPlay.m_LvlInstance.m_State);
+		Assert.Equal(aPlay.m_LvlInstance.m_Pto.m_NbMoveBest, aPlay.m_LvlInstance.m_NbMove);
+		Assert.Equal(3, aPlay.m_LvlResult.m_NbStar);
+	}
+
+	[Fact]
+	public void ATermMovesInItsSumThenChangesSide()
+	{
+		ScPlayHelp aPlay = StartLevel(1);
+		Drag(512, 290, 392, 350);
+		Assert.Equal("(x+2)=(4)", Equation());
+		Drag(512, 290, 632, 350);
+		Assert.Equal("(x)=(4-2)", Equation());
+		Assert.Equal(MthLevelInst.State.Won, aPlay.m_LvlInstance.m_State);
+	}
+
+	[Fact]
+	public void ACardOfTheCreateCardRowGoesOnBothSidesAndADoubleTapTakesItOff()
+	{
+		ScPlayHelp aPlay = StartLevel(1, "20");
+		Assert.True(Shows("texture ToolCreateCardOff"));
 		Click(56, 650);
 		Engine.Frames(10);
 		Assert.True(Shows("texture ToolCreateCardOn"));
 		Assert.False(aPlay.m_LvlInstance.m_DeckIsVisible);
+		Drag(50, 568, 400, 350);
+		Assert.Equal("(x+4+4)=(8+4)", Equation());
+		Assert.Same(aPlay.m_ToolMgr.m_ToolNormal, aPlay.m_ToolMgr.m_CurrentTool);
 
-		RlRuleMgr.m_Inst.SetRuleAttribute("CreateCard", false, false);
-		Engine.Frames(1);
-		Assert.False(Shows("texture ToolCreateCard"));
+		DoubleClick(512, 290);
+		Assert.Equal("(x+4)=(8)", Equation());
+		Assert.Equal(2, aPlay.m_LvlInstance.m_NbMove);
 	}
 
 	[Fact]
-	public void ADraggedCardFollowsThePointerAndGoesBackWhenDropped()
+	public void ADoubleTapSplitsANumber()
 	{
-		StartLevel();
-		Engine.SetMouse(412, 290);
+		StartLevel(5);
+		DoubleClick(392, 290);
+		Assert.Equal("(5+1)=(x+5)", Equation());
+	}
+
+	[Fact]
+	public void ADropNoRuleTakesLeavesTheEquationAndTheMoves()
+	{
+		ScPlayHelp aPlay = StartLevel();
+		Engine.SetMouse(332, 290);
 		Engine.SetButton(true);
 		Engine.Frames(2);
-		Engine.SetMouse(412, 450);
+		Engine.SetMouse(332, 450);
 		Engine.Frames(2);
-		Assert.True(Shows("box \"x\" (372, 350, 80x80)"));
+		Assert.True(Shows("box \"x\" (292, 350, 80x80)"));
 		Engine.SetButton(false);
 		Engine.Frames(2);
-		Assert.True(Shows("box \"x\" (372, 250, 80x80)"));
+		Assert.True(Shows("box \"x\" (292, 250, 80x80)"));
+
+		Drag(452, 290, 692, 350);
+		Assert.Equal("(x+1-1)=(3)", Equation());
+		Assert.Equal(0, aPlay.m_LvlInstance.m_NbMove);
 	}
 
 	[Fact]

@@ -39,11 +39,6 @@ public class ScreenTests : GameTest
 		Assert.NotEqual(0, ScMenuChapBase.GetCurrentIsleCurrentLevelDesign());
 	}
 
-	private static void Drag(float _X1, float _Y1, float _X2, float _Y2)
-	{
-		Program.Command("drag " + _X1 + " " + _Y1 + " " + _X2 + " " + _Y2);
-	}
-
 	[Fact]
 	public void AfterAChapterWinTheChapterMenuAsksForARating()
 	{

@@ -11,7 +11,7 @@ public class WinTests : GameTest
 		Engine.Frames(2);
 		ScPlayHelp aPlay = (ScPlayHelp)ScPlayBase.m_CurrentScene;
 		aPlay.PlaySolution();
-		Engine.Frames(120);
+		Engine.Frames(150);
 		return aPlay;
 	}
 
@@ -20,7 +20,7 @@ public class WinTests : GameTest
 	{
 		ScPlayHelp aPlay = PlayThrough("00");
 		Assert.Equal(MthLevelInst.State.Won, aPlay.m_LvlInstance.m_State);
-		Assert.True(Shows("box \"2\""));
+		Assert.Equal("(x)=(3)", MthLevelFunc.GetEqtLine().Print());
 		Assert.True(Shows("guitexture Medal3 "));
 		Assert.Equal(3, Engine.ScreenLines().FindAll(l => l.StartsWith("guitexture EtoileM3_")).Count);
 
@@ -61,7 +61,7 @@ public class WinTests : GameTest
 		ScInfoMgr.m_LevelToLoad = "00";
 		Engine.LoadScene("MathPlay");
 		Engine.Frames(60);
-		Assert.True(Shows("texture Hand (452, 210, 64x64)"));
+		Assert.True(Shows("texture Hand (352, 210, 64x64)"));
 
 		PrefMgr.ToggleShowTuto();
 		Engine.LoadScene("MathPlay");

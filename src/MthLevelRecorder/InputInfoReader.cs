@@ -5,7 +5,11 @@ namespace MthLevelRecorder
 {
 	//****************************************************************************
 	// The reader of a level's recorded solution: once started, it plays the
-	// equation after each move in turn
+	// gestures of each move in turn, through the play scene as the player's own.
+	// A move is written "Drag L1 R": the gesture (Clic, DoubleClic, LongClic or
+	// Drag), the card it starts on and, for a drag, the card or side it ends on.
+	// "L1" is the second term of the left side, "R" the right side, "C0" the first
+	// card of the create-card tool's row, reached by a tap on that tool.
 	//****************************************************************************
 	public class InputInfoReader
 	{
@@ -37,16 +41,27 @@ namespace MthLevelRecorder
 		}
 
 		/// <summary>
-		/// Plays the next move once its time has come.
+		/// Plays the next move once its time has come, while the level is being played.
 		/// </summary>
 		public void Update()
 		{
-			if (!m_IsReading || ReadIsFinished() || Time.time < m_NextTime)
+			if (!m_IsReading || ReadIsFinished() || Time.time < m_NextTime || MthLevelInst.m_Instance.m_State != MthLevelInst.State.Playing)
 			{
 				return;
 			}
-			MthLevelInst aLevel = MthLevelInst.m_Instance;
-			aLevel.SetEqtLine(aLevel.m_Pto.ParseLine(m_LStep[m_NextStep]));
+			string[] aStep = m_LStep[m_NextStep].Split(' ');
+			Vector2 aFrom = Where(aStep[1]);
+			if (aStep[0] == "Drag")
+			{
+				Vector2 aTo = Where(aStep[2]);
+				Play(MouseUtil.Type.DragStart, aFrom, aFrom);
+				Play(MouseUtil.Type.DragMove, aFrom, aTo);
+				Play(MouseUtil.Type.DragEnd, aFrom, aTo);
+			}
+			else
+			{
+				Play((MouseUtil.Type)System.Enum.Parse(typeof(MouseUtil.Type), aStep[0]), aFrom, aFrom);
+			}
 			m_NextStep++;
 			m_NextTime = Time.time + m_StepDelay;
 		}
@@ -54,6 +69,35 @@ namespace MthLevelRecorder
 		public bool ReadIsFinished()
 		{
 			return m_NextStep >= m_LStep.Count;
+		}
+
+		/// <summary>
+		/// A gesture from _StartPos to _Pos (iPad units), handed to the play scene.
+		/// </summary>
+		static void Play(MouseUtil.Type _Type, Vector2 _StartPos, Vector2 _Pos)
+		{
+			MouseUtil.Evt aEvt = new MouseUtil.Evt();
+			aEvt.m_Type = _Type;
+			aEvt.m_StartPos = _StartPos;
+			aEvt.m_Pos = _Pos;
+			aEvt.m_Time = Time.time;
+			((ScPlayHelp)ScPlayBase.m_CurrentScene).ReceiveGesture(aEvt);
+		}
+
+		/// <summary>
+		/// The centre of the card or side a move names, in iPad units.
+		/// </summary>
+		static Vector2 Where(string _Name)
+		{
+			if (_Name[0] == 'C')
+			{
+				RlToolBase aTool = RlToolMgr.m_Inst.GetTool("RlToolCreateCard");
+				Play(MouseUtil.Type.Clic, aTool.m_Where.center, aTool.m_Where.center);
+				return MthLevelInst.m_Instance.m_LDeckCard[int.Parse(_Name.Substring(1))].m_WG2.center;
+			}
+			MthCardLine aLine = MthLevelFunc.GetEqtLine();
+			MthCardGroupBase aSide = (MthCardGroupBase)(_Name[0] == 'L' ? aLine.m_LeftSide : aLine.m_RightSide);
+			return (_Name.Length == 1 ? aSide : aSide.m_LEqtGroupElt[int.Parse(_Name.Substring(1))].m_Value).m_WG2.center;
 		}
 	}
 }
