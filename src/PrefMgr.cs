@@ -198,7 +198,9 @@ public class PrefMgr
 // Level design
 //****************************************************************************
 	public static string GetSelectedLevelDesignLoaderKey() { return GameDataMgr.Instance.SelectedLevelDesignLoaderKey(); }
-	public static void ToggleLevelDesign() { GameDataMgr.Instance.NextLevelDesign(); }
-	public static void TogglePlayLevelDesign() { GameDataMgr.Instance.SwitchToDefault(); }
-	public static void TogglePracticeLevelDesign() { GameDataMgr.Instance.SwitchToPractice(); }
+	// Each switch takes the player's progress along, so the menus and the play scene read and
+	// keep the progress of the level design being played.
+	public static void ToggleLevelDesign() { GameDataMgr.Instance.NextLevelDesign(); PlPlayerMgr.SetCurrentLevelDesign(); }
+	public static void TogglePlayLevelDesign() { GameDataMgr.Instance.SwitchToDefault(); PlPlayerMgr.SetCurrentLevelDesign(); }
+	public static void TogglePracticeLevelDesign() { GameDataMgr.Instance.SwitchToPractice(); PlPlayerMgr.SetCurrentLevelDesign(); }
 }

@@ -199,4 +199,25 @@ public class IntroTests : GameTest
 		Click(512, 461);
 		Assert.Equal(PrefMgr.m_Game_MenuChapPractice, SceneAskedFor());
 	}
+
+	[Fact]
+	public void SideBShowsAndKeepsThePracticeProgressApart()
+	{
+		TwoProfiles();
+		StartIntro();
+		PlPlayerMgr.m_CurrentPlayer.GetOrCreateLevelStatus(0, "00").SetWon(2);
+		Click(901, 184);
+		Click(512, 461);
+		Assert.Equal("ScMenuChap", SceneAskedFor());
+		Assert.True(Shows("label \"0/9\""));
+
+		ScInfoMgr.m_LevelToLoad = "00";
+		Engine.LoadScene("MathPlay");
+		Engine.Frames(2);
+		((ScPlayHelp)ScPlayBase.m_CurrentScene).PlaySolution();
+		Engine.Frames(150);
+		Assert.Equal(3, PlPlayerMgr.m_CurrentPlayer.CountResult());
+		PrefMgr.TogglePlayLevelDesign();
+		Assert.Equal(2, PlPlayerMgr.m_CurrentPlayer.CountResult());
+	}
 }
