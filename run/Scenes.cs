@@ -29,6 +29,12 @@ public static class Scenes
 		Engine.RegisterScene("ScDiploma", () => BuildDiploma(true));
 		Engine.RegisterScene("ScDiplomaInter", () => BuildDiploma(false));
 		Engine.RegisterScene("ScTestFacebook", () => { Managers(); new GameObject("ScTestFacebook").AddComponent<ScTestFacebook>(); });
+		Engine.RegisterScene("ScProfile3", () => { MainCamera(); Managers(); new GameObject("ScMenuProfile2").AddComponent<ScMenuProfile2>(); });
+		// The chapter menus open the level menu as ScMenuLevel, the island maps as ScMenuLevel<N>.
+		for (int i = 0; i <= ScMenuChapBase.NB_ISLANDS; i++)
+		{
+			Engine.RegisterScene("ScMenuLevel" + (i == 0 ? "" : i.ToString()), () => { MainCamera(); Managers(); new GameObject("ScMenuLevel").AddComponent<ScMenuLevel>(); });
+		}
 		Engine.RegisterScene("MathPlay", BuildMathPlay);
 		Engine.RegisterScene("ScPlayAllHelp", () => new GameObject("ScPlayAllHelp").AddComponent<ScPlayAllHelp>());
 		Engine.RegisterPrefab("Prefab/MenuWin", BuildMenuWin);

@@ -178,6 +178,14 @@ public class ScPlayHelp : ScPlayBase
 	}
 
 	/// <summary>
+	/// A level left goes back to the menu that opened it, when one did.
+	/// </summary>
+	protected override bool BackButtonReturnsWhereItBelongs()
+	{
+		return true;
+	}
+
+	/// <summary>
 	/// Back asks first: the level is left only when the player says so.
 	/// </summary>
 	protected override void OnButtonBackClicked()

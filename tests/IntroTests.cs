@@ -74,12 +74,23 @@ public class IntroTests : GameTest
 	}
 
 	[Fact]
-	public void ProfilesAskForTheProfileScreen()
+	public void AProfileIsMadeOnTheProfileScreenAndShowsInItsSlot()
 	{
 		StartIntro();
 		Assert.True(Shows("label \"Profiles\""));
 		Click(512, 269);
 		Assert.Equal("ScProfile3", SceneAskedFor());
+		Click(512, 530);
+		Assert.False(ScMenuProfile2.m_Inst.LeavingScene());
+		Click(582, 400);
+		Program.Command("type Ann");
+		Click(646, 244);
+		Click(512, 530);
+		Assert.True(ScMenuProfile2.m_Inst.LeavingScene());
+
+		StartIntro();
+		Assert.True(Shows("label \"Ann\""));
+		Assert.True(Shows("guitexture AvatarTex avata2 "));
 	}
 
 	[Fact]

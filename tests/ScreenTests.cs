@@ -40,6 +40,23 @@ public class ScreenTests : GameTest
 	}
 
 	[Fact]
+	public void TheLevelMenuPlaysAnOpenLevelNotALockedOneAndALevelLeftComesBack()
+	{
+		Engine.LoadScene("ScMenuChap");
+		Engine.Frames(10);
+		Click(515, 383);
+		Assert.Equal("ScMenuLevel", SceneAskedFor());
+		Click(512, 350);
+		Assert.False(GameObject.Find("ScMenuLevel").GetComponent<ScMenuLevel>().LeavingScene());
+		Click(392, 350);
+		Assert.Equal("MathPlay", SceneAskedFor());
+		Assert.Equal("00", ScInfoMgr.m_LevelToLoad);
+		Key(KeyCode.Escape);
+		Click(416, 421);
+		Assert.Equal("ScMenuLevel", SceneAskedFor());
+	}
+
+	[Fact]
 	public void AfterAChapterWinTheChapterMenuAsksForARating()
 	{
 		ScMenuChap.m_DoRateAppPopupCheck = true;
@@ -63,7 +80,6 @@ public class ScreenTests : GameTest
 		Engine.LoadScene("ScMenuChap_DB2");
 		Engine.Frames(2);
 		Assert.Equal(3, Engine.ScreenLines().FindAll(l => l.StartsWith("texture Cadenas")).Count);
-		Click(82, 60);
 		Click(497, 42);
 		Assert.Equal(1, ScMenuChapBase.GetCurrentIsleCurrentLevelDesign());
 		Click(497, 42);
