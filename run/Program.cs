@@ -42,14 +42,23 @@ public static class Program
 		}
 		Engine.SetPersistentDataPath(aData);
 		Scenes.Register();
-		Engine.LoadScene(aScene);
-		if (aServer != null && aScene == "Init")
+		if (aServer == null)
 		{
-			ConnectServer(aServer);
+			Engine.LoadScene(aScene);
 		}
-		else if (aServer != null)
+		else
 		{
-			Console.Error.WriteLine("--server is for the first scene, Init, where the page hosting the game names the server");
+			// The game server is reached directly, not through the proxy.
+			Environment.SetEnvironmentVariable("no_proxy", new Uri(aServer).Host);
+			// The page names the server while the game's first scene boots; that scene then
+			// completes the setup, and the named scene opens.
+			Engine.LoadScene("Init");
+			ConnectServer(aServer);
+			if (aScene != "Init")
+			{
+				Engine.LoadScene(aScene);
+				GameServerController.GetInstance().CompleteInitialization();
+			}
 		}
 
 		string aLine;

@@ -124,10 +124,11 @@ public static class Scenes
 		return _GO;
 	}
 
-	/// <summary>A text mesh with the words the editor saved in it.</summary>
+	/// <summary>A text mesh with the words the editor saved in it, on its parent.</summary>
 	public static TextMesh Mesh(GameObject _Parent, string _Name, string _Text = "")
 	{
 		TextMesh aMesh = Child(_Parent, _Name).AddComponent<TextMesh>();
+		aMesh.transform.localPosition = Vector3.zero;
 		aMesh.gameObject.AddComponent<Renderer>();
 		aMesh.text = _Text;
 		return aMesh;
@@ -138,13 +139,10 @@ public static class Scenes
 		_Target.GetType().GetField(_Field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_Target, _Value);
 	}
 
-	/// <summary>The persistent managers, held by every scene: a copy is put in only while GOAllMgr keeps none.</summary>
+	/// <summary>The persistent managers, held by every scene: made once, kept from then on.</summary>
 	public static void Managers()
 	{
-		if (GOAllMgr.m_Inst == null)
-		{
-			Object.Instantiate(Resources.Load("Prefab/GOAllMgrPref"));
-		}
+		GOAllMgr.Create();
 	}
 
 	public static Camera MainCamera()

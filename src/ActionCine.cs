@@ -11,6 +11,11 @@ public class ActionCineStartAppear : ActionBase
 	public const float BAND_HEIGHT = 80f;
 	public const float DURATION = 0.5f;
 
+	/// <summary>
+	/// True from the time the bands come in until they start going out.
+	/// </summary>
+	protected static bool m_BandsIn = false;
+
 	protected bool m_BlockInput;
 	protected float m_StartTime;
 	Texture2D m_Tex = Resources.Load("Images/Fx/black64") as Texture2D;
@@ -24,6 +29,7 @@ public class ActionCineStartAppear : ActionBase
 	public override void StartAction()
 	{
 		m_StartTime = Time.time;
+		m_BandsIn = true;
 		if (m_BlockInput)
 		{
 			ActionBlockInput.ForceBlockInput();
@@ -43,12 +49,24 @@ public class ActionCineStartAppear : ActionBase
 		return Mathf.Clamp((Time.time - m_StartTime) / DURATION, 0f, 1f);
 	}
 
+	/// <summary>
+	/// True while the bands show: once in, until they start going out.
+	/// </summary>
+	protected virtual bool Shows()
+	{
+		return m_BandsIn;
+	}
+
 	public override bool OnGUI()
 	{
+		if (!Shows())
+		{
+			return false;
+		}
 		float aHeight = BAND_HEIGHT * Part();
 		GUI.DrawTexture(GUIUtil.AdaptToScreenR(new Rect(0, 0, GUIUtil.IpadScreen.x, aHeight), false), m_Tex);
 		GUI.DrawTexture(GUIUtil.AdaptToScreenR(new Rect(0, GUIUtil.IpadScreen.y - aHeight, GUIUtil.IpadScreen.x, aHeight), false), m_Tex);
-		return DoAction();
+		return true;
 	}
 }
 
@@ -64,6 +82,12 @@ public class ActionCineStartDisappear : ActionCineStartAppear
 	public override void StartAction()
 	{
 		m_StartTime = Time.time;
+		m_BandsIn = false;
+	}
+
+	protected override bool Shows()
+	{
+		return DoAction();
 	}
 
 	protected override float Part()

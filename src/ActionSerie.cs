@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 
 //****************************************************************************
-// Actions run one after the other: each starts once the one before is done
+// Actions run one after the other: each starts once the one before is done,
+// and a done one is drawn on for as long as it still shows
 //****************************************************************************
 public class ActionSerie : ActionBase
 {
 	List<ActionBase> m_LAction = new List<ActionBase>();
+	List<ActionBase> m_LShowing = new List<ActionBase>();
 	int m_CurrentAction = 0;
 
 	public void AddAction(ActionBase _Action)
@@ -38,6 +40,7 @@ public class ActionSerie : ActionBase
 		if (m_CurrentAction < m_LAction.Count && !m_LAction[m_CurrentAction].DoAction())
 		{
 			m_LAction[m_CurrentAction].EndAction();
+			m_LShowing.Add(m_LAction[m_CurrentAction]);
 			m_CurrentAction++;
 			if (m_CurrentAction < m_LAction.Count)
 			{
@@ -47,8 +50,13 @@ public class ActionSerie : ActionBase
 		return m_CurrentAction < m_LAction.Count;
 	}
 
+	/// <summary>
+	/// The done actions that still show, as the bands of a cinematic do until they go out, then the
+	/// current one.
+	/// </summary>
 	public override bool OnGUI()
 	{
+		m_LShowing.RemoveAll(a => !a.OnGUI());
 		if (m_CurrentAction >= m_LAction.Count)
 		{
 			return false;

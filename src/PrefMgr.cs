@@ -138,6 +138,7 @@ public class PrefMgr
 		}
 		m_Language = LanguageUtil.StringToLanguage(_Ugs.language, m_Language);
 		PlPlayerMgr.SavePlayerFromRemote(_Ugs.status, _Ugs.avatar);
+		PlPlayerMgr.SetCurrentLevelDesign();
 		m_ASlotAvatarName[0] = _Ugs.avatar.m_Name;
 		m_ASlotAvatarTexNum[0] = _Ugs.avatar.m_TexNum;
 		m_SlotSelected = m_SlotToSave = 0;

@@ -47,6 +47,7 @@ public abstract class GameTest
 		VALROVIA.GameServer.Api.GameServer.SetError(string.Empty);
 		ScInfoMgr.m_LevelToLoad = null;
 		typeof(ScDiploma).GetField("m_PlayerInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(ScBase).GetField("m_SceneToLoadBackOnReturn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, string.Empty);
 	}
 
 	/// <summary>The persistent managers, as the first scene makes them, started.</summary>

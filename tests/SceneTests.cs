@@ -31,6 +31,7 @@ public class SceneTests : GameTest
 
 		// The next start, on the same data.
 		Engine.Reset();
+		GOAllMgr.m_IsCreated = false;
 		PrefMgr.SetCurrentLanguage(TextMgr.Language.English);
 		GOMusicMgr.AddMusicVol(1f);
 		typeof(PrefMgr).GetField("m_Loaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);

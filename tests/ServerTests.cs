@@ -42,9 +42,10 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void AnErrorReportReachesTheReportServer()
+	public void AnErrorReportReachesTheReportServerAfterASceneChange()
 	{
 		StartManagers();
+		Engine.LoadScene("ScTestScene");
 		Debug.LogException(new System.InvalidOperationException("boom"));
 		FramesUntil(() => m_Servers.Stored("/report_bug") != null && m_Servers.Stored("/report_bug").Contains("boom"));
 		JSONRequest aReport = new JSONRequest((System.Collections.Generic.Dictionary<string, object>)MiniJSON.Json.Deserialize(m_Servers.Stored("/report_bug")));

@@ -52,7 +52,8 @@ public class WinTests : GameTest
 		ScInfoMgr.m_LevelToLoad = "10";
 		Engine.LoadScene("MathPlay");
 		Engine.Frames(200);
-		Assert.True(Shows("label \"Trans"));
+		Assert.True(Shows("label \"Transform the box into x!\""));
+		Assert.True(Shows("texture black64 (0, 0, 1024x80)"));
 		ScInfoMgr.m_LevelToLoad = "20";
 		Engine.LoadScene("MathPlay");
 		Engine.Frames(20);

@@ -163,7 +163,7 @@ namespace UnityEngine
 			Record("texture " + image.name, position);
 		}
 
-		/// <summary>The field clicked last takes the text the start types.</summary>
+		/// <summary>The field clicked last takes the text the start types, and loses its last letter on Backspace.</summary>
 		public static string TextField(Rect position, string text)
 		{
 			int aId = m_FieldId++;
@@ -179,6 +179,11 @@ namespace UnityEngine
 			{
 				text += Input.m_Typed;
 				Input.m_Typed = "";
+			}
+			if (aId == m_FocusedField && Input.m_Key == KeyCode.Backspace && text.Length > 0)
+			{
+				text = text.Substring(0, text.Length - 1);
+				Input.m_Key = KeyCode.None;
 			}
 			Record("field \"" + text + "\"", position);
 			return text;

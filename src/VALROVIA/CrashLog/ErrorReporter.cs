@@ -28,6 +28,7 @@ namespace VALROVIA.CrashLog
 			}
 			
 			LoggingCoroutineObject = new GameObject ("ErrorReporterCoroutineRunner", typeof (ErrorReporterRunner));
+			UnityEngine.Object.DontDestroyOnLoad(LoggingCoroutineObject);
 			Runner = LoggingCoroutineObject.GetComponent<ErrorReporterRunner>();
 			// These are set after the component is added, so OnEnable runs before GameInfo and
 			// Json exist. BuildPostData needs both.
