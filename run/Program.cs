@@ -18,7 +18,7 @@ public static class Program
 		{
 			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(aProxy)))
 			{
-				Environment.SetEnvironmentVariable(aProxy, "http://127.0.0.1:8642");
+				Environment.SetEnvironmentVariable(aProxy, "http://127.0.0.1:" + StandInServer.DEFAULT_PORT);
 			}
 		}
 		string aScene = "Init";

@@ -24,13 +24,6 @@ public class ActionMgr
 
 	public void FixedUpdate()
 	{
-		foreach (ActionBase aAction in m_LAction.ToArray())
-		{
-			if (!aAction.DoAction())
-			{
-				aAction.EndAction();
-				m_LAction.Remove(aAction);
-			}
-		}
+		ActionParallel.DoActions(m_LAction);
 	}
 }

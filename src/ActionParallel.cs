@@ -27,7 +27,16 @@ public class ActionParallel : ActionBase
 	/// </summary>
 	public override bool DoAction()
 	{
-		m_LRunning.RemoveAll(a =>
+		DoActions(m_LRunning);
+		return m_LRunning.Count > 0;
+	}
+
+	/// <summary>
+	/// Runs each action of the list once, and ends and takes out those that are done.
+	/// </summary>
+	public static void DoActions(List<ActionBase> _LAction)
+	{
+		_LAction.RemoveAll(a =>
 		{
 			if (a.DoAction())
 			{
@@ -36,7 +45,6 @@ public class ActionParallel : ActionBase
 			a.EndAction();
 			return true;
 		});
-		return m_LRunning.Count > 0;
 	}
 
 	public override bool OnGUI()

@@ -40,13 +40,18 @@ public class ActionShowText : ActionBase
 		return Time.time - m_StartTime < m_Duration;
 	}
 
+	/// <summary>
+	/// The first letters of _Text, _Seconds after it began showing _NbLetterPerSec a second; all of
+	/// it when that is 0.
+	/// </summary>
+	public static string Revealed(string _Text, float _Seconds, float _NbLetterPerSec)
+	{
+		return _NbLetterPerSec > 0 ? _Text.Substring(0, Mathf.Min(_Text.Length, (int)(_Seconds * _NbLetterPerSec))) : _Text;
+	}
+
 	public override bool OnGUI()
 	{
-		string aText = TextMgr.Get(m_TextKey);
-		if (m_NbLetterPerSec > 0)
-		{
-			aText = aText.Substring(0, Mathf.Min(aText.Length, (int)((Time.time - m_StartTime) * m_NbLetterPerSec)));
-		}
+		string aText = Revealed(TextMgr.Get(m_TextKey), Time.time - m_StartTime, m_NbLetterPerSec);
 		Color aOldColor = GUI.color;
 		GUI.color = m_Color;
 		if (m_CenterInRect)

@@ -20,7 +20,6 @@ public class GOMusicMgr : MonoBehaviour
 		PrefMgr.EnsureLoaded();
 		m_Instance = this;
 		m_Music = gameObject.AddComponent<AudioSource>();
-		m_Music.loop = true;
 		m_Effects = gameObject.AddComponent<AudioSource>();
 	}
 

@@ -63,12 +63,21 @@ public static class GUIUtil
 
 	/// <summary>
 	/// A screen rect (bottom-left origin, as GetScreenRect gives) turned into a GUI rect (top-left
-	/// origin) that reaches down to the bottom of the screen, so taps below a bottom button count.
+	/// origin).
+	/// </summary>
+	public static Rect ScreenToGui(Rect _R)
+	{
+		return new Rect(_R.x, Screen.height - _R.y - _R.height, _R.width, _R.height);
+	}
+
+	/// <summary>
+	/// A screen rect turned into a GUI rect that reaches down to the bottom of the screen, so taps
+	/// below a bottom button count.
 	/// </summary>
 	public static Rect ExpandRectAtBottom(this Rect _R)
 	{
-		float aTop = Screen.height - _R.y - _R.height;
-		return new Rect(_R.x, aTop, _R.width, Screen.height - aTop);
+		Rect aGui = ScreenToGui(_R);
+		return new Rect(aGui.x, aGui.y, aGui.width, Screen.height - aGui.y);
 	}
 
 	public static Vector2 MeasureString(string _S)

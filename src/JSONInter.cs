@@ -7,5 +7,4 @@ public interface JSONInter<T>
 {
 	T Deserialize(Dictionary<string, object> _data);
 	Dictionary<string, object> GenerateDico();
-	string Serialize();
 }

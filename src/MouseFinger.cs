@@ -44,9 +44,7 @@ public class MouseFinger
 		{
 			return false;
 		}
-		Rect aRect = _E.GetScreenRect();
-		aRect.y = Screen.height - aRect.y - aRect.height;
-		return TestButtonDown(aRect);
+		return TestButtonDown(GUIUtil.ScreenToGui(_E.GetScreenRect()));
 	}
 
 	/// <summary>

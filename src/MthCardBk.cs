@@ -1,14 +1,10 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 //****************************************************************************
-// The card bank: the key card and the card textures loaded for play
+// The card bank: the key card, and the card textures loaded for play, of which
+// this build loads none
 //****************************************************************************
 public class MthCardBk
 {
 	public static MthCardBase m_CardKey;
-
-	static Dictionary<string, Texture2D> m_DTexture = new Dictionary<string, Texture2D>();
 
 	public static void Start()
 	{
@@ -23,10 +19,5 @@ public class MthCardBk
 	/// </summary>
 	public static void FlushAllTexture()
 	{
-		foreach (Texture2D aTex in m_DTexture.Values)
-		{
-			Object.Destroy(aTex);
-		}
-		m_DTexture.Clear();
 	}
 }

@@ -8,8 +8,6 @@ public class MthCardPto
 	public enum CardType
 	{
 		Transparent,
-		Number,
-		Letter,
 		X
 	}
 

@@ -15,7 +15,7 @@ public class MthDecorAvatar
 	Rect m_RText;
 	int m_FontSize;
 	float m_NbLetterPerSec;
-	float m_NbLetterShown;
+	float m_SpeakTime;
 	float m_HideTime;
 
 	public static MthDecorAvatar GetInstance()
@@ -49,7 +49,7 @@ public class MthDecorAvatar
 		m_RText = GUIUtil.AdaptToScreenR(new Rect(_Pos.x, _Pos.y, GUIUtil.IpadScreen.x - _Pos.x, 100), false);
 		m_FontSize = _FontSize;
 		m_NbLetterPerSec = _NbLetterPerSec;
-		m_NbLetterShown = 0;
+		m_SpeakTime = Time.time;
 	}
 
 	public void HideText()
@@ -58,11 +58,10 @@ public class MthDecorAvatar
 	}
 
 	/// <summary>
-	/// The spoken line shows a few more letters each step, until its time is over.
+	/// The spoken line goes once its time is over.
 	/// </summary>
 	public void FixedUpdate()
 	{
-		m_NbLetterShown += m_NbLetterPerSec * Time.fixedDeltaTime;
 		if (Time.time > m_HideTime)
 		{
 			HideText();
@@ -77,7 +76,7 @@ public class MthDecorAvatar
 		}
 		if (m_Text != null)
 		{
-			string aText = m_NbLetterPerSec > 0 ? m_Text.Substring(0, Mathf.Min(m_Text.Length, (int)m_NbLetterShown)) : m_Text;
+			string aText = ActionShowText.Revealed(m_Text, Time.time - m_SpeakTime, m_NbLetterPerSec);
 			Color aOldColor = GUI.color;
 			GUI.color = m_TextColor;
 			FontMgr.GUILabelCenteredInRect(m_RText, aText, FontMgr.Type.Title, m_FontSize, false);

@@ -10,7 +10,6 @@ using System.Globalization;
 public class MthLevelPto
 {
 	public string m_FullName;
-	public string m_LevelId;
 	public string m_BackgroundImage;
 	public bool m_FormatInLine;
 	public MthCardLine m_EqtLine;
@@ -27,11 +26,12 @@ public class MthLevelPto
 	public bool m_ShowStarNbCoup = true;
 	public bool m_ShowStarYum = false;
 
-	MthCardPto.CardType m_PreferedCardType = MthCardPto.CardType.Transparent;
-
+	/// <summary>
+	/// The type the cards of the level take, kept where the rules read it.
+	/// </summary>
 	public void SetPreferedCardType(MthCardPto.CardType _Type)
 	{
-		m_PreferedCardType = _Type;
+		RlRuleMgr.PreferedCardType = _Type;
 	}
 
 //****************************************************************************
@@ -41,9 +41,6 @@ public class MthLevelPto
 	{
 		JSONRequest aConfig = new JSONRequest(new Dictionary<string, object>(_Data));
 		MthLevelPto aPto = new MthLevelPto();
-		aPto.m_FullName = _FileName + "_" + _LevelId;
-		aPto.m_LevelId = _LevelId;
-		aPto.m_BackgroundImage = aConfig.DecodeOptionalString("background", "");
 		aPto.m_LDeckCardStr = Strings(aConfig.OptionalField("deck", null));
 		foreach (string aRule in Strings(aConfig.OptionalField("rules", null)))
 		{
@@ -82,7 +79,7 @@ public class MthLevelPto
 // Equations: sums of products of numbers, letters and bracketed sums, "2*x+1=7"
 //****************************************************************************
 	/// <summary>
-	/// An equation written as text, made of cards of this level's prefered type.
+	/// An equation written as text, made of cards of the prefered type.
 	/// </summary>
 	public MthCardLine ParseLine(string _Text)
 	{
@@ -166,8 +163,8 @@ public class MthLevelPto
 		float aNum;
 		if (float.TryParse(aCard, NumberStyles.Float, CultureInfo.InvariantCulture, out aNum))
 		{
-			return new MthCardEltNum(aNum, m_PreferedCardType);
+			return new MthCardEltNum(aNum, RlRuleMgr.PreferedCardType);
 		}
-		return new MthCardEltStr(aCard, aCard == "x" ? MthCardPto.CardType.X : m_PreferedCardType);
+		return new MthCardEltStr(aCard, aCard == "x" ? MthCardPto.CardType.X : RlRuleMgr.PreferedCardType);
 	}
 }

@@ -1,15 +1,10 @@
-using UnityEngine;
-
 /// <summary>
-/// The pictures of the multiply and divide buttons, which carry text: reset so they are made again
-/// in the new language.
+/// The pictures of the multiply and divide buttons, which carry text; this build makes none, so a
+/// new language has nothing to reset.
 /// </summary>
 public class MthMultDivResources
 {
-	static Texture2D m_TexButtonMult;
-
 	public static void ResetButtonMult()
 	{
-		m_TexButtonMult = null;
 	}
 }

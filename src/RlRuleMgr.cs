@@ -10,19 +10,17 @@ public class RlRuleMgr
 	public delegate void DragCardHandler(MouseUtil.Evt _Evt);
 
 	/// <summary>
-	/// A rule of a level, by name: whether it is on and whether its button shows.
+	/// A rule of a level, by name, and whether it is on; the rules have no button of their own to show.
 	/// </summary>
 	public class RuleInfo
 	{
 		public string m_Name;
 		public bool m_Enabled;
-		public bool m_Visible;
 
 		public RuleInfo(string _Name, bool _Enabled, bool _Visible)
 		{
 			m_Name = _Name;
 			m_Enabled = _Enabled;
-			m_Visible = _Visible;
 		}
 	}
 
@@ -69,7 +67,7 @@ public class RlRuleMgr
 		}
 		foreach (RuleInfo aInfo in _LRuleInfo)
 		{
-			SetRuleAttribute(aInfo.m_Name, aInfo.m_Enabled, aInfo.m_Visible);
+			SetRuleAttribute(aInfo.m_Name, aInfo.m_Enabled, false);
 		}
 		RlRuleAntiCreateCard.m_DTwin.Clear();
 		SetUpCardDrag(UpdateDragCard);

@@ -1,18 +1,10 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
-/// The places a dragged card snaps to; drawn as boxes by the debug overlay.
+/// The places a dragged card snaps to, drawn by the debug overlay; a card dropped here goes to the
+/// rules instead, so there are none to draw.
 /// </summary>
 public class RlSnapMgr
 {
-	public static List<Rect> m_LSnapRect = new List<Rect>();
-
 	public static void OnGUI()
 	{
-		foreach (Rect aRect in m_LSnapRect)
-		{
-			GUI.Box(aRect, "snap");
-		}
 	}
 }

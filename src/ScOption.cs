@@ -91,7 +91,7 @@ public class ScOption : ScBase {
 		m_SoundPlus			= FindAndResizeButton( "SoundPlus" );
 		m_SoundMinus		= FindAndResizeButton( "SoundMinus" );
 		
-		CreateScBackButton("Intro");
+		CreateScBackButton(string.Empty);
 		
 		m_RFlag				.x = Screen.width * 0.4f;
 		m_RFlag				.y = Screen.height * 0.175f;

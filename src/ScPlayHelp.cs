@@ -10,7 +10,6 @@ using UnityEngine;
 public class ScPlayHelp : ScPlayBase
 {
 	public RlToolMgr m_ToolMgr;
-	public RlRuleMgr m_RuleMgr;
 	public MthDrawX m_DrawX;
 	public MthGauge m_Gauge = new MthGauge();
 	public MthTimer m_Timer = new MthTimer();
@@ -55,7 +54,7 @@ public class ScPlayHelp : ScPlayBase
 		TextureUtil.LoadFromBytes(ref m_TexBackground, "Images/fond/" + MthChapterMgr.m_ChapterCurrent.m_Pto.m_BackgroundImage, TextureUtil.DoUponMissing.JUST_WARN);
 
 		m_ToolMgr = new RlToolMgr();
-		m_RuleMgr = new RlRuleMgr(m_ToolMgr, m_LvlInstance.m_Pto.m_LRule);
+		new RlRuleMgr(m_ToolMgr, m_LvlInstance.m_Pto.m_LRule);
 		m_ToolMgr.m_CurrentTool.Start();
 
 		m_DrawX = new MthDrawX(m_LvlInstance);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MthLevelRecorder;
 #if SAMPLE_DEFINE_HAS_PARSE
 using ParsePackage;
 #endif

@@ -11,18 +11,13 @@ public class TextMgr
 	{
 		English,
 		French,
-		German,
-		Spanish,
-		Italian,
 		Russian,
-		Korean,
-		Japanese,
-		Chinese
+		Korean
 	}
 
 	public static Language[] SUPPORTED_LANGUAGES = { Language.English, Language.French };
 
-	static readonly string[] EXTENSIONS = { "en", "fr", "de", "es", "it", "ru", "ko", "ja", "zh" };
+	static readonly string[] EXTENSIONS = { "en", "fr", "ru", "ko" };
 	static Dictionary<Language, Dictionary<string, string>> m_Texts = new Dictionary<Language, Dictionary<string, string>>();
 
 	public static string GetExtension(Language _Lang)

@@ -1,15 +1,9 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
-/// The textures loaded for play, kept by path; Start empties it.
+/// The textures loaded for play; this build loads none, so there is nothing to empty.
 /// </summary>
 public class TextureBk
 {
-	static Dictionary<string, Texture2D> m_Textures = new Dictionary<string, Texture2D>();
-
 	public static void Start()
 	{
-		m_Textures.Clear();
 	}
 }

@@ -3,6 +3,13 @@ using Xunit;
 
 public class FrameTests : GameTest
 {
+	/// <summary>One object of that name: once it is renamed, none is left.</summary>
+	private static void AssertSingle(string _Name)
+	{
+		GameObject.Find(_Name).name = "Found";
+		Assert.Null(GameObject.Find(_Name));
+	}
+
 	[Fact]
 	public void TimerCountsDownWithTheFrames()
 	{
@@ -50,7 +57,7 @@ public class FrameTests : GameTest
 		Engine.LoadScene("Boot");
 		Engine.LoadScene("Boot");
 		Assert.Null(GameObject.Find("Loader"));
-		Assert.Single(Engine.Objects, go => go.name == "Manager(Clone)");
+		AssertSingle("Manager(Clone)");
 	}
 
 	[Fact]
@@ -62,6 +69,6 @@ public class FrameTests : GameTest
 		Engine.LoadScene("Init");
 		Assert.True(aMgr != null);
 		Assert.Same(aMgr, GOAllMgr.m_Inst);
-		Assert.Single(Engine.Objects, go => go.name == "GOAllMgrPref(Clone)");
+		AssertSingle("GOAllMgrPref(Clone)");
 	}
 }

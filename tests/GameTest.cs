@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +14,9 @@ public abstract class GameTest
 
 	protected readonly string m_DataPath;
 
+	/// <summary>What the game printed during the test.</summary>
+	static StringWriter m_Printed;
+
 	static GameTest()
 	{
 		m_Servers.Start();
@@ -23,6 +27,8 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		Engine.Reset();
+		m_Printed = new StringWriter();
+		System.Console.SetOut(TextWriter.Synchronized(m_Printed));
 		m_DataPath = Path.Combine(Path.GetTempPath(), "GameTests", System.Guid.NewGuid().ToString("N"));
 		Engine.SetPersistentDataPath(m_DataPath);
 		Scenes.Register();
@@ -90,6 +96,12 @@ public abstract class GameTest
 		Assert.True(_Done());
 	}
 
+	/// <summary>The lines the game printed during the test, its Debug lines among them, as the start shows them.</summary>
+	protected static List<string> Logs()
+	{
+		return new List<string>(m_Printed.ToString().Split(System.Environment.NewLine));
+	}
+
 	/// <summary>True when a line of what the screen shows starts so.</summary>
 	protected static bool Shows(string _Start)
 	{
@@ -99,9 +111,10 @@ public abstract class GameTest
 	/// <summary>The scene a screen went to once its fade is over: the one loaded, or the one asked for that the start does not build.</summary>
 	protected static string SceneAskedFor()
 	{
-		int aFrom = Engine.Logs.Count;
+		int aFrom = Logs().Count;
 		Engine.Frames(40);
-		string aMissing = Engine.Logs.GetRange(aFrom, Engine.Logs.Count - aFrom).FindLast(l => l.StartsWith("Error: Level '"));
+		List<string> aLogs = Logs();
+		string aMissing = aLogs.GetRange(aFrom, aLogs.Count - aFrom).FindLast(l => l.StartsWith("Error: Level '"));
 		return aMissing != null ? aMissing.Split('\'')[1] : Engine.LoadedLevel;
 	}
 }

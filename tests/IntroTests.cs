@@ -178,7 +178,7 @@ public class IntroTests : GameTest
 		Click(901, 77);
 		Click(512, 475);
 		Hold(512, 384, 3.2f);
-		Assert.Contains("StoreService: buy dialog for StarMaze (not on a store, nothing bought)", Engine.Logs);
+		Assert.Contains("StoreService: buy dialog for StarMaze (not on a store, nothing bought)", Logs());
 		Assert.False(Shows("renderer BackGroundItem"));
 	}
 

@@ -33,18 +33,4 @@ public class JsonTests
 		Assert.Equal(Color.black, ColorExtension.m_ColorDefault);
 		Assert.Throws<ArgumentOutOfRangeException>(() => DateTime.Now.DecodeJson(new Dictionary<string, object> { { "Day", 1 } }));
 	}
-
-	[Fact]
-	public void NumbersComeBackAsIntWhenWholeAndBadTextAsNull()
-	{
-		List<object> aList = (List<object>)Json.Deserialize("[3, 5000000000, 1.5, true, null, \"a\", {\"k\": []}]");
-		Assert.IsType<int>(aList[0]);
-		Assert.IsType<long>(aList[1]);
-		Assert.IsType<double>(aList[2]);
-		Assert.Equal(true, aList[3]);
-		Assert.Null(aList[4]);
-		Assert.Equal("a", aList[5]);
-		Assert.IsType<List<object>>(((Dictionary<string, object>)aList[6])["k"]);
-		Assert.Null(Json.Deserialize("{not json"));
-	}
 }

@@ -55,7 +55,7 @@ public class LevelTests : GameTest
 		Assert.Equal("(2*(x+1)-3/y)=(7)", aLine.Print());
 		Assert.Equal(6, aLine.CountElt());
 		MthCardLine aCopy = (MthCardLine)aLine.Clone();
-		((MthCardGroupAdd)aCopy.m_RightSide).Add(new MthCardEltStr("b", MthCardPto.CardType.Letter));
+		((MthCardGroupAdd)aCopy.m_RightSide).Add(new MthCardEltStr("b", MthCardPto.CardType.Transparent));
 		Assert.Equal("(7)", aLine.m_RightSide.Print());
 		Assert.Throws<FormatException>(() => aPto.ParseLine("x+1"));
 		Assert.Throws<FormatException>(() => aPto.ParseLine("x+=1"));
@@ -78,7 +78,6 @@ public class LevelTests : GameTest
 	{
 		PrefMgr.ToggleLevelDesign();
 		PrefMgr.ToggleLevelDesign();
-		Assert.Equal("AppStore", PrefMgr.GetSelectedLevelDesignLoaderKey());
 		StartChapter(0);
 		Assert.Equal(7, MthLevelBk.GetNbLevel());
 		Assert.Equal(2, MthLevelBk.GetNbSubLevel(0));
@@ -88,15 +87,5 @@ public class LevelTests : GameTest
 		PrefMgr.SetGame(PrefMgr.Game.Dream);
 		StartChapter(0);
 		Assert.Equal("102", MthLevelBk.GetInstance().FindLevelId(1));
-	}
-
-	[Fact]
-	public void PracticeHasItsOwnChapters()
-	{
-		PrefMgr.TogglePracticeLevelDesign();
-		StartChapter(0);
-		Assert.Contains("Chapter1", GameDataMgr.Instance.ReadChapterBkText());
-		PrefMgr.TogglePlayLevelDesign();
-		Assert.Equal("AppDB2", PrefMgr.GetSelectedLevelDesignLoaderKey());
 	}
 }

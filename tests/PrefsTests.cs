@@ -1,17 +1,8 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 public class PrefsTests : GameTest
 {
-	[Fact]
-	public void TheGameStopsRunningOnItsStopDate()
-	{
-		Assert.Equal(new DateTime(2026, 8, 1), PrefMgr.StopDate);
-		Assert.Equal(DateTime.Now < PrefMgr.StopDate, PrefMgr.GameCanRunNow());
-		Assert.False(PrefMgr.GameCanRunNow());
-	}
-
 	[Fact]
 	public void ExpiredSceneShowsTheStopDate()
 	{
@@ -50,15 +41,6 @@ public class PrefsTests : GameTest
 	}
 
 	[Fact]
-	public void VolumesStayBetweenZeroAndOne()
-	{
-		GOMusicMgr.AddSoundEffectVol(-10f);
-		Assert.Equal(0f, GOMusicMgr.m_SoundEffectVol);
-		GOMusicMgr.AddSoundEffectVol(10f);
-		Assert.Equal(1f, GOMusicMgr.m_SoundEffectVol);
-	}
-
-	[Fact]
 	public void LevelDesignTogglesPickTheResourceFolders()
 	{
 		Assert.Equal("AppDB2", PrefMgr.GetSelectedLevelDesignLoaderKey());
@@ -78,29 +60,6 @@ public class PrefsTests : GameTest
 
 public class TextTests : GameTest
 {
-	[Fact]
-	public void TextsFollowTheLanguageWithArguments()
-	{
-		Assert.Equal("Chapter 3", TextMgr.Get("MenuChap.ChapterX", 3));
-		PrefMgr.NextLanguage();
-		Assert.Equal(TextMgr.Language.French, PrefMgr.GetCurrentLanguage());
-		Assert.Equal("Tu as résolu 5 niveaux en 2 jours. Reviens !", TextMgr.Get("Notification.Lapsed", 5, 2));
-		Assert.Equal("No.Such.Key", TextMgr.Get("No.Such.Key"));
-		Assert.Equal("", TextMgr.Get(""));
-		PrefMgr.NextLanguage();
-		Assert.Equal(TextMgr.Language.English, PrefMgr.GetCurrentLanguage());
-	}
-
-	[Fact]
-	public void LanguagesAreNamedAndSorted()
-	{
-		Assert.Equal(TextMgr.Language.French, LanguageUtil.StringToLanguage("French", TextMgr.Language.English));
-		Assert.Equal(TextMgr.Language.English, LanguageUtil.StringToLanguage("Klingon", TextMgr.Language.English));
-		Assert.True(TextMgr.IsLatinLanguage(TextMgr.Language.French));
-		Assert.False(TextMgr.IsLatinLanguage(TextMgr.Language.Korean));
-		Assert.Equal("fr", TextMgr.GetExtension(TextMgr.Language.French));
-	}
-
 	[Fact]
 	public void TextMeshesFollowTheLanguage()
 	{

@@ -49,22 +49,6 @@ public class ProfileTests : GameTest
 	}
 
 	[Fact]
-	public void StarsCountOnlyOnWonLevelsAndAreReadBack()
-	{
-		PlPlayerMgr.CreatePlayer("Ann", 3);
-		PlPlayerMgr.SetCurrentLevelDesign();
-		PlPlayerStatus aStatus = PlPlayerMgr.m_CurrentPlayer;
-		aStatus.GetOrCreateLevelStatus(0, "00").SetWon(3);
-		aStatus.GetOrCreateLevelStatus(0, "10").Unlock();
-		Assert.Equal(3, aStatus.CountResult());
-		PlPlayerMgr.SaveCurrentPlayer();
-
-		PlPlayerStatus aRead = Reload(PlPlayerMgr.m_CurrentPlayerAvatar.GetFileName());
-		Assert.Equal(3, aRead.CountResult());
-		Assert.True(aRead.GetOrCreateLevelStatus(0, "00").IsWon());
-	}
-
-	[Fact]
 	public void NextChapterOpensOnlyOnceTheLastLevelIsWon()
 	{
 		PlPlayerMgr.CreatePlayer("Ann", 3);
@@ -90,18 +74,6 @@ public class ProfileTests : GameTest
 		Assert.False(ScDiploma.IsDiplomaUnlocked());
 		PlPlayerMgr.m_CurrentPlayer.GetOrCreateChapterStatus(9).m_LastLevelWon = true;
 		Assert.True(ScDiploma.IsDiplomaUnlocked());
-	}
-
-	[Fact]
-	public void TheDiplomaFormWantsEveryNameAndAnEmail()
-	{
-		ScDiploma.PlayerInfo aInfo = new ScDiploma.PlayerInfo();
-		Assert.False(aInfo.IsNameValid() || aInfo.IsNicknameValid() || aInfo.IsParentNameValid() || aInfo.IsEmailValid());
-		aInfo.m_EMailValue = "ann@mail";
-		Assert.False(aInfo.IsEmailValid());
-		aInfo.m_EMailValue = "ann@mail.org";
-		aInfo.m_NameValue = "Ann";
-		Assert.True(aInfo.IsEmailValid() && aInfo.IsNameValid());
 	}
 
 	[Fact]

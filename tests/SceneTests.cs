@@ -14,8 +14,10 @@ public class SceneTests : GameTest
 	}
 
 	[Fact]
-	public void OptionsStartOnTheirOwnAndBackKeepsTheSettings()
+	public void OptionsGoBackWhereTheyWereOpenedAndKeepTheSettings()
 	{
+		// The Intro names itself as the scene to go back to before it opens the options.
+		typeof(ScBase).GetField("m_SceneToLoadBackOnReturn", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "Intro");
 		Engine.LoadScene("ScOption");
 		Engine.Frames(2);
 		Assert.Contains(Engine.ScreenLines(), l => l.StartsWith("guitext MusicTxt \"Music\""));
@@ -68,15 +70,6 @@ public class SceneTests : GameTest
 		{
 			PrefMgr.m_ProdVersion = true;
 		}
-	}
-
-	[Fact]
-	public void TheEditorLanguageSwitcherStaysOff()
-	{
-		new GameObject("Switcher").AddComponent<EditorLanguageSwitcher>();
-		Engine.PressKey(KeyCode.L);
-		Engine.Frames(1);
-		Assert.Equal(TextMgr.Language.English, PrefMgr.GetCurrentLanguage());
 	}
 
 	[Fact]

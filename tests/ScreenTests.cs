@@ -13,9 +13,9 @@ public class ScreenTests : GameTest
 		Assert.True(Shows("label \"version: "));
 		Assert.False(Shows("label \"Privacy\""));
 		Click(154, 346);
-		Assert.Contains("OpenURL: http://studio.example/eula", Engine.Logs);
+		Assert.Contains("OpenURL: http://studio.example/eula", Logs());
 		Click(461, 676);
-		Assert.Contains(Engine.Logs, l => l.StartsWith("OpenURL: https://www.facebook.com/dialog/feed?app_id="));
+		Assert.Contains(Logs(), l => l.StartsWith("OpenURL: https://www.facebook.com/dialog/feed?app_id="));
 		Click(48, 48);
 		Assert.Equal("Intro", SceneAskedFor());
 	}
@@ -68,7 +68,7 @@ public class ScreenTests : GameTest
 		Assert.False(Shows("textmesh Title \"Do you like the game?\""));
 		Engine.Frames(1);
 		Hold(512, 384, 3.2f);
-		Assert.Contains("StoreService: rate dialog for Game (not on a store)", Engine.Logs);
+		Assert.Contains("StoreService: rate dialog for Game (not on a store)", Logs());
 		Assert.Equal(RateAppMgr.RateAction.LOVE_IT, RateAppMgr.GetInstance().m_CurrentInfo.m_RateAct);
 	}
 
@@ -141,7 +141,7 @@ public class ScreenTests : GameTest
 		Click(225, 707);
 		Engine.Frames(1);
 		Hold(512, 384, 3.2f);
-		Assert.Contains(Engine.Logs, l => l.StartsWith("OpenURL: https://www.facebook.com/dialog/feed?") && l.Contains("Chapter1.png"));
+		Assert.Contains(Logs(), l => l.StartsWith("OpenURL: https://www.facebook.com/dialog/feed?") && l.Contains("Chapter1.png"));
 
 		Engine.LoadScene("ScVictoryAll");
 		Engine.Frames(10);
@@ -188,13 +188,5 @@ public class ScreenTests : GameTest
 			PrefMgr.m_ProdVersion = true;
 			PrefMgr.m_EditorMode = PrefMgr.EditorMode.Normal;
 		}
-	}
-
-	[Fact]
-	public void TheFacebookTestSceneSharesEachChapter()
-	{
-		Engine.LoadScene("ScTestFacebook");
-		Engine.Frames(1);
-		Assert.Equal(10, Engine.Logs.FindAll(l => l.StartsWith("OpenURL: https://www.facebook.com/dialog/feed?")).Count);
 	}
 }

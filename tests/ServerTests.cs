@@ -13,7 +13,7 @@ public class ServerTests : GameTest
 	{
 		Engine.LoadScene("Init");
 		Program.ConnectServer(ServerUrl());
-		FramesUntil(() => Engine.Logs.Contains("TEXT:{}"));
+		FramesUntil(() => Logs().Contains("TEXT:{}"));
 		PlPlayerMgr.CreatePlayer("Ann", 3);
 		FramesUntil(() => m_Servers.Stored("/api/user_game_data/Game/UserGameStatus") != null);
 		Assert.Contains("\"name\":\"Ann\"", m_Servers.Stored("/api/user_game_data/Game/UserGameStatus"));
@@ -75,6 +75,6 @@ public class ServerTests : GameTest
 		Assert.Equal("bob@mail.org", aRequest.DecodeOptionalString("m_EMailValue", null));
 		Assert.True(aRequest.DecodeOptionalBool("m_IsMasterDiploma", false));
 		Assert.True(PlPlayerMgr.m_CurrentPlayer.IsDiplomaClaimed());
-		Assert.Contains(Engine.Logs, l => l.StartsWith("Certificate Request sent: "));
+		Assert.Contains(Logs(), l => l.StartsWith("Certificate Request sent: "));
 	}
 }

@@ -96,7 +96,7 @@ public class WinTests : GameTest
 		Engine.LoadScene("ScPlayAllHelp");
 		GameObject.Find("ScPlayAllHelp").GetComponent<ScPlayAllHelp>().m_StartChapter = 9;
 		Engine.Frames(1600);
-		Assert.Contains("PlayHelp: no error found", Engine.Logs);
+		Assert.Contains("PlayHelp: no error found", Logs());
 		Assert.True(PlPlayerMgr.m_CurrentPlayer.HasFinishedChapter(9));
 	}
 }

@@ -1,6 +1,5 @@
-// Stand-in for Consolation's in-game log console: a component that keeps the log lines it is posted once
-// it is in a scene.
-using System.Collections.Generic;
+// Stand-in for Consolation's in-game log console: a component that shows the log lines it is posted once it
+// is in a scene. No scene here holds one, so it is never initialized and nothing is posted to it.
 using UnityEngine;
 
 namespace Consolation
@@ -8,7 +7,6 @@ namespace Consolation
 	public class ConsoleDisplay : MonoBehaviour
 	{
 		private static ConsoleDisplay m_Inst;
-		public List<string> m_Lines = new List<string>();
 
 		void Awake() { m_Inst = this; }
 
@@ -16,7 +14,6 @@ namespace Consolation
 
 		public static void PostLog(string condition, string stackTrace, LogType type)
 		{
-			m_Inst.m_Lines.Add(type + ": " + condition);
 		}
 	}
 }

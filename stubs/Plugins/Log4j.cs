@@ -8,9 +8,7 @@ namespace org.apache.log4j
 	{
 		Debug,
 		Info,
-		Warn,
-		Error,
-		Fatal
+		Error
 	}
 
 	public static class LogManager

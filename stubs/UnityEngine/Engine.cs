@@ -23,9 +23,6 @@ namespace UnityEngine
 		/// <summary>The scene loaded last.</summary>
 		public static string LoadedLevel { get; private set; }
 
-		/// <summary>Every line Debug wrote since the last Reset, as the console shows it.</summary>
-		public static List<string> Logs { get; } = new List<string>();
-
 		/// <summary>True once Application.Quit ran.</summary>
 		public static bool HasQuit { get; private set; }
 
@@ -104,7 +101,6 @@ namespace UnityEngine
 			Time.Reset();
 			Application.m_LogCallback = null;
 			Resources.m_Cache.Clear();
-			Logs.Clear();
 		}
 
 		public static void Frames(int _Count)
@@ -483,9 +479,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Every live object of the scene, in creation order.</summary>
-		public static List<GameObject> Objects { get { return new List<GameObject>(m_Objects); } }
-
 		internal static void OnComponentAdded(Component _Comp)
 		{
 			GameObject aGO = _Comp.gameObject;
@@ -765,7 +758,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject aGO in m_Objects.ToArray())
 			{
-				if (!aGO.transform.root.gameObject.m_KeepOnLoad && (aGO.hideFlags & HideFlags.DontSave) == 0)
+				if (!aGO.transform.root.gameObject.m_KeepOnLoad && aGO.hideFlags != HideFlags.HideAndDontSave)
 				{
 					DestroyNow(aGO);
 				}

@@ -44,8 +44,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
 		public static void Destroy(Object obj) { Engine.DestroyAtEndOfFrame(obj); }
 
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
@@ -319,7 +317,6 @@ namespace UnityEngine
 
 		public Transform root { get { return (object)m_Parent == null ? this : m_Parent.root; } }
 
-		public int childCount { get { return m_Children.Count; } }
 
 		public Transform GetChild(int index) { return m_Children[index]; }
 
@@ -342,11 +339,6 @@ namespace UnityEngine
 
 	public enum HideFlags
 	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 4,
-		NotEditable = 8,
 		HideAndDontSave = 13
 	}
 }

@@ -142,12 +142,11 @@ namespace UnityEngine
 
 	public sealed class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		internal override bool Intersect(Ray _Ray, out float _Distance)
 		{
-			Vector3 aPos = transform.position + center;
+			Vector3 aPos = transform.position;
 			Vector3 aScale = transform.localScale;
 			float[] aMin = { aPos.x - size.x * aScale.x / 2, aPos.y - size.y * aScale.y / 2, aPos.z - size.z * aScale.z / 2 };
 			float[] aMax = { aPos.x + size.x * aScale.x / 2, aPos.y + size.y * aScale.y / 2, aPos.z + size.z * aScale.z / 2 };
@@ -224,10 +223,10 @@ namespace UnityEngine
 	{
 		None = 0,
 		Backspace = 8,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+		D = 100,
+		L = 108,
+		R = 114
 	}
 
 	public enum TouchPhase
@@ -268,9 +267,6 @@ namespace UnityEngine
 
 	public enum DeviceType
 	{
-		Unknown = 0,
-		Handheld = 1,
-		Console = 2,
 		Desktop = 3
 	}
 

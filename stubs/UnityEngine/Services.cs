@@ -9,21 +9,15 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
 		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		OSXWebPlayer = 3,
-		WindowsWebPlayer = 5,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
 		Log = 3,
 		Exception = 4
@@ -82,7 +76,6 @@ namespace UnityEngine
 			string aText = _Message == null ? "Null" : _Message.ToString();
 			string aLine = _Type == LogType.Log ? aText : _Type + ": " + aText;
 			Console.WriteLine(aLine);
-			Engine.Logs.Add(aLine);
 			Application.LogCallback aCallback = Application.m_LogCallback;
 			if (aCallback != null)
 			{
@@ -276,7 +269,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = clip != null; }

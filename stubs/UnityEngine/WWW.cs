@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public sealed class WWW : IDisposable, IYieldWait
+	public sealed class WWW : IYieldWait
 	{
 		private static readonly HttpClient m_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
 		private volatile bool m_Done;
@@ -74,7 +74,6 @@ namespace UnityEngine
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 
-		public void Dispose() { }
 
 		bool IYieldWait.KeepWaiting { get { return !m_Done; } }
 	}

@@ -13,15 +13,11 @@ namespace VALROVIA.Store
 	}
 
 	/// <summary>
-	/// A game that can be bought on a store: its name and its id on each platform.
+	/// A game that can be bought on a store, by its name.
 	/// </summary>
 	public interface IApp
 	{
 		string GetAppName();
-		string GetAppIdIOS();
-		string GetAppIdAndroid();
-		string GetAppIdOSX();
-		string GetAppIdWinRT();
 	}
 
 	/// <summary>
