@@ -20,11 +20,20 @@ public class MthLevelFunc
 
 	public static bool CardIsOnLeftBoard(MthCardBase _Card)
 	{
-		while (_Card.m_Parent != null && !(_Card.m_Parent is MthCardLine))
+		return SideOf(_Card) == GetEqtLine().m_LeftSide;
+	}
+
+	/// <summary>
+	/// The side of the equation _Card is on, or _Card itself when it is a side; null for a card out
+	/// of the equation.
+	/// </summary>
+	public static MthCardGroupBase SideOf(MthCardBase _Card)
+	{
+		while (_Card != null && _Card.m_Parent != null && !(_Card.m_Parent is MthCardLine))
 		{
 			_Card = _Card.m_Parent;
 		}
-		return _Card == GetEqtLine().m_LeftSide;
+		return _Card == null || _Card.m_Parent == null ? null : _Card as MthCardGroupBase;
 	}
 
 	/// <summary>

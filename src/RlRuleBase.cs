@@ -38,19 +38,6 @@ public class RlRuleBase
 // What the rules ask of the cards
 //****************************************************************************
 	/// <summary>
-	/// The side of the equation _Card is on, or _Card itself when it is a side; null for a card out
-	/// of the equation.
-	/// </summary>
-	protected static MthCardGroupBase SideOf(MthCardBase _Card)
-	{
-		while (_Card != null && _Card.m_Parent != null && !(_Card.m_Parent is MthCardLine))
-		{
-			_Card = _Card.m_Parent;
-		}
-		return _Card == null || _Card.m_Parent == null ? null : _Card as MthCardGroupBase;
-	}
-
-	/// <summary>
 	/// The element of its group that holds _Card; null when it is in no group.
 	/// </summary>
 	protected static MthCardGroupBase.EqtGroupElt EltOf(MthCardBase _Card)

@@ -182,9 +182,13 @@ public class RlRuleMgr
 	/// </summary>
 	void Execute(List<RlRuleBase> _LRule, MthCardBase _Card, MthCardBase _Target, MouseUtil.Evt _Evt, string _ClicType)
 	{
+		if (_Card == null)
+		{
+			return;
+		}
 		foreach (RlRuleBase aRule in _LRule)
 		{
-			if (_Card != null && aRule.IsActive() && aRule.Execute(_Card, _Target))
+			if (aRule.IsActive() && aRule.Execute(_Card, _Target))
 			{
 				DebugMgr.RegisterRuleExecute(aRule, _Evt, _ClicType);
 				MthLevelInst.m_Instance.SetEqtLine(MthLevelInst.m_Instance.GetEqtLine());

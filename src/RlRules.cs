@@ -76,8 +76,8 @@ public class RlRuleChangeSide : RlRuleBase
 	/// </summary>
 	public override bool Execute(MthCardBase _Card, MthCardBase _Target)
 	{
-		MthCardGroupBase aSide = SideOf(_Card);
-		MthCardGroupBase aOtherSide = SideOf(_Target);
+		MthCardGroupBase aSide = MthLevelFunc.SideOf(_Card);
+		MthCardGroupBase aOtherSide = MthLevelFunc.SideOf(_Target);
 		if (aSide == null || _Card.m_Parent != aSide || aOtherSide == null || aOtherSide == aSide)
 		{
 			return false;
@@ -244,7 +244,7 @@ public class RlRuleCreateCard : RlRuleBase
 	public override bool Execute(MthCardBase _Card, MthCardBase _Target)
 	{
 		float aValue;
-		if (SideOf(_Target) == null || !MthLevelInst.m_Instance.m_LDeckCard.Contains(_Card))
+		if (MthLevelFunc.SideOf(_Target) == null || !MthLevelInst.m_Instance.m_LDeckCard.Contains(_Card))
 		{
 			return false;
 		}
