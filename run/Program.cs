@@ -13,12 +13,13 @@ public static class Program
 	public static int Main(string[] _Args)
 	{
 		// The code's fixed addresses go through the http proxy: unless one is set, it is this
-		// machine's stand-in servers, so that no request leaves it.
+		// machine's stand-in servers, so that no request leaves it, and their authority is trusted.
 		foreach (string aProxy in new[] { "http_proxy", "https_proxy" })
 		{
 			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(aProxy)))
 			{
 				Environment.SetEnvironmentVariable(aProxy, "http://127.0.0.1:" + StandInServer.DEFAULT_PORT);
+				Environment.SetEnvironmentVariable("SSL_CERT_FILE", StandInServer.AuthorityFile(StandInServer.DEFAULT_PORT));
 			}
 		}
 		string aScene = "Init";

@@ -320,26 +320,26 @@ public class ActionFirstPage
         ResizeBackgroundToActualScreen();
 
         var originalSkin = GUI.skin;
-        // Changes the font on the shared skin; restoring the skin reference below does not undo
-        // the font change.
+        // Changes the font on the shared skin, so its font is restored with the skin below.
+        var originalFont = GUI.skin.font;
         GUI.skin.font = FontMgr.GetFontTitle(3).font;
 
         var originalGUIColor = GUI.color;
 
         if (PrefMgr.m_Game == PrefMgr.Game.Dream)
         {
-            // This black colour is overwritten on the next line, so text always uses the brown
-            // colour.
             GUI.color = Color.black;
         }
-
-        GUI.color = new Color(0.2235294f, 0.1254902f, 0.07843137f);
+        else
+        {
+            GUI.color = new Color(0.2235294f, 0.1254902f, 0.07843137f);
+        }
 
         DrawButtonText(m_ButPlay, "Play", ActionFirstPage.TextAlignment.Centered, 10.0f);
         DrawButtonText(m_ButPractice, "Intro.Practice");
         DrawButtonText(m_ButProfile, "Intro.Profiles", ActionFirstPage.TextAlignment.Centered, 10.0f, true, 3, true);
 
-        if (PlPlayerMgr.m_IsPlayerSelected)
+        if (PlPlayerMgr.m_IsPlayerSelected && m_ButProfileName != null)
         {
             // Player names are shown as they are, not looked up through TextMgr.
             var profileName = PlPlayerMgr.m_CurrentPlayerAvatar.m_Name;
@@ -353,6 +353,7 @@ public class ActionFirstPage
 
 
         GUI.skin = originalSkin;
+        GUI.skin.font = originalFont;
     }
 
     public void EndAction()

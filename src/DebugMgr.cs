@@ -234,12 +234,13 @@ public class DebugMgr
     public static void OnGUI()
     {
         GUISkin saveSkin = GUI.skin;
-        // The font is changed before the early returns, and the skin is put back only at the end
-        // of the full overlay.
+        Font saveFont = GUI.skin.font;
+        // The font is changed before the early returns, so each return puts it back.
         GUI.skin.font = FontMgr.GetFont(FontMgr.Type.Tuto, 0).font;
 
         if (GetShowDebug() == ShowDebugStatus.Nothing)
         {
+            GUI.skin.font = saveFont;
             return;
         }
         
@@ -255,6 +256,7 @@ public class DebugMgr
         // LevelOnly shows just the level id and last card position.
         if (GetShowDebug() == ShowDebugStatus.LevelOnly)
         {
+            GUI.skin.font = saveFont;
             return;
         }
 
@@ -292,6 +294,7 @@ public class DebugMgr
         }
 
         GUI.skin = saveSkin; // else GUI.skin has been modified
+        GUI.skin.font = saveFont;
     }
 
     public static void Clear()

@@ -105,7 +105,7 @@ public class MelmezaMenuWin : MelmezaMenuWinBase
 
 	/// <summary>
 	/// DT2 is the animation progress, where 0 is the start and 1 is the end. Below 1 the star sits
-	/// right and above its target, offset by (1-DT2)*200 horizontally and (1-DT2)*600 vertically.
+	/// right of and below its target, offset by (1-DT2)*200 horizontally and (1-DT2)*600 vertically.
 	/// For example, DT2 = 0.5 places it 100 right and 300 lower in pixelInset space, which measures
 	/// y from the bottom. From 1 onward it snaps to finalRect.
 	/// </summary>
@@ -156,12 +156,20 @@ public class MelmezaMenuWin : MelmezaMenuWinBase
 		float DT = Time.time - m_StartTime;
         MelmezaLevelResult LvlRes = m_RootScene.m_LvlResult;
 
+		// Like in Close, this guards against a null star object before any window texture is
+		// touched.
+		if (m_Etoile1 == null)  // Bug lors d'un niveau totem rejoué deux fois pendant la pub
+		{
+			return;
+		}
+
         if (DT > tempo)
         {
             // The label column is 380 design units wide. This width decides the font size picked
             // by FindGoodSkinForMessage.
             Rect R = new Rect(50 * GUIUtil.AdaptScreenWidthFactor(), (Screen.height / 3) - 30, 380 * GUIUtil.AdaptScreenWidthFactor(), 200 * GUIUtil.AdaptScreenHeightFactor());
             GUISkin SaveSkin = GUI.skin;
+            Font SaveFont = GUI.skin.font;
             if (m_SizeFontForMessage == -1)
             {
                 m_SizeFontForMessage = FindGoodSkinForMessage(R);
@@ -201,18 +209,11 @@ public class MelmezaMenuWin : MelmezaMenuWinBase
 
             m_ButPlay.guiTexture.enabled = true;
             ActionFirstPage.DrawButtonText(m_ButPlay, "Win.PlayNext", ActionFirstPage.TextAlignment.Centered, 0.0f, true, 3, false);
-            // Restores the skin that was in place before the font change.
+            // Restores the skin and the font that were in place before the font change.
             GUI.skin = SaveSkin;
+            GUI.skin.font = SaveFont;
         }
 
-
-		// Like in Close, this guards against a null star object before any star texture is
-		// touched.
-		if (m_Etoile1 == null)  // Bug lors d'un niveau totem rejoué deux fois pendant la pub
-		{
-			return;
-		}
-		
 		// Star N appears after N*tempo seconds, only if it was earned. It appears once, because
 		// the enabled flag stays on, and the sound plays once with it.
 		if (DT > tempo && !m_Etoile1.guiTexture.enabled && LvlRes.m_NbStar >= 1)

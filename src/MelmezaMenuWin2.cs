@@ -159,10 +159,16 @@ public class MelmezaMenuWin2 : MelmezaMenuWinBase
 		float DT = Time.time - m_StartTime;
         MelmezaLevelResult LvlRes = m_RootScene.m_LvlResult;
 
+        if (m_Etoile1 == null)  // Bug lors d'un niveau totem rejou2 deux fois pendant la pub
+        {
+            return;
+        }
+
         if (DT > tempo)
         {
             Rect R = new Rect(50 * GUIUtil.AdaptScreenWidthFactor(), (Screen.height / 3) - 30, 380 * GUIUtil.AdaptScreenWidthFactor(), 200 * GUIUtil.AdaptScreenHeightFactor());
             GUISkin SaveSkin = GUI.skin;
+            Font SaveFont = GUI.skin.font;
             if (m_SizeFontForMessage == -1)
             {
                 m_SizeFontForMessage = FindGoodSkinForMessage(R);
@@ -172,16 +178,12 @@ public class MelmezaMenuWin2 : MelmezaMenuWinBase
             m_ButPlay.guiTexture.enabled = true;
             // The button is drawn with no caption, so only its texture shows.
             ActionFirstPage.DrawButtonText(m_ButPlay, string.Empty, ActionFirstPage.TextAlignment.Centered, 0.0f, true, 3, false);
-            // Restores the skin that was in place before the font change.
+            // Restores the skin and the font that were in place before the font change.
             GUI.skin = SaveSkin;
+            GUI.skin.font = SaveFont;
             m_VictoryPic.guiTexture.enabled = true;
         }
 
-
-        if (m_Etoile1 == null)  // Bug lors d'un niveau totem rejou2 deux fois pendant la pub
-        {
-            return;
-        }
 
         if (DT > tempo && !m_Etoile1.guiTexture.enabled && LvlRes.m_NbStar >= 1)
         {

@@ -517,6 +517,7 @@ public class MthMenuWin3 : MthMenuWinBase
                     GUI.color = new Color(0.117f, 0.301f, 0.341f);
 
                     GUISkin guiSkin = GUI.skin;
+                    Font guiFont = GUI.skin.font;
                     GUI.skin.font = FontMgr.GetFont(FontMgr.Type.Tuto, 2).font;
 
                     string strBetterThanPossible = TextMgr.Get("Win.BetterThanPossible");
@@ -539,6 +540,7 @@ public class MthMenuWin3 : MthMenuWinBase
                     // ------------------
                     GUI.color = guiColor;
                     GUI.skin = guiSkin;
+                    GUI.skin.font = guiFont;
 
                 }
             }

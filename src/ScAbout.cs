@@ -262,8 +262,9 @@ public class ScAbout : ScBase {
             return;
         }
         GUISkin backupSkin = GUI.skin;
+        Font backupFont = GUI.skin.font;
         // The title font is set before the branches. The credits drawing swaps fonts and restores
-        // the skin when it ends.
+        // the skin and its font when it ends.
         GUI.skin.font = FontMgr.GetFontTitle(2).font;
         if (m_DisplayCredits) {
             DrawScrollingCredits();
@@ -299,6 +300,7 @@ public class ScAbout : ScBase {
         }
         DrawButtonText( m_EULA,     "About.EULA", Vector2.zero, 2.0f);
         GUI.skin = backupSkin;
+        GUI.skin.font = backupFont;
 
         ButtonMgr.getSingleton().BtMgrOnGUI();
     }
@@ -320,6 +322,7 @@ public class ScAbout : ScBase {
         // through ComputeScrollPosY.
         m_CreditsCurPosY = m_CreditsStartPosY;
         GUISkin backupSkin = GUI.skin;
+        Font backupFont = GUI.skin.font;
         TextAnchor backupAnchor = GUI.skin.label.alignment;
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 
@@ -380,6 +383,7 @@ public class ScAbout : ScBase {
 
         GUI.skin.label.alignment = backupAnchor;
         GUI.skin = backupSkin;
+        GUI.skin.font = backupFont;
         // Measured once on the first credits frame: the final cursor plus a 50-unit margin. A
         // start of 384 and 2000 units of content give 2434.
         if (m_CreditsPosMax == 0) {

@@ -18,7 +18,7 @@ public class ScDiploma : ScBase
 		EnterInfo
 	}
 	
-	private string m_ServerUrl = "http://diploma-server.example/certificates.php";
+	private string m_ServerUrl = "https://diploma-server.example/certificates.php";
 	
 	public bool m_IsMasterDiploma = true;
 	private DiplomaState m_CrtState;
@@ -99,7 +99,7 @@ public class ScDiploma : ScBase
 			if(_Json.Contains("m_NameValue"))
 				m_NameValue = _Json["m_NameValue"].ToString();
 			if(_Json.Contains("m_AvatarIdx"))
-				m_AvatarIdx = (int)_Json["m_AvatarIdx"];
+				m_AvatarIdx = Convert.ToInt32(_Json["m_AvatarIdx"]);
 			if(_Json.Contains("m_NicknameValue"))
 				m_NicknameValue = _Json["m_NicknameValue"].ToString();
 			if(_Json.Contains("m_ParentNameValue"))

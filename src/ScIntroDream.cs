@@ -53,11 +53,11 @@ public class ScIntroDream : ScBase
                 m_IsFinished = true;
             }
         }
-        // Skip calls LoadFirstLevel without setting m_IsFinished, so the timer path can still load
-        // it again later.
-        if (m_ButSkip != null && MouseFinger.TestButtonDown(m_ButSkip.guiTexture))
+        // Skip also sets m_IsFinished, so neither a second skip nor the timer loads it again.
+        if (!m_IsFinished && m_ButSkip != null && MouseFinger.TestButtonDown(m_ButSkip.guiTexture))
         {
             LoadFirstLevel();
+            m_IsFinished = true;
         }
     }
 

@@ -359,6 +359,7 @@ public class ScMenuChap : ScMenuChapBase
         if (PrefMgr.m_ShowVersion)
             GUI.Label(new Rect(10, 10, 200, 100), "Version " + PrefMgr.GetFullDisplayVersionNumber());
         GUISkin oldSkin = GUI.skin;
+        Font oldFont = GUI.skin.font;
         GUI.skin.font = FontMgr.GetFontTitle(2).font;
 
         if (!RateAppMgr.GetInstance().IsOpen)
@@ -446,8 +447,10 @@ public class ScMenuChap : ScMenuChapBase
 
         }
 
-        // The skin font was changed above, so the saved skin is put back before other GUI draws.
+        // The skin font was changed above, so the saved skin and its font are put back before
+        // other GUI draws.
         GUI.skin = oldSkin;
+        GUI.skin.font = oldFont;
         ButtonMgr.getSingleton().BtMgrOnGUI();
 
         if (m_CamPopup != null)

@@ -353,6 +353,7 @@ public class ScWin1 : ScBase {
         }
 
         GUISkin oldSkin = GUI.skin;
+        Font oldFont = GUI.skin.font;
 		Color oldColor = GUI.color;
 		
 		Rect rectUsure = GUIUtil.AdaptToScreenR( m_FlagRect );		
@@ -391,6 +392,7 @@ public class ScWin1 : ScBase {
 		}
 		
 		GUI.skin = oldSkin;
+		GUI.skin.font = oldFont;
 		if( m_TheTexFrontR != null)
 		{
 			GUI.DrawTexture(m_RectTexFrontR,m_TheTexFrontR);

@@ -129,8 +129,8 @@ public class ScWin2 : ScBase
         m_Dragon.guiTexture.enabled = true;
 
         // Taps in the first 0.1 s are ignored so the touch that closed the level doesn't instantly
-        // skip this screen.
-        if (dt > 0.1f)
+        // skip this screen, and taps while the age gate is open are left to the gate.
+        if (dt > 0.1f && !m_AgeGatePopUp.IsOpened)
         {
             // Buttons are checked before the generic Fire1, so a tap on a button opens the gate
             // instead of leaving to the chapter menu.
@@ -156,7 +156,7 @@ public class ScWin2 : ScBase
     {
         // While the age gate is open, the screen keeps updating even if the base update would stop
         // it, so the gate can still react.
-        if (!m_AgeGatePopUp.IsOpened && !base.DoUpdate())
+        if (!m_AgeGatePopUp.IsOpened && base.DoUpdate())
         {
             return;
         }

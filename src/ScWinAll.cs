@@ -223,6 +223,7 @@ public class ScWinAll : ScBase
         }
 		
         GUISkin oldSkin = GUI.skin;
+        Font oldFont = GUI.skin.font;
 		Color oldColor = GUI.color;
         // Avatar
         Texture2D avatar = PlPlayerMgr.GetCurrentAvatarTex();
@@ -259,6 +260,7 @@ public class ScWinAll : ScBase
 		GUI.color = oldColor;
         
         GUI.skin = oldSkin;
+        GUI.skin.font = oldFont;
         if (m_CamPopup != null)
         {
             m_CamPopup.Render();

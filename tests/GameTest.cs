@@ -22,6 +22,7 @@ public abstract class GameTest
 		m_Servers.Start();
 		System.Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + m_Servers.m_Port);
 		System.Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + m_Servers.m_Port);
+		System.Environment.SetEnvironmentVariable("SSL_CERT_FILE", StandInServer.AuthorityFile(m_Servers.m_Port));
 	}
 
 	protected GameTest()

@@ -12,6 +12,8 @@ public class ScreenTests : GameTest
 		Click(154, 230);
 		Assert.True(Shows("label \"version: "));
 		Assert.False(Shows("label \"Privacy\""));
+		// The default skin keeps its own font once the credits are drawn.
+		Assert.Equal("Arial", GUI.skin.font.name);
 		Click(154, 346);
 		Assert.Contains("OpenURL: http://studio.example/eula", Logs());
 		Click(461, 676);
@@ -26,6 +28,7 @@ public class ScreenTests : GameTest
 		Engine.LoadScene("ScMenuChap");
 		Engine.Frames(30);
 		Assert.True(Shows("label \"0/9\""));
+		Assert.Equal("Arial", GUI.skin.font.name);
 		Click(950, 380);
 		Assert.Contains("last sound locked_chapter3", GOMusicMgr.m_Instance.ToString());
 		Engine.Frames(10);
@@ -107,7 +110,9 @@ public class ScreenTests : GameTest
 		Engine.Frames(160);
 		Assert.True(Shows("guitexture storyboard1 "));
 		Click(901, 691);
+		Click(901, 691);
 		Assert.Equal("MathPlay", SceneAskedFor());
+		Assert.DoesNotContain(Logs(), l => l.StartsWith("Warning: Trying to load level"));
 
 		Engine.LoadScene("ScIntroDreamMovie");
 		Engine.Frames(260);

@@ -76,13 +76,20 @@ public class WinTests : GameTest
 		PrefMgr.SetGame(PrefMgr.Game.Dream);
 		try
 		{
-			PlayThrough("00");
+			ScPlayHelp aPlay = PlayThrough("00");
 			Assert.True(Shows("label \"Level complete!\""));
 			Assert.True(Shows("guitexture Etoile3 "));
-			PlayThrough("20");
+			// A window's drawing leaves the skin's font as it found it.
+			Font aFont = GUI.skin.font = new Font("Test", 16);
+			aPlay.m_MenuWin.OnGUI();
+			Assert.Same(aFont, GUI.skin.font);
+			aPlay = PlayThrough("20");
 			Engine.Frames(100);
 			Assert.True(Shows("guitexture VictoryPic "));
 			Assert.True(Shows("label \"You can"));
+			GUI.skin.font = aFont;
+			aPlay.m_MenuWin.OnGUI();
+			Assert.Same(aFont, GUI.skin.font);
 		}
 		finally
 		{

@@ -3,12 +3,17 @@
 // (/report_bug, /report_bug_staging). It listens on 127.0.0.1, as a server and as the http proxy that the
 // code's fixed addresses go through: it serves a request by its path, whatever its host. A POST's body is
 // stored by path and answered back; a GET answers the body stored last there, "{}" when there is none.
-// Other paths get 404, and a tunnel (https) is refused, so nothing leaves this machine.
+// Other paths get 404, so nothing leaves this machine. An https request comes as a tunnel: it is answered
+// here, with a certificate for its host signed by an authority of this server's own, which it writes to
+// AuthorityFile(port) for the game's WWW to trust (SSL_CERT_FILE).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -20,6 +25,7 @@ public class StandInServer
 
 	TcpListener m_Listener;
 	ConcurrentDictionary<string, string> m_Stored = new ConcurrentDictionary<string, string>();
+	X509Certificate2 m_Authority;
 
 	/// <summary>The port it listens on; 0 asks for a free one.</summary>
 	public int m_Port;
@@ -43,7 +49,28 @@ public class StandInServer
 		m_Listener = new TcpListener(IPAddress.Loopback, m_Port);
 		m_Listener.Start();
 		m_Port = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
+		CertificateRequest aRequest = new CertificateRequest("CN=Stand-in servers", ECDsa.Create(), HashAlgorithmName.SHA256);
+		aRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+		m_Authority = aRequest.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
+		File.WriteAllText(AuthorityFile(m_Port), m_Authority.ExportCertificatePem());
 		Task.Run(Accept);
+	}
+
+	/// <summary>The file that holds the authority of the server on _Port.</summary>
+	public static string AuthorityFile(int _Port)
+	{
+		return Path.Combine(Path.GetTempPath(), "StandInServers-" + _Port + ".pem");
+	}
+
+	/// <summary>A certificate for _Host, signed by the authority.</summary>
+	X509Certificate2 HostCertificate(string _Host)
+	{
+		ECDsa aKey = ECDsa.Create();
+		CertificateRequest aRequest = new CertificateRequest("CN=" + _Host, aKey, HashAlgorithmName.SHA256);
+		SubjectAlternativeNameBuilder aNames = new SubjectAlternativeNameBuilder();
+		aNames.AddDnsName(_Host);
+		aRequest.CertificateExtensions.Add(aNames.Build());
+		return aRequest.Create(m_Authority, DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1), RandomNumberGenerator.GetBytes(8)).CopyWithPrivateKey(aKey);
 	}
 
 	/// <summary>The body stored last at _Path, null when none.</summary>
@@ -67,39 +94,50 @@ public class StandInServer
 		using (_Client)
 		using (NetworkStream aStream = _Client.GetStream())
 		{
-			string[] aHead = ReadHead(aStream).Split("\r\n");
-			string[] aRequest = aHead[0].Split(' ');
-			int aLength = 0;
-			foreach (string aHeader in aHead)
+			Serve(aStream);
+		}
+	}
+
+	void Serve(Stream _Stream)
+	{
+		string[] aHead = ReadHead(_Stream).Split("\r\n");
+		string[] aRequest = aHead[0].Split(' ');
+		int aLength = 0;
+		foreach (string aHeader in aHead)
+		{
+			if (aHeader.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
 			{
-				if (aHeader.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
-				{
-					aLength = int.Parse(aHeader.Substring("Content-Length:".Length).Trim());
-				}
+				aLength = int.Parse(aHeader.Substring("Content-Length:".Length).Trim());
 			}
-			byte[] aBody = new byte[aLength];
-			for (int aRead = 0; aRead < aLength;)
+		}
+		byte[] aBody = new byte[aLength];
+		for (int aRead = 0; aRead < aLength;)
+		{
+			aRead += _Stream.Read(aBody, aRead, aLength - aRead);
+		}
+		string aPath = aRequest[1].StartsWith("http") ? new Uri(aRequest[1]).AbsolutePath : aRequest[1].Split('?')[0];
+		if (aRequest[0] == "CONNECT")
+		{
+			byte[] aOpen = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
+			_Stream.Write(aOpen, 0, aOpen.Length);
+			using (SslStream aTunnel = new SslStream(_Stream))
 			{
-				aRead += aStream.Read(aBody, aRead, aLength - aRead);
+				aTunnel.AuthenticateAsServer(HostCertificate(aRequest[1].Split(':')[0]));
+				Serve(aTunnel);
 			}
-			string aPath = aRequest[1].StartsWith("http") ? new Uri(aRequest[1]).AbsolutePath : aRequest[1].Split('?')[0];
-			if (aRequest[0] == "CONNECT")
-			{
-				Answer(aStream, "405 Method Not Allowed", "no tunnel here");
-			}
-			else if (!Array.Exists(SERVED, p => aPath.StartsWith(p)))
-			{
-				Answer(aStream, "404 Not Found", "not served: " + aPath);
-			}
-			else if (aRequest[0] == "POST")
-			{
-				m_Stored[aPath] = Encoding.UTF8.GetString(aBody);
-				Answer(aStream, "200 OK", m_Stored[aPath]);
-			}
-			else
-			{
-				Answer(aStream, "200 OK", Stored(aPath) ?? "{}");
-			}
+		}
+		else if (!Array.Exists(SERVED, p => aPath.StartsWith(p)))
+		{
+			Answer(_Stream, "404 Not Found", "not served: " + aPath);
+		}
+		else if (aRequest[0] == "POST")
+		{
+			m_Stored[aPath] = Encoding.UTF8.GetString(aBody);
+			Answer(_Stream, "200 OK", m_Stored[aPath]);
+		}
+		else
+		{
+			Answer(_Stream, "200 OK", Stored(aPath) ?? "{}");
 		}
 	}
 

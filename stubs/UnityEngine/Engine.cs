@@ -101,6 +101,7 @@ namespace UnityEngine
 			Time.Reset();
 			Application.m_LogCallback = null;
 			Resources.m_Cache.Clear();
+			GUI.m_DefaultSkin = null;
 		}
 
 		public static void Frames(int _Count)

@@ -91,7 +91,7 @@ namespace UnityEngine
 	{
 		internal static List<string> m_Drawn = new List<string>();
 		internal static float m_Rotation;
-		private static GUISkin m_DefaultSkin;
+		internal static GUISkin m_DefaultSkin;
 		private static int m_Depth;
 		private static int m_FieldId;
 		internal static int m_FocusedField = -1;

@@ -1,15 +1,20 @@
 // Stand-in for the Unity engine's WWW: a real HTTP request (GET, or POST with headers) made on another
-// thread, so a loop waiting on isDone ends; HttpClient honours the usual proxy variables (http_proxy, ...).
+// thread, so a loop waiting on isDone ends; HttpClient honours the usual proxy variables (http_proxy, ...),
+// and a server's certificate is trusted as the system trusts it, or when an authority in the file that
+// SSL_CERT_FILE names signed it, as OpenSSL does.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
 	public sealed class WWW : IYieldWait
 	{
-		private static readonly HttpClient m_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+		private static readonly HttpClient m_Client = new HttpClient(new SocketsHttpHandler { SslOptions = { RemoteCertificateValidationCallback = Trusted } }) { Timeout = TimeSpan.FromSeconds(20) };
 		private volatile bool m_Done;
 		private string m_Error;
 		private string m_Text = "";
@@ -66,6 +71,20 @@ namespace UnityEngine
 				m_Error = e.InnerException != null ? e.InnerException.Message : e.Message;
 			}
 			m_Done = true;
+		}
+
+		private static bool Trusted(object _Sender, X509Certificate _Certificate, X509Chain _Chain, SslPolicyErrors _Errors)
+		{
+			string aFile = Environment.GetEnvironmentVariable("SSL_CERT_FILE");
+			if (_Errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(aFile) || !File.Exists(aFile))
+			{
+				return _Errors == SslPolicyErrors.None;
+			}
+			X509Chain aChain = new X509Chain();
+			aChain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+			aChain.ChainPolicy.CustomTrustStore.ImportFromPemFile(aFile);
+			aChain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+			return aChain.Build(new X509Certificate2(_Certificate));
 		}
 
 		public bool isDone { get { return m_Done; } }
