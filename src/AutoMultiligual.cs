@@ -55,11 +55,11 @@ public class AutoMultiligual : MonoBehaviour
 			{
 				num3 = array[num2].Length;
 			}
-			if (char.IsWhiteSpace(c))
+			if (c == ' ' || c == '\n')
 			{
 				num2++;
 			}
-			if (char.IsWhiteSpace(c) || c == '\n')
+			if (c == ' ' || c == '\n')
 			{
 				// Wraps before the next word would reach the limit, and the separator itself is
 				// dropped. A limit of 0 wraps at every space.

@@ -107,8 +107,13 @@ public class ButtonMgr
     {
         if (BtIsPresent(_name))
         {
-            // With duplicate names, GetBt returns the first live match before any pending one.
-            m_BtListToRemove.Add(GetBt(_name));
+            // With duplicate names, GetBt returns the first live match before any pending one. A
+            // button still waiting to be added is taken off the add list.
+            Button aBt = GetBt(_name);
+            if (!m_BtListToAdd.Remove(aBt))
+            {
+                m_BtListToRemove.Add(aBt);
+            }
             return true;
         }
         return false;

@@ -8,7 +8,7 @@ public class EditorLanguageSwitcher : MonoBehaviour
 		base.enabled = false;
 	}
 
-	private void OnGUI()
+	private void Update()
 	{
 		if (Input.GetKeyDown(KeyCode.L))
 		{

@@ -213,6 +213,7 @@ public class GameServerController : MonoBehaviour
 
             var A = GUI.skin.label.alignment;
             var S = GUI.skin;
+            var F = GUI.skin.font;
 
             GUI.color = Color.red;
             GUI.skin.font = FontMgr.GetFont(FontMgr.Type.Title,1).font;
@@ -220,10 +221,11 @@ public class GameServerController : MonoBehaviour
 
             GUI.Label(r,errorMsg);
 
-            // Colour, alignment and skin are restored so later GUI calls are not affected.
+            // Colour, alignment, skin and font are restored so later GUI calls are not affected.
             GUI.color = cColor;
             GUI.skin.label.alignment = A;
             GUI.skin = S;
+            GUI.skin.font = F;
         }
     }
 }

@@ -316,14 +316,13 @@ public class MouseUtil {
 	}
 	
 	public void UpdateMouse() {
+		// The emit flag is reset every frame, so an event is emitted once.
+		m_DoEmit = false;
 		// Position is refreshed only while the master finger is present. Otherwise the last known
 		// position is kept, so a lifted finger does not overwrite it with (-1, -1).
 		if( !MouseFinger.m_IsMultiTouch || 
 			(MouseFingerAdv.m_MasterFinger != -1 && MouseFingerAdv.CheckStillTouching(MouseFingerAdv.m_MasterFinger)))
 		{
-			// The emit flag is reset only inside this branch, so with multi-touch and no held
-			// finger, the previous frame's value carries over.
-			m_DoEmit = false;
 			m_CurrentEvt.m_MousePos = MouseFingerAdv.InputPos();
 			m_CurrentEvt.m_MousePos.y = Screen.height - MouseFingerAdv.InputPos().y;
 			m_CurrentEvt.m_Pos = GUIUtil.AdaptScreenToIpad(m_CurrentEvt.m_MousePos, false);
@@ -426,7 +425,7 @@ public class MouseUtil {
 				}
 				// Stored positions count y from the bottom, so y is flipped for GUI space. The
 				// 5-pixel dot is placed around the point.
-				GUI.DrawTexture(new Rect(_pos.x-2, Screen.height-(_pos.y-2), 5, 5), m_TouchPosTex);
+				GUI.DrawTexture(new Rect(_pos.x-2, Screen.height-(_pos.y+2), 5, 5), m_TouchPosTex);
 			}
 			GUI.color = _oldCol;
 		}

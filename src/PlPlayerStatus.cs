@@ -62,9 +62,9 @@ public class PlPlayerStatus
 	public void FakeExample() {
 		CloseAllLevelDesigns();
 		GetLevelStatus(0, "00").SetWon(2);
-		GetLevelStatus(0, "01").SetWon(2);
-		GetLevelStatus(0, "10").SetWon(2);
-		GetLevelStatus(0, "11").SetWon(2);
+		GetOrCreateLevelStatus(0, "01").SetWon(2);
+		GetOrCreateLevelStatus(0, "10").SetWon(2);
+		GetOrCreateLevelStatus(0, "11").SetWon(2);
 	}
 	
 	public void CloseAllLevelDesigns() {

@@ -269,9 +269,8 @@ public class RlToolMgr
 
         ComputeToolsPosition();
 
-        // Resets to the normal tool without calling Start or updating m_IsCurrentTool on either
-        // tool.
-        m_CurrentTool = m_ToolNormal;
+        // Resets to the normal tool, started and flagged as current.
+        SetTool( m_ToolNormal.GetType().Name );
 
         // The bar is hidden when only one tool is available, since there would be nothing to
         // switch to.

@@ -25,7 +25,8 @@ public class StringUtil
 
     /// <summary>
     /// Splits around the first '(' and the ')' that closes it. "f(a(b))c" gives "f", "a(b)" and
-    /// "c". Returns false and leaves the refs untouched when there is no '('.
+    /// "c". Returns false and leaves the refs untouched when there is no '(', and returns false
+    /// when it is never closed.
     /// </summary>
     public static bool FindBracketBloc(ref string _before, ref string _inside, ref string _after, string _str)
     {
@@ -50,6 +51,9 @@ public class StringUtil
                 }
             }
             lStrTmp.Append(_str[lIndex].ToString());
+        }
+        if (lOpen != 0) {
+            return false;
         }
         // Steps past the closing ')' so it is left out of _after.
         lIndex++;

@@ -24,9 +24,8 @@ public class TranslationParser {
 				continue;
 			}
 			
-			// Keys keep surrounding spaces, and a duplicate key throws ArgumentException, aborting
-			// the parse.
-			result.Add( parts[0], parts[1].Replace("\\n", "\n") );
+			// Keys keep surrounding spaces, and a duplicate key takes the later line's value.
+			result[ parts[0] ] = parts[1].Replace("\\n", "\n");
 		}
 		
 		return result;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -24,9 +23,11 @@ public class TranslationParserTests
 	}
 
 	[Fact]
-	public void ADuplicateKeyAbortsTheParse()
+	public void ADuplicateKeyTakesTheLaterValueAndTheRestIsRead()
 	{
-		Assert.Throws<ArgumentException>(() => TranslationParser.parse("A=1\nA=2\n"));
+		Dictionary<string, string> aTexts = TranslationParser.parse("A=1\nB=2\nA=3\n");
+		Assert.Equal("3", aTexts["A"]);
+		Assert.Equal("2", aTexts["B"]);
 	}
 }
 

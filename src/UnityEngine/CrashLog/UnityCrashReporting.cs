@@ -102,7 +102,7 @@ namespace UnityEngine.CrashLog
 				header.Add("Content-Type", "application/json");
 
 				var data = new Dictionary<string, object>();
-				data.Add("user_id", string.Empty);
+				data.Add("user_id", UserId);
 				data.Add("message", message);
 				data.Add("stack_trace", stackTrace);
 				data.Add("log_level", logType.ToString());
