@@ -250,11 +250,11 @@ public class ActionFirstPage
         var localizedText = _IsLocalizedText ? TextMgr.Get(_txt) : _txt;
         var textSize = PrepareSkinForSize(_FontSize, localizedText, _FontChoice);
 
-        // Oversized text retries one font size smaller, always in the Title font, whatever
-        // _FontChoice was. It tries only once, so it may still overflow.
+        // Oversized text retries one font size smaller, in the same font. It tries only once, so
+        // it may still overflow.
         if (!_ForceFontSize && TextFitsInRectangle(textSize, ROption))
         {
-            textSize = PrepareSkinForSize(_FontSize - 1, localizedText, FontMgr.Type.Title);
+            textSize = PrepareSkinForSize(_FontSize - 1, localizedText, _FontChoice);
         }
 
         Rect selfRect;

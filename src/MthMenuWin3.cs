@@ -135,9 +135,10 @@ public class MthMenuWin3 : MthMenuWinBase
 
         HideMenuWinTextures();
         m_StartTime     = Time.time;
-        // Cleared so that OnGUI builds a fresh play-button animation for this level instead of
-        // replaying the previous one.
+        // Cleared so that OnGUI builds fresh play-button and badge animations for this level
+        // instead of replaying the previous ones.
         m_ActionShowPlayButton = null;
+        m_ActionShowBetterThanBest = null;
 
         m_DoMenuWinDisplay = false;
 

@@ -97,6 +97,7 @@ public class PlPlayerMgr
 		m_CurrentPlayerAvatar.SetNameAndTextureChoice(_Name,_ImageNum);
 		
 		m_CurrentPlayerAvatarTex = Resources.Load(m_CurrentPlayerAvatar.m_TexName) as Texture2D;
+		m_CurrentPlayerAvatarIntroTex = Resources.Load(m_CurrentPlayerAvatar.m_TexIntroName) as Texture2D;
 		m_CurrentPlayer = new PlPlayerStatus();
 			
 		SaveCurrentPlayer();
@@ -113,6 +114,7 @@ public class PlPlayerMgr
 		
 		m_CurrentPlayerAvatar.SetNameAndTextureChoice(_Name,_ImageNum);
 		m_CurrentPlayerAvatarTex = Resources.Load(m_CurrentPlayerAvatar.m_TexName) as Texture2D;
+		m_CurrentPlayerAvatarIntroTex = Resources.Load(m_CurrentPlayerAvatar.m_TexIntroName) as Texture2D;
 	}
 	
 	/// <summary>

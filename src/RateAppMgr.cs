@@ -32,7 +32,7 @@ public class RateAppMgr : MonoBehaviour
 			{
 				{ "m_RateAct", m_RateAct.ToString() },
 				{ "m_GameVersion", m_GameVersion },
-				{ "m_DateTime", m_DateTime.ToString() },
+				{ "m_DateTime", m_DateTime.ToString(System.Globalization.CultureInfo.InvariantCulture) },
 				{ "m_ClosedCount", m_ClosedCount.ToString() },
 			};
 			return res;
@@ -50,7 +50,7 @@ public class RateAppMgr : MonoBehaviour
 			}
 			if (_data.ContainsKey("m_DateTime"))
 			{
-				res.m_DateTime = System.DateTime.Parse(_data["m_DateTime"].ToString());
+				res.m_DateTime = System.DateTime.Parse(_data["m_DateTime"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
 			}
 			if (_data.ContainsKey("m_ClosedCount"))
 			{

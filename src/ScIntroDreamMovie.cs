@@ -49,7 +49,7 @@ public class ScIntroDreamMovie : ScBase {
     }
     public void Update()
     {
-        if (m_ButSkip != null && MouseFinger.TestButtonDown(m_ButSkip.guiTexture))
+        if (!m_HasFinished && m_ButSkip != null && MouseFinger.TestButtonDown(m_ButSkip.guiTexture))
         {
             MthDecorAvatar.GetInstance().HideText();
             // Pulled from the manager first so the serie stops advancing speech while the scene

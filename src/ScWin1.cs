@@ -422,6 +422,8 @@ public class ScWin1 : ScBase {
     override public void Kill() {
         base.Kill();
         TextureUtil.DestroyTex(ref m_BgTex);
+        TextureUtil.DestroyTex(ref m_TheTexFrontL);
+        TextureUtil.DestroyTex(ref m_TheTexFrontR);
     }
     protected override bool BackButtonReturnsWhereItBelongs() { return true; }
 }

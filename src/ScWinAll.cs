@@ -72,6 +72,7 @@ public class ScWinAll : ScBase
 
         //Facebook
         m_ButFB = GameObject.Find("ButFacebook");
+        m_ButFB.SetActive(VALROVIA.Facebook.CanFeatureFacebookShare());
         m_ButFB.guiTexture.pixelInset = GUIUtil.AdaptToScreenR(m_ButFB.guiTexture.pixelInset);
         m_RectFB = GUIUtil.ExpandRectAtBottom(m_ButFB.guiTexture.GetScreenRect());
 
@@ -121,7 +122,7 @@ public class ScWinAll : ScBase
                 PlayClickButtonSound();
                 m_AgeGatePopUp.Open(delegate() { HandleRateButton(); });
             }
-            else if (MouseFinger.TestButtonDown(m_RectFB))
+            else if (VALROVIA.Facebook.CanFeatureFacebookShare() && MouseFinger.TestButtonDown(m_RectFB))
             {
                 PlayClickButtonSound();
                 m_AgeGatePopUp.Open(delegate() { HandleFBButton(); });

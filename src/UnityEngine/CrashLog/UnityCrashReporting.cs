@@ -118,7 +118,7 @@ namespace UnityEngine.CrashLog
 
 				// ProjectId fills the {0} in the URL and comes from Init's projectId.
 				LoggingWWW = new WWW(string.Format(url, ProjectId), rawData, header);
-				StartCoroutine(CheckForLoggingResponse());
+				StartCoroutine(CheckForLoggingResponse(LoggingWWW));
 
 				// Counted when the post starts, whatever the response.
 				messages++;
@@ -126,16 +126,16 @@ namespace UnityEngine.CrashLog
 		}
 
 		/// <summary>
-		/// Just outputs the Unity Loging.WWW to the log.
+		/// Just outputs the given logging WWW to the log, once its own request is done.
 		/// </summary>
 		/// <returns>The for logging response.</returns>
-		private IEnumerator CheckForLoggingResponse()
+		private IEnumerator CheckForLoggingResponse(WWW www)
 		{
-			yield return LoggingWWW;
+			yield return www;
 
-			if (LoggingWWW.isDone)
+			if (www.isDone)
 			{
-				Debug.Log(LoggingWWW.error);
+				Debug.Log(www.error);
 			}
 		}
 	}

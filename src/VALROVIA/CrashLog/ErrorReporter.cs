@@ -123,9 +123,10 @@ namespace VALROVIA.CrashLog
 			
 			var postHeader = new Dictionary<string, string>();
 			postHeader.Add("Content-Type", "text/json");
-			postHeader.Add("Content-Length", jsonString.Length.ToString());
+			byte[] jsonBytes = encoding.GetBytes(jsonString);
+			postHeader.Add("Content-Length", jsonBytes.Length.ToString());
 			
-			WWW www = new WWW(postURL, encoding.GetBytes(jsonString), postHeader);
+			WWW www = new WWW(postURL, jsonBytes, postHeader);
 			yield return www;
 			
 			if (!string.IsNullOrEmpty(www.error))
