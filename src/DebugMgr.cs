@@ -233,16 +233,15 @@ public class DebugMgr
 
     public static void OnGUI()
     {
-        GUISkin saveSkin = GUI.skin;
-        Font saveFont = GUI.skin.font;
-        // The font is changed before the early returns, so each return puts it back.
-        GUI.skin.font = FontMgr.GetFont(FontMgr.Type.Tuto, 0).font;
-
         if (GetShowDebug() == ShowDebugStatus.Nothing)
         {
-            GUI.skin.font = saveFont;
             return;
         }
+
+        GUISkin saveSkin = GUI.skin;
+        Font saveFont = GUI.skin.font;
+        // The font is changed before the early return below, so that return puts it back.
+        GUI.skin.font = FontMgr.GetFont(FontMgr.Type.Tuto, 0).font;
         
         if (ScPlayBase.m_CurrentScene != null && ScPlayBase.m_CurrentScene.m_CurrentLevelStringId != null)
         {
