@@ -187,10 +187,9 @@ public class ActionFirstPage
     }
 
     /// <summary>
-    /// Despite its name, this returns true when the text does NOT fit: at least half the width or
-    /// five sixths of the height.
+    /// True when the text does not fit: at least half the width or five sixths of the height.
     /// </summary>
-    static bool TextFitsInRectangle(Vector2 _TextSize, Rect _Rect)
+    static bool TextOverflowsRectangle(Vector2 _TextSize, Rect _Rect)
     {
         return (_TextSize.x >= _Rect.width*1.0f / 2 || _TextSize.y >= _Rect.height * 5.0f / 6);
     }
@@ -221,8 +220,8 @@ public class ActionFirstPage
         // Inactive buttons draw no text.
         if (!_Button.activeSelf) return;
 
-        var ROption = _Button.guiTexture.GetScreenRect();
-        DrawButtonText(ROption, _txt, 0.0f, _Align, _YOffset, _IsLocalizedText, _FontSize, _ForceFontSize);
+        var buttonRect = _Button.guiTexture.GetScreenRect();
+        DrawButtonText(buttonRect, _txt, 0.0f, _Align, _YOffset, _IsLocalizedText, _FontSize, _ForceFontSize);
     }
 
     //Withouth text alignment
@@ -230,8 +229,8 @@ public class ActionFirstPage
     {
         if (!_Button.activeSelf) return;
 
-        var ROption = _Button.guiTexture.GetScreenRect();
-        DrawButtonText(ROption, _txt, _RotAngle, ActionFirstPage.TextAlignment.Centered);
+        var buttonRect = _Button.guiTexture.GetScreenRect();
+        DrawButtonText(buttonRect, _txt, _RotAngle, ActionFirstPage.TextAlignment.Centered);
     }
 
     /// <param name="_RotAngle">_Rotation angle in degree.</param>
@@ -239,7 +238,7 @@ public class ActionFirstPage
     /// <param name="_Align">_Alignment.</param>
     /// <param name="_YOffset">_Vertical alignment.</param>
     /// <param name="_ForceMiddleCenterAlignement">If set to <c>true</c> forcefully puts the text in the middle of the rectangle.</param>
-    public static void DrawButtonText(Rect ROption, string _txt, float _RotAngle,
+    public static void DrawButtonText(Rect _ButtonRect, string _txt, float _RotAngle,
                                       ActionFirstPage.TextAlignment _Align = ActionFirstPage.TextAlignment.Centered,
                                       float _YOffset = 0.0f,
                                       bool _IsLocalizedText = true, int _FontSize = 3,
@@ -252,7 +251,7 @@ public class ActionFirstPage
 
         // Oversized text retries one font size smaller, in the same font. It tries only once, so
         // it may still overflow.
-        if (!_ForceFontSize && TextFitsInRectangle(textSize, ROption))
+        if (!_ForceFontSize && TextOverflowsRectangle(textSize, _ButtonRect))
         {
             textSize = PrepareSkinForSize(_FontSize - 1, localizedText, _FontChoice);
         }
@@ -263,14 +262,14 @@ public class ActionFirstPage
         {
             case ActionFirstPage.TextAlignment.Centered:
                 selfRect = new Rect(
-                    ROption.x + ROption.width / 2 - textSize.x / 2,
-                    Screen.height - (ROption.y + (ROption.height / 2) + (textSize.y / 2)) + _YOffset,
+                    _ButtonRect.x + _ButtonRect.width / 2 - textSize.x / 2,
+                    Screen.height - (_ButtonRect.y + (_ButtonRect.height / 2) + (textSize.y / 2)) + _YOffset,
                     textSize.x, textSize.y);
                 break;
             case ActionFirstPage.TextAlignment.Below:
                 selfRect = new Rect(
-                    ROption.x + ROption.width / 2 - textSize.x / 2,
-                    Screen.height - ROption.y + _YOffset,
+                    _ButtonRect.x + _ButtonRect.width / 2 - textSize.x / 2,
+                    Screen.height - _ButtonRect.y + _YOffset,
                     textSize.x, textSize.y);
                 break;
             default:

@@ -18,37 +18,37 @@ public class ActionNewPower : ActionBase
 
 		// We create the animation showing the new widget:
         m_ActionSerie = new ActionSerie();
-		ActionParallel actionPrte = new ActionParallel();
+		ActionParallel parallelAction = new ActionParallel();
 
         // We show the halo animation and the text of new power.
         ActionShowTexture haloTextAction = new ActionShowTexture(new Vector2(GUIUtil.IpadScreen.x / 2 - m_TexHalo.width, -200), new Vector2(2, 2), 0.0f, 1.0f, m_TexHalo, 0.25f);
         ActionShowTexture textAction = new ActionShowTexture(new Vector2(GUIUtil.IpadScreen.x / 2 - m_Tex.width / 2, 0), Vector2.one, 0.0f, 1.0f, m_Tex, 0.25f);
 		
-		actionPrte.AddAction(haloTextAction);
-		actionPrte.AddAction(textAction);
+		parallelAction.AddAction(haloTextAction);
+		parallelAction.AddAction(textAction);
 		
         // Three steps run in order: fade in (0.25 s), hold (2 s), fade out (0.25 s). Each runs
         // halo and text in parallel.
-        m_ActionSerie.AddAction(actionPrte);
+        m_ActionSerie.AddAction(parallelAction);
 		
-        actionPrte = new ActionParallel();
+        parallelAction = new ActionParallel();
 
         // We keep the halo animation while the text of new power is being shown.
         haloTextAction = new ActionShowTexture(new Vector2(GUIUtil.IpadScreen.x / 2 - m_TexHalo.width, -200), new Vector2(2, 2), 1, 1, m_TexHalo, 2);
         textAction = new ActionShowTexture(new Vector2(GUIUtil.IpadScreen.x / 2 - m_Tex.width / 2, 0), Vector2.one, 1, 1, m_Tex, 2);
 		
-		actionPrte.AddAction(haloTextAction);
-		actionPrte.AddAction(textAction);
-        m_ActionSerie.AddAction(actionPrte);
+		parallelAction.AddAction(haloTextAction);
+		parallelAction.AddAction(textAction);
+        m_ActionSerie.AddAction(parallelAction);
 
         // We hide both animations.
-        actionPrte = new ActionParallel();
+        parallelAction = new ActionParallel();
         haloTextAction = new ActionShowTexture(new Vector2(GUIUtil.IpadScreen.x / 2 - m_TexHalo.width, -200), new Vector2(2, 2), 1, 0, m_TexHalo, 0.25f);
         textAction = new ActionShowTexture(new Vector2(GUIUtil.IpadScreen.x / 2 - m_Tex.width / 2, 0), Vector2.one, 1, 0, m_Tex, 0.25f);
 		
-		actionPrte.AddAction(haloTextAction);
-		actionPrte.AddAction(textAction);
-        m_ActionSerie.AddAction(actionPrte);
+		parallelAction.AddAction(haloTextAction);
+		parallelAction.AddAction(textAction);
+        m_ActionSerie.AddAction(parallelAction);
 	}
 	
 	

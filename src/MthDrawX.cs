@@ -192,8 +192,7 @@ public class MthDrawX
     {
         foreach (KeyValuePair<FxBox, MthCardBase> fxBox in m_DFxBox)
         {
-            FxBox fxBoxScr = fxBox.Key as FxBox;
-            fxBoxScr.gameObject.SetActive(isVisible);
+            fxBox.Key.gameObject.SetActive(isVisible);
         }
     }
 
@@ -280,13 +279,13 @@ public class MthDrawX
 
         for (int i = 0; i < LCardX.Count && i < m_LXParticleEmitter.Count; i++)
         {
-            bool _IsRect = LCardX[i].m_IsRecto;
+            bool _IsRecto = LCardX[i].m_IsRecto;
 
             ParticleAnimator _pe = m_LXParticleEmitter[i].GetComponent<ParticleAnimator>();
             // Assumes the animator holds at least five colours; recto x cards blink yellow and
             // red, verso x cards green and blue.
             Color[] _LColor = _pe.colorAnimation;
-            if (_IsRect)
+            if (_IsRecto)
             {
                 _LColor[0] = Color.yellow;
                 _LColor[1] = Color.red;
@@ -413,11 +412,11 @@ public class MthDrawX
         m_RadarCenter = LCardX[_Idx];
         _Radar.SetCenter(LCardX[_Idx].m_WG2.center);
 
-        // We check on which size of the = this card is located on
-        bool _CardOnLeftSize = MthLevelFunc.CardIsOnLeftBoard(LCardX[_Idx]);    // We check if the X currently examined is on the left or the right size of the screen. so we know the register to light up on the screen
+        // We check on which side of the = this card is located on
+        bool _CardOnLeftSide = MthLevelFunc.CardIsOnLeftBoard(LCardX[_Idx]);    // We check if the X currently examined is on the left or the right side of the screen. so we know the register to light up on the screen
         MthCardLine _EqtLine = MthLevelInst.m_Instance.GetEqtLine();
         // Only the side holding the chosen x is scanned for neighbouring cards.
-        MthCardGroupAdd _WhichBoard = (MthCardGroupAdd)(_CardOnLeftSize ? _EqtLine.m_LeftSide : _EqtLine.m_RightSide);
+        MthCardGroupAdd _WhichBoard = (MthCardGroupAdd)(_CardOnLeftSide ? _EqtLine.m_LeftSide : _EqtLine.m_RightSide);
 
         // We list all the card that are around the X card selected, the other X cards won't be counted
         List<Rect> _LocalBlock = new List<Rect>();

@@ -22,7 +22,7 @@ public class RlToolBase
     /// Starts true so every tool counts in the first toolbar layout, before ComputeAvailability has
     /// been run.
     /// </summary>
-    public bool m_IsAvalaible = true;
+    public bool m_IsAvailable = true;
 
     /// <summary>
     /// Unscaled toolbar rect assigned by RlToolMgr.ComputeToolsPosition; it is converted to screen
@@ -109,12 +109,12 @@ public class RlToolBase
         }
     }
 //****************************************************************************
-    // Disaeable all rules
+    // Disable all rules
     public virtual  void DisableAll()
     {
         // Clearing availability here keeps the tool hidden from the toolbar until EnableAll or
         // ComputeAvailability sets it again.
-        m_IsAvalaible=false;
+        m_IsAvailable=false;
         DisableAll_LL( m_LRuleClic      );
         DisableAll_LL( m_LRuleDoubleClic);
         DisableAll_LL( m_LRuleLongClic  );
@@ -124,21 +124,21 @@ public class RlToolBase
     // Enable all rules
     public virtual void EnableAll()
     {
-        m_IsAvalaible=true;
+        m_IsAvailable=true;
         EnableAll_LL( m_LRuleClic       );
         EnableAll_LL( m_LRuleDoubleClic );
         EnableAll_LL( m_LRuleLongClic   );
         EnableAll_LL( m_LRuleDrag       );
     }
 //****************************************************************************
-    // Check if the tool is abailable by looking if one rule is availaible in this tool
+    // Check if the tool is available by looking if one rule is available in this tool
     private void ComputeAvailability_LL( List<RlRuleBase> _LRule )
     {
         for( int i = 0 ; i < _LRule.Count ; i ++ )
         {
             if( _LRule[i].IsActive()==true )
             {
-                m_IsAvalaible=true;
+                m_IsAvailable=true;
                 // One active rule is enough, so the rest of the list is not checked.
                 return;
             }
@@ -149,7 +149,7 @@ public class RlToolBase
     {
         // Starts false and becomes true as soon as any single rule in any of the four lists
         // reports IsActive.
-        m_IsAvalaible=false;
+        m_IsAvailable=false;
         ComputeAvailability_LL( m_LRuleClic       );
         ComputeAvailability_LL( m_LRuleDoubleClic );
         ComputeAvailability_LL( m_LRuleLongClic   );

@@ -71,7 +71,7 @@ public class RlToolCreateCard : RlToolBase
         // the gesture lists.
         if( m_RuleCreateCard.IsActive() || m_RuleAntiCreateCard.IsActive() )
         {
-            m_IsAvalaible=true;
+            m_IsAvailable=true;
         }
     }
 //****************************************************************************
@@ -79,11 +79,9 @@ public class RlToolCreateCard : RlToolBase
     {
         // the texture is 92x107
 
-        float delta = 0;
-
         // For an 80-high slot, delta = |80-107| = 27, which shifts y up by 13.5 so the taller
         // texture stays centred.
-        delta = Mathf.Abs(_where.height-107); // position so that the tool is shown in the middle
+        float delta = Mathf.Abs(_where.height-107); // position so that the tool is shown in the middle
 
         _where.width=92;
         _where.height=107;

@@ -47,7 +47,7 @@ public class RlToolKillBubble : RlToolBase
         base.ComputeAvailability();
         if( m_RuleKillBubble.IsActive() )
         {
-            m_IsAvalaible=true;
+            m_IsAvailable=true;
         }
     }
 //****************************************************************************

@@ -60,7 +60,7 @@ public class RlToolMgr
 
         for( int i = 0 ; i < m_LTool.Count ; i ++ )
         {
-            if( m_LTool[i].m_IsAvalaible )
+            if( m_LTool[i].m_IsAvailable )
             {
                 // The hit area is 1.5 times the button rect, which gives touch input some slack.
                 if( GeometryUtil.ZoomRect( m_LTool[i].m_Where , 1.5f ).Contains(_Evt.m_Pos ) )
@@ -118,7 +118,7 @@ public class RlToolMgr
 
         for( int i = 0 ; i < m_LTool.Count ; i ++ )
         {
-            if( m_LTool[i].m_IsAvalaible  )
+            if( m_LTool[i].m_IsAvailable  )
             {
                 m_LTool[i].GUIDrawButton( m_LTool[i].m_Where , (m_LTool[i]==m_CurrentTool) );
             }
@@ -134,14 +134,12 @@ public class RlToolMgr
         Rect R = new Rect() ;
         // Minus one because the normal tool at index 0 has no slot; with 2 available tools the bar
         // is 80 wide.
-        int avalaibleTools = CountAvalaibleTools()-1;
+        int availableTools = CountAvailableTools()-1;
 
-        m_RToolBar.width = avalaibleTools * m_ToolButtonWidth;
+        m_RToolBar.width = availableTools * m_ToolButtonWidth;
         m_RToolBar.height = m_ToolButtonWidth;
 
         m_RToolBar.x = 10;
-
-        int depth;
 
         Vector2 screenSize = GUIUtil.IpadScreen;
         // The bar sits two button heights above the bottom of the iPad reference screen, so with a
@@ -150,15 +148,14 @@ public class RlToolMgr
 
         R.x = m_RToolBar.x;
         R.y = m_RToolBar.y;
-        float ToolButtonWidth = m_ToolButtonWidth;
-        R.height = ToolButtonWidth;
-        R.width = ToolButtonWidth;
+        R.height = m_ToolButtonWidth;
+        R.width = m_ToolButtonWidth;
 
         // Starts at 1, so the normal tool's m_Where is never set here and keeps whatever it
         // already had.
-        for( depth= 1 ; depth < m_LTool.Count  ; depth ++ )
+        for( int depth= 1 ; depth < m_LTool.Count  ; depth ++ )
         {
-            if( m_LTool[depth].m_IsAvalaible)
+            if( m_LTool[depth].m_IsAvailable)
             {
                 m_LTool[depth].m_Where = R;
 
@@ -179,7 +176,7 @@ public class RlToolMgr
 
         for( int i = 0 ; i < m_LTool.Count ; i ++ )
         {
-            if( m_LTool[i].m_IsAvalaible)
+            if( m_LTool[i].m_IsAvailable)
             {
                 LRToolRect.Add( m_LTool[i].m_Where);
             }
@@ -203,7 +200,7 @@ public class RlToolMgr
         {
             // Uses the plain, unzoomed rect, so a click in the 1.5x margin can switch a tool in
             // ReceiveClic yet fail this test.
-            if( m_LTool[i].m_IsAvalaible && m_LTool[i].m_Where.Contains(_Evt.m_Pos) )
+            if( m_LTool[i].m_IsAvailable && m_LTool[i].m_Where.Contains(_Evt.m_Pos) )
             {
                 return true;
             }
@@ -212,13 +209,13 @@ public class RlToolMgr
         return false;
     }
 //****************************************************************************
-    public int CountAvalaibleTools()
+    public int CountAvailableTools()
     {
         int nCount=0;
 
         for( int i = 0 ; i < m_LTool.Count ; i ++ )
         {
-            if( m_LTool[i].m_IsAvalaible )
+            if( m_LTool[i].m_IsAvailable )
             {
                 nCount++;
             }
@@ -263,7 +260,7 @@ public class RlToolMgr
         {
             foreach (RlToolBase tool in m_LTool)
             {
-                tool.m_IsAvalaible = true;
+                tool.m_IsAvailable = true;
             }
         }
 
@@ -274,7 +271,7 @@ public class RlToolMgr
 
         // The bar is hidden when only one tool is available, since there would be nothing to
         // switch to.
-        m_ShowToolBar = CountAvalaibleTools() > 1 ;
+        m_ShowToolBar = CountAvailableTools() > 1 ;
 
 
     }
