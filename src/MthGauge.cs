@@ -37,7 +37,7 @@ public class MthGauge
     public float[] m_AnimScale = null;
 
     // Jauge derivative
-    public static MthGauge m_Inset = null;  // C'est un instance statique de cette classe
+    public static MthGauge m_Inst = null;  // C'est un instance statique de cette classe
     /// <summary>
     /// 33 animation frames, loaded as J_a0001 to J_a0033.
     /// </summary>
@@ -95,7 +95,7 @@ public class MthGauge
     /// <param name="_DoSee"></param>
     public void DisplayGauge(bool _DoSee)
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < m_AGO.Length; i++)
         {
             m_AGO[i].guiTexture.enabled = _DoSee;
         }
@@ -154,9 +154,8 @@ public class MthGauge
         m_JaugeMiddle.guiTexture.pixelInset = m_JaugeMiddleRect.AdaptToScreenR();
         m_JaugeTop.guiTexture.pixelInset = m_JaugeTopRect.AdaptToScreenR();
 
-        int nbX = 0;
         // Cycles the 33 frames at 12 per second, driven by time alone.
-        nbX = Mathf.FloorToInt((Time.time * 12.0f)) % m_ATexJauge.Length;
+        int nbX = Mathf.FloorToInt((Time.time * 12.0f)) % m_ATexJauge.Length;
         m_JaugeTop.guiTexture.texture = m_ATexJauge[nbX];
     }
 }

@@ -83,10 +83,8 @@ public class MthLevelBk
     public string FindLevelId(int _LevelIdx)
     {
         List<object> _Levels = (List<object>)m_ChapterData["levels"];
-        object _Level = _Levels[_LevelIdx];
-        IDictionary<string, object> _LevelCarac = (IDictionary<string, object>)_Level;
-        string _LevelIDX = (string)_LevelCarac["levelId"];
-        return _LevelIDX;
+        IDictionary<string, object> _LevelCarac = (IDictionary<string, object>)_Levels[_LevelIdx];
+        return (string)_LevelCarac["levelId"];
     }
 
     public int FindLevelIdx(string _LevelId)
@@ -155,10 +153,10 @@ public class MthLevelBk
             // 4.
             int _Row = _Nb / 7;
             int _RemainingCol = _Nb - _Row * 7;
-            foreach (object jotoX in _LLevels)
+            foreach (object ol in _LLevels)
             {
                 string _NewID = _y.ToString() + _x.ToString();
-                IDictionary<string, object> _LevelX = (IDictionary<string, object>)jotoX;
+                IDictionary<string, object> _LevelX = (IDictionary<string, object>)ol;
                 _LevelX["levelId"] = _NewID;
 
                 _x++;
@@ -178,9 +176,9 @@ public class MthLevelBk
 
         // One level is becoming a column
         // One sublevel a square in the column
-        foreach (object guguX in _Levels)
+        foreach (object ol in _Levels)
         {
-            IDictionary<string, object> _Level = (IDictionary<string, object>)guguX;
+            IDictionary<string, object> _Level = (IDictionary<string, object>)ol;
             string _LevelID = (string)_Level["levelId"];
 
             int iLevel = GetLevel(_LevelID);

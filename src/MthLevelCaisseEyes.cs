@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Every 8 to 12 seconds or so, makes a random x box blink its eyes.
+/// Every 13 to 16 seconds, makes a random x box blink its eyes.
 /// </summary>
 public class MthLevelCaisseEyes {
 

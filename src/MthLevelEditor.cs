@@ -33,8 +33,7 @@ public class MthLevelEditor
         MthCardGroupAdd _mcgaX = new MthCardGroupAdd();
         _mcgaX.Add(new MthCardEltStr("x", MthCardPto.CardType.Transparent));
         MthCardGroupMult _mcgmLeft = new MthCardGroupMult();
-        // The two flags are passed as they stand; their meaning is defined by
-        // MthCardGroupMult.Add.
+        // Positive, not a divisor.
         _mcgmLeft.Add(_mcgaX, true, false);
         _mcgmLeft.Add(MthCardBk.m_CardKey, false, false);                   // x + 8 // le plus de bas
         _mcgaLeft.Add(_mcgmLeft);

@@ -62,7 +62,7 @@ public class MthMenuWin3 : MthMenuWinBase
     public MthMenuWin3()
     {
 
-        GameObject    aGO  = GameObject.Instantiate(Resources.Load("Prefab/MenuWin")) as GameObject;
+        GameObject.Instantiate(Resources.Load("Prefab/MenuWin"));
 
         m_EtoileM1_1    = GameObject.Find("EtoileM1_1");
         m_REtoileM1_1   = GUIUtil.AdaptToScreenR(m_EtoileM1_1.guiTexture.pixelInset);

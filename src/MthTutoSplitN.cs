@@ -43,7 +43,7 @@ public class MthTutoSplitN : MthTutoControl
 	{
 		// Only the left side is searched, and the first hit is the card the hand targets.
 		List<MthCardBase> list = new List<MthCardBase>();
-		((MthCardGroupAdd)(object)MthLevelInst.m_Instance.GetEqtLine().m_LeftSide).CountCard(list, (MthCardEltStr)m_CardRef, false);
+		MthLevelInst.m_Instance.GetEqtLine().m_LeftSide.CountCard(list, m_CardRef, false);
 		if (list.Count == 0)
 		{
 			return false;

@@ -23,9 +23,6 @@ public class ScPlayAllHelp : MonoBehaviour
 	int m_CurrentLevel;
 	bool m_ChapterPrepared;
 	
-	/// <summary>
-	/// Not read by any code shown here.
-	/// </summary>
 	string m_PlayAllHelpRootDir = "target/Records";
 	
 	float m_WaitDelay = 1.2f;
