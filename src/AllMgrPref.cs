@@ -209,9 +209,9 @@ public class AllMgrPref : MonoBehaviour
 
 		// Link events
 		m_RAMgr.m_OnPopupAppears += () => { MouseUtil.m_InputBlocked = true; };
-		m_RAMgr.m_OnPopupDesappears += () => { MouseUtil.m_InputBlocked = false; };
+		m_RAMgr.m_OnPopupDisappears += () => { MouseUtil.m_InputBlocked = false; };
 		// Events for analytics and verification purposes
-		m_RAMgr.m_OnPopupDesappears += RateApp_SendRateAppAnalytics;
+		m_RAMgr.m_OnPopupDisappears += RateApp_SendRateAppAnalytics;
 		m_RAMgr.m_DisplayAllowed += RateApp_RateCondition;
 	}
 

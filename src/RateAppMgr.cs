@@ -67,22 +67,21 @@ public class RateAppMgr : MonoBehaviour
 	#endregion
 
 	#region Singleton
-	static RateAppMgr m_Intance;
+	static RateAppMgr m_Instance;
 	public static RateAppMgr GetInstance()
 	{
-		if (m_Intance == null)
+		if (m_Instance == null)
 		{
-			GameObject aIntance = (GameObject)(Instantiate(Resources.Load("RateAppMgr")));
-			RateAppMgr aNotifMgr = aIntance.GetComponent<RateAppMgr>();
-			m_Intance = aNotifMgr;
+			GameObject aInstance = (GameObject)Instantiate(Resources.Load("RateAppMgr"));
+			m_Instance = aInstance.GetComponent<RateAppMgr>();
 		}
-		return m_Intance;
+		return m_Instance;
 	}
 	#endregion
 
 	#region PublicVariables
 	public System.Action m_OnPopupAppears;
-	public System.Action m_OnPopupDesappears;
+	public System.Action m_OnPopupDisappears;
 	public RateAppInfo m_CurrentInfo;
 	public GameObject m_Collider;
 	public GameObject m_Background;
@@ -129,9 +128,9 @@ public class RateAppMgr : MonoBehaviour
 		m_FilePath = Application.persistentDataPath + "/RateInfo.txt";
 		
 		DontDestroyOnLoad(this.gameObject);
-		if (m_Intance == null)
+		if (m_Instance == null)
 		{
-			m_Intance = this;
+			m_Instance = this;
 		}
 		
 		m_Title.font=m_Font;
@@ -245,9 +244,9 @@ public class RateAppMgr : MonoBehaviour
 			m_CurrentInfo.m_RateAct = RateAction.FORGET_ME;
 		}
 		SaveData();
-		if (m_OnPopupDesappears != null)
+		if (m_OnPopupDisappears != null)
 		{
-			m_OnPopupDesappears();
+			m_OnPopupDisappears();
 		}
 	}
 	#endregion

@@ -88,23 +88,21 @@ namespace VALROVIA
 
                 m_Games = FindGames();
 
-                int i = 0;
-                MoreGameScript mgs = null;
-                mgs = GetComponent<MoreGameScript>();
+                MoreGameScript mgs = GetComponent<MoreGameScript>();
 
                 foreach (AppConfig _App in m_Games)
                 {
                     // Each item is a clone of the template, placed 6 units further along z.
-                    GameObject temp = GameObject.Instantiate(m_GameItem, m_GameItem.transform.position + new Vector3(0, 0, 6), m_GameItem.transform.rotation) as GameObject;
-                    temp.transform.parent = gameObject.transform;
-					temp.transform.localScale = m_GameItem.transform.localScale;
+                    GameObject item = GameObject.Instantiate(m_GameItem, m_GameItem.transform.position + new Vector3(0, 0, 6), m_GameItem.transform.rotation) as GameObject;
+                    item.transform.parent = gameObject.transform;
+					item.transform.localScale = m_GameItem.transform.localScale;
 
-                    temp.name = "Game_" + _App.m_AppName;
+                    item.name = "Game_" + _App.m_AppName;
 
-					GameObject go = temp.transform.FindChild ("BackGroundItem").gameObject;
+					GameObject go = item.transform.FindChild ("BackGroundItem").gameObject;
 
                 // Items are added in m_Games order, so m_CurrentIndex follows that order.
-                mgs.m_LGo.Add(temp);
+                mgs.m_LGo.Add(item);
 
 						// The material path is built from the app name. If the asset is missing,
 						// Resources.Load gives null.
@@ -116,10 +114,9 @@ namespace VALROVIA
                     // Before C# 5, closures shared the foreach variable.
                     AppConfig localGame = Instantiate(_App) as AppConfig;
                     // Child 1 of the item must carry BT_BuyApp.
-                    temp.transform.GetChild(1).GetComponent<VALROVIA.MoreGames.BT_BuyApp>().SetClickAction(() => { BuyAction(localGame); });
+                    item.transform.GetChild(1).GetComponent<VALROVIA.MoreGames.BT_BuyApp>().SetClickAction(() => { BuyAction(localGame); });
 
 
-                    i++;
 
 
                 }
@@ -140,18 +137,18 @@ namespace VALROVIA
             void BuyAction(AppConfig _App)
             {
 
-                System.Action t = () =>
+                System.Action openDialog = () =>
                 {
                     RateApp.OpenBuyAppDialog(new BuyableAppConfig(_App));
                 };
 
                 if (m_Action != null)
                 {
-                    m_Action(t);
+                    m_Action(openDialog);
                 }
                 else
                 {
-                    t();
+                    openDialog();
                 }
 
 
@@ -174,11 +171,11 @@ namespace VALROVIA
             public string ReComputeText(string _source, int _maxChar)
             {
                 int currentCount = 0;
-                string a = string.Empty;
+                string processed = string.Empty;
                 bool maxCountReach = false;
                 for (int i = 0; i < _source.Length; ++i)
                 {
-                    a += _source[i];
+                    processed += _source[i];
                     ++currentCount;
 
                     if (currentCount >= _maxChar && !maxCountReach)
@@ -191,7 +188,7 @@ namespace VALROVIA
                     if (maxCountReach && _source[i] == ' ')
                     {
                         currentCount = 0;
-                        a += '\n';
+                        processed += '\n';
                         maxCountReach = false;
 
 
@@ -200,7 +197,7 @@ namespace VALROVIA
 
                 }
 
-                return (a);
+                return (processed);
             }
 
             List<AppConfig> FindGames()
