@@ -280,8 +280,7 @@ public class ScIntro : ScBase
     void FillAvatarSlot()
     {
         #region FIL AVATAR SLOTS
-        List<PlPlayerAvatar> AvatList = null;
-        AvatList = PlPlayerMgr.GetLPlayer();
+        List<PlPlayerAvatar> AvatList = PlPlayerMgr.GetLPlayer();
         for (int i = 0; i < m_AAvatarSlot.Length; i++)
         {
             m_AAvatarSlot[i] = null;
@@ -538,7 +537,7 @@ public class ScIntro : ScBase
             // order, so the dragon is drawn over the island.
             DragonGo.transform.localPosition = new Vector3 (0f, 0f, Island.transform.localPosition.z + 1f);
 
-            GUITexture IslandGo = Island.guiTexture;
+            GUITexture IslandGt = Island.guiTexture;
             GUITexture DragonGt = DragonGo.AddComponent<GUITexture> ();
             DragonGt.texture = m_DragonTexList [i];
             
@@ -556,7 +555,7 @@ public class ScIntro : ScBase
             Pixel_Width_Dragon *= GUIUtil.AdaptScreenWidthFactor();
             Pixel_Height_Dragon *= GUIUtil.AdaptScreenHeightFactor();
             
-            Rect DrawRect = new Rect ( IslandGo.guiTexture.pixelInset.x + DragonDrawPos.x, IslandGo.guiTexture.pixelInset.y + DragonDrawPos.y ,Pixel_Width_Dragon, Pixel_Height_Dragon );
+            Rect DrawRect = new Rect ( IslandGt.pixelInset.x + DragonDrawPos.x, IslandGt.pixelInset.y + DragonDrawPos.y ,Pixel_Width_Dragon, Pixel_Height_Dragon );
             DragonGt.pixelInset = DrawRect;
             #endregion
         }

@@ -212,8 +212,8 @@ public class ScMenuChap : ScMenuChapBase
                 m_InterDiplomaBt.transform.localScale = Vector3.zero;
 
                 Rect pixelRectDiploma = new Rect();
-                float adjustYAxis = ScDiploma.IsDiplomaInterUnlocked() ? 0.333f : 0.25f;
-                pixelRectDiploma.x = Mathf.Floor(pixelRect.x) + pixelRect.width * adjustYAxis;
+                float adjustXAxis = ScDiploma.IsDiplomaInterUnlocked() ? 0.333f : 0.25f;
+                pixelRectDiploma.x = Mathf.Floor(pixelRect.x) + pixelRect.width * adjustXAxis;
                 pixelRectDiploma.y = Mathf.Floor(pixelRect.y) + pixelRect.height * 3 / 4;
 
                 pixelRectDiploma.width = GUIUtil.AdaptScreenWidthFactor() * m_InterDiplomaBt.guiTexture.texture.width;
@@ -227,8 +227,8 @@ public class ScMenuChap : ScMenuChapBase
                 m_DiplomaBt.transform.localScale = Vector3.zero;
 
                 Rect pixelRectDiploma = new Rect();
-                float adjustYAxis = ScDiploma.IsDiplomaUnlocked() ? 0.333f : 0.25f;
-                pixelRectDiploma.x = Mathf.Floor(pixelRect.x) + pixelRect.width * adjustYAxis;
+                float adjustXAxis = ScDiploma.IsDiplomaUnlocked() ? 0.333f : 0.25f;
+                pixelRectDiploma.x = Mathf.Floor(pixelRect.x) + pixelRect.width * adjustXAxis;
                 pixelRectDiploma.y = Mathf.Floor(pixelRect.y) + pixelRect.height * 3 / 4;
 
                 pixelRectDiploma.width = GUIUtil.AdaptScreenWidthFactor() * m_DiplomaBt.guiTexture.texture.width;

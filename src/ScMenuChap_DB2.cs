@@ -35,7 +35,7 @@ public class ScMenuChap_DB2 : ScMenuChapBase
         if (m_Fond == null) m_Fond = Resources.Load("Images/fond/water") as Texture2D;
         m_LIsland = new Island[5];
 
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < m_LIsland.Length; i++)
         {
             // Islands are numbered from 1, so island i carries chapter index i + 1.
             m_LIsland[i] = new Island(i + 1);
@@ -70,7 +70,7 @@ public class ScMenuChap_DB2 : ScMenuChapBase
         // Added every frame, so the marker drifts up and down by at most about one unit per frame
         // around its rest height.
         m_AvatarRepereRect.y += Mathf.Sin(Time.time * 10);
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < m_LIsland.Length; i++)
         {
             if (m_LIsland[i].Clicked() == true)
             {
@@ -100,7 +100,7 @@ public class ScMenuChap_DB2 : ScMenuChapBase
 		if (LeavingScene())
 			return;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), m_Fond);
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < m_LIsland.Length; i++)
         {
             m_LIsland[i].Draw();
         }

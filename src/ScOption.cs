@@ -10,7 +10,7 @@ public class ScOption : ScBase {
 	/// Every text registered by FindAndResizeText, so ResetFont and the colour fade in Update reach
 	/// all of them.
 	/// </summary>
-	List<GUIText> m_LGO = new List<GUIText>();
+	List<GUIText> m_LGUIText = new List<GUIText>();
 	
 	GameObject m_LanguageVal;
 	GameObject m_MusicPlus;
@@ -100,8 +100,7 @@ public class ScOption : ScBase {
 		m_RFlag				.width = Screen.width / 2 / m_NbFlagPerLine;
 		m_RFlag				.height = m_RFlag.width * 3.0f / 4.0f;
 		
-		Rect CurrentR = new Rect();
-		CurrentR = m_RFlag;
+		Rect CurrentR = m_RFlag;
 		
 		for ( int _i = 0 ; _i < TextMgr.SUPPORTED_LANGUAGES.Length ; _i++ ) {
 		
@@ -144,7 +143,7 @@ public class ScOption : ScBase {
 		GameObject GODest = GameObject.Find( _GOName );
 		if (GODest.guiText != null) {
 			GODest.guiText.font = FontMgr.GetFont( _FontChoice, 3 ).font;
-			m_LGO.Add( GODest.guiText );
+			m_LGUIText.Add( GODest.guiText );
 		}
 		return GODest;
 	}
@@ -153,9 +152,9 @@ public class ScOption : ScBase {
 		// A language change can change the font, so both font and material are swapped; the
 		// material carries the colour faded in Update.
 		Font CurrentFont = FontMgr.GetFontTitle(3).font;
-		for ( int _i = 0 ; _i < m_LGO.Count ; _i++ ) {
-			m_LGO[ _i ].font = CurrentFont;
-			m_LGO[ _i ].material = CurrentFont.material;
+		for ( int _i = 0 ; _i < m_LGUIText.Count ; _i++ ) {
+			m_LGUIText[ _i ].font = CurrentFont;
+			m_LGUIText[ _i ].material = CurrentFont.material;
 		}
 	}
 	
@@ -209,16 +208,15 @@ public class ScOption : ScBase {
 		
 		// Each frame moves every text colour towards white by deltaTime of the remaining gap, so
 		// the red flash set on a click fades out over about a second.
-		for ( int _i = 0 ; _i < m_LGO.Count ; _i++ ) {
-			Color CurrentColor = m_LGO[ _i ].material.color;
+		for ( int _i = 0 ; _i < m_LGUIText.Count ; _i++ ) {
+			Color CurrentColor = m_LGUIText[ _i ].material.color;
 			CurrentColor.g += ( 1.0f - CurrentColor.g ) * Time.deltaTime;
 			CurrentColor.b += ( 1.0f - CurrentColor.b ) * Time.deltaTime;
 			CurrentColor.r += ( 1.0f - CurrentColor.r ) * Time.deltaTime;
-			m_LGO[ _i ].material.color = CurrentColor;
+			m_LGUIText[ _i ].material.color = CurrentColor;
 		}
 		
-		GUIText CB;
-		CB = m_LanguageVal.guiText;
+		GUIText CB = m_LanguageVal.guiText;
 		for ( int _i = 0 ; _i < TextMgr.SUPPORTED_LANGUAGES.Length ; _i++ ) {
 			// Hit tests use the full cell rect in m_LRFlag, not the smaller drawn rect.
 			if ( MouseFinger.TestButtonDown( m_LRFlag[ _i ] ) ) {
@@ -263,32 +261,28 @@ public class ScOption : ScBase {
 			CB.material.color = m_ColorAction;
 		}
 
-		GUITexture MP;
-		MP = m_MusicPlus.guiTexture;
+		GUITexture MP = m_MusicPlus.guiTexture;
 		if ( MouseFinger.TestButtonDown( MP ) ) {
 			PlayClickButtonSound();
 			GOMusicMgr.AddMusicVol( +0.1f );
 			SetMusicVolumeText();
 		}
 		
-		GUITexture MM;
-		MM = m_MusicMinus.guiTexture;
+		GUITexture MM = m_MusicMinus.guiTexture;
 		if ( MouseFinger.TestButtonDown( MM ) ) {
 			PlayClickButtonSound();
 			GOMusicMgr.AddMusicVol( -0.1f );
 			SetMusicVolumeText();
 		}
 
-		GUITexture SP;
-		SP = m_SoundPlus.guiTexture;
+		GUITexture SP = m_SoundPlus.guiTexture;
 		if ( MouseFinger.TestButtonDown( SP ) ) {
 			PlayClickButtonSound();
 			GOMusicMgr.AddSoundEffectVol( +0.1f );
 			SetMusicVolumeText();
 		}
 		
-		GUITexture SM;
-		SM = m_SoundMinus.guiTexture;
+		GUITexture SM = m_SoundMinus.guiTexture;
 		if ( MouseFinger.TestButtonDown( SM ) ) {
 			PlayClickButtonSound();
 			GOMusicMgr.AddSoundEffectVol( -0.1f );

@@ -100,12 +100,10 @@ public class ScWin1 : ScBase {
 		m_FlagRect = new Rect(GUIUtil.IpadScreen.x/2-m_FlagTex.width/2, -10, m_FlagTex.width, m_FlagTex.height);
 		m_NumChapter = MthChapterMgr.m_ChapterCurrentID+1;
 		
-		string tp= (string)"Images/MenuWin2/BtnSuivant";
-		Texture2D tt=Resources.Load(tp) as Texture2D;
-		string s2 = "WinChapNext";
-		Button m_ButBack = new Button(s2, new Vector2(0.85f, 0.75f), new Vector2(tt.width, tt.height), tt, null, null);
-		m_ButBack.InputDown += OnBtnSkipPressed;
-		ButtonMgr.getSingleton().AddBouton(m_ButBack);
+		Texture2D texNext=Resources.Load("Images/MenuWin2/BtnSuivant") as Texture2D;
+		Button butNext = new Button("WinChapNext", new Vector2(0.85f, 0.75f), new Vector2(texNext.width, texNext.height), texNext, null, null);
+		butNext.InputDown += OnBtnSkipPressed;
+		ButtonMgr.getSingleton().AddBouton(butNext);
 		
 		m_TexEtoile =Resources.Load("Images/MenuWin2/etoile") as Texture2D;
         //The Dragon
@@ -356,10 +354,10 @@ public class ScWin1 : ScBase {
         Font oldFont = GUI.skin.font;
 		Color oldColor = GUI.color;
 		
-		Rect rectUsure = GUIUtil.AdaptToScreenR( m_FlagRect );		
-		GUIUtility.RotateAroundPivot(180f,rectUsure.center);
-		GUI.DrawTexture(rectUsure, m_FlagTex);
-		GUIUtility.RotateAroundPivot(-180f,rectUsure.center);
+		Rect rectFlag = GUIUtil.AdaptToScreenR( m_FlagRect );		
+		GUIUtility.RotateAroundPivot(180f,rectFlag.center);
+		GUI.DrawTexture(rectFlag, m_FlagTex);
+		GUIUtility.RotateAroundPivot(-180f,rectFlag.center);
 		
 		GUI.skin.font = m_TextSkin1.font;
 		GUI.color = m_TextColor;

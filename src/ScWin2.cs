@@ -61,7 +61,7 @@ public class ScWin2 : ScBase
 
         ScMenuChapBase.SetCurrentIsleCurrentLevelDesign(m_NumChapter);
 
-        m_Dragon = GameObject.Find("Dragon") as GameObject;
+        m_Dragon = GameObject.Find("Dragon");
 
         float size = 1.0f;
         // Small screens draw the dragon at twice its texture size so it stays readable after
@@ -84,7 +84,7 @@ public class ScWin2 : ScBase
             m_Dragon.guiTexture.pixelInset = GUIUtil.AdaptToScreenR(m_DragonRect, false);
         }
 
-        m_ButRate = GameObject.Find("ButRate") as GameObject;
+        m_ButRate = GameObject.Find("ButRate");
         // The button is hidden when rating can't be shown, and the same check guards the click
         // below, so a hidden button never fires.
         m_ButRate.SetActive(RateApp.CanShowRateApp());
@@ -93,7 +93,7 @@ public class ScWin2 : ScBase
 		// bottom, so taps just below the image still count.
 		m_RectRate = GUIUtil.ExpandRectAtBottom(m_ButRate.guiTexture.GetScreenRect());
 
-        m_ButFB = GameObject.Find("ButFacebook") as GameObject;
+        m_ButFB = GameObject.Find("ButFacebook");
         m_ButFB.SetActive(VALROVIA.Facebook.CanFeatureFacebookShare());
         m_ButFB.guiTexture.pixelInset = GUIUtil.AdaptToScreenR(m_ButFB.guiTexture.pixelInset, false);
 		m_RectFB = GUIUtil.ExpandRectAtBottom(m_ButFB.guiTexture.GetScreenRect());
