@@ -55,9 +55,9 @@ public class AllMgrPref : MonoBehaviour
 		m_NotMgr.CancelNotification(m_NotMgr.GetNotificationFromID("Lapsed"));
 
 		// Link notification messages callback
-		m_NotMgr.m_DNotifCallBackOnReceveid.Add("Engaged", Notification_OnNotificationClicked);
+		m_NotMgr.m_DNotifCallBackOnReceived.Add("Engaged", Notification_OnNotificationClicked);
 		// Dictionary Add throws if the key exists, so this init must run only once per manager.
-		m_NotMgr.m_DNotifCallBackOnReceveid.Add("Lapsed", Notification_OnNotificationClicked);
+		m_NotMgr.m_DNotifCallBackOnReceived.Add("Lapsed", Notification_OnNotificationClicked);
 
 		// Bind resume and exit methods
 		m_NotMgr.m_OnGameResume += Notification_GameResumed;

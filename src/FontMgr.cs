@@ -165,7 +165,7 @@ public class FontMgr : MonoBehaviour
 		return StartSize;
 	}
 
-	public static void GUILabelCenteredInRect(Rect ROption, string _txt, Type _Type, int size, bool _txtMustBeLocalised = true)
+	public static void GUILabelCenteredInRect(Rect RToCenterIn, string _txt, Type _Type, int size, bool _txtMustBeLocalised = true)
 	{
 		string lFitTxt;
 		if (_txtMustBeLocalised)
@@ -175,18 +175,18 @@ public class FontMgr : MonoBehaviour
 		GUI.skin.font = GetFont(_Type, size).font;
 		Vector2 lSize = GUI.skin.label.CalcSize(new GUIContent(lFitTxt));
 		
-  		while (size > 0 && (lSize.x >= ROption.width || lSize.y >= ROption.height))
+  		while (size > 0 && (lSize.x >= RToCenterIn.width || lSize.y >= RToCenterIn.height))
 		{
 			size--; 
 			
 			// Draws at the reduced size and returns, so only the fitting size is rendered.
-			GUILabelCenteredInRect(ROption, _txt, _Type,  size, _txtMustBeLocalised);
+			GUILabelCenteredInRect(RToCenterIn, _txt, _Type,  size, _txtMustBeLocalised);
 			
 			return;
   		}
 
-		// Centres the measured text box in the rectangle; text wider than ROption at size 0 spills
-		// past both sides.
-		GUI.Label(new Rect(ROption.x + ROption.width / 2f - lSize.x / 2f, ROption.y + ROption.height * (1 / 2f) - lSize.y / 2f, lSize.x, lSize.y), lFitTxt);
+		// Centres the measured text box in the rectangle; text wider than RToCenterIn at size 0
+		// spills past both sides.
+		GUI.Label(new Rect(RToCenterIn.x + RToCenterIn.width / 2f - lSize.x / 2f, RToCenterIn.y + RToCenterIn.height * (1 / 2f) - lSize.y / 2f, lSize.x, lSize.y), lFitTxt);
 	}
 }

@@ -9,8 +9,8 @@ public class LanguageUtil {
 		if (languageVal != null){
 			// Only the first 26 enum values are tried; later values never match and yield the
 			// default.
-			int team_count = 26;
-			for(int i = 0; i < team_count; i++)
+			int languageCount = 26;
+			for(int i = 0; i < languageCount; i++)
 			{
 				var current = (TextMgr.Language) i;
 				if (current.ToString() == languageVal) {

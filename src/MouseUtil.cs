@@ -153,18 +153,18 @@ public class MouseUtil {
 		float _delta = Time.time - _Evt.m_Time;
 
 		// Store information about the swipe
-		Vector2 grop = _Evt.m_Pos;
+		Vector2 fingerPos = _Evt.m_Pos;
 		// The current position is offset by the card-to-finger gap, so that the direction is
 		// measured against where the finger actually is, since drag positions are stored lifted by
 		// that gap.
-		grop.y += PrefMgr.m_CardFingerDistY;
-		Vector2 spipDir = _Evt.m_StartPos - grop;
-		spipDir = spipDir.normalized;
+		fingerPos.y += PrefMgr.m_CardFingerDistY;
+		Vector2 swipeDir = _Evt.m_StartPos - fingerPos;
+		swipeDir = swipeDir.normalized;
 		
 		// Vector2.Angle is unsigned, between 0 and 180, so the +90, +180 and 360 comparisons can
 		// never match. Within 35 degrees of 90 counts as vertical, within 35 degrees of 0 or 180
 		// counts as horizontal, and anything else counts as diagonal.
-		float _angle = Vector2.Angle(spipDir, new Vector2(1,0));
+		float _angle = Vector2.Angle(swipeDir, new Vector2(1,0));
 		_angle = Mathf.Abs(_angle);
 		float marge = 35;
 		

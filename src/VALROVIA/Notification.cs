@@ -147,27 +147,26 @@ namespace VALROVIA
     /// Keyed by notification ID; for each ID only one callback is run, so a second registration
     /// under the same key needs the indexer, since Add throws on duplicates.
     /// </summary>
-    public Dictionary<string, System.Action<Notification>> m_DNotifCallBackOnReceveid
+    public Dictionary<string, System.Action<Notification>> m_DNotifCallBackOnReceived
       = new Dictionary<string, System.Action<Notification>>();
     public Dictionary<string, System.Action<Notification>> m_DNotifCallBackDisplayed
       = new Dictionary<string, System.Action<Notification>>();
     #endregion
 
     #region Singleton
-    static NotificationMgr m_Intance = null;
+    static NotificationMgr m_Instance = null;
     public static NotificationMgr Instance
     {
       get
       {
         // Without an instance this creates one from the "NotificationMgr" prefab in Resources;
         // Awake only fills the field when it is empty, so a copy in a scene does not replace it.
-        if (m_Intance == null)
+        if (m_Instance == null)
         {
-          GameObject aIntance = (GameObject)(Instantiate(Resources.Load("NotificationMgr")));
-          NotificationMgr aNotifMgr = aIntance.GetComponent<NotificationMgr>();
-          m_Intance = aNotifMgr;
+          GameObject aInstance = (GameObject)Instantiate(Resources.Load("NotificationMgr"));
+          m_Instance = aInstance.GetComponent<NotificationMgr>();
         }
-        return m_Intance;
+        return m_Instance;
       }
     }
     #endregion
@@ -176,9 +175,9 @@ namespace VALROVIA
     void Awake()
     {
       DontDestroyOnLoad(this.gameObject);
-      if (m_Intance == null)
+      if (m_Instance == null)
       {
-        m_Intance = this;
+        m_Instance = this;
       }
     }
     void OnApplicationPause(bool _pause)
@@ -356,15 +355,15 @@ namespace VALROVIA
     #region Manage Data
     public void CheckNotificationReceived()
     {
-      List<Notification> aReceivedNotit = new List<Notification>();
+      List<Notification> aReceivedNotif = new List<Notification>();
       // Copied into a local list first because the native received list is cleared right after the
       // callbacks run.
-      aReceivedNotit.AddRange(m_NativeMgr.GetLReceivedNotifications());
-      for (int i = 0; i < aReceivedNotit.Count; i++)
+      aReceivedNotif.AddRange(m_NativeMgr.GetLReceivedNotifications());
+      for (int i = 0; i < aReceivedNotif.Count; i++)
       {
-        if (m_DNotifCallBackOnReceveid.ContainsKey(aReceivedNotit[i].m_ID))
+        if (m_DNotifCallBackOnReceived.ContainsKey(aReceivedNotif[i].m_ID))
         {
-          m_DNotifCallBackOnReceveid[aReceivedNotit[i].m_ID](aReceivedNotit[i]);
+          m_DNotifCallBackOnReceived[aReceivedNotif[i].m_ID](aReceivedNotif[i]);
         }
       }
       ClearNotificationsReceived();
