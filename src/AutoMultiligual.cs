@@ -42,43 +42,43 @@ public class AutoMultiligual : MonoBehaviour
 
 	public string BreakLine(string text, int maxCharsInLine)
 	{
-		int num = 0;
+		int lineLength = 0;
 		StringBuilder stringBuilder = new StringBuilder();
-		int num2 = 1;
+		int nextWord = 1;
 		// Holds the words so the length of the next word can be read ahead at each separator.
-		string[] array = text.Split(' ', '\n');
+		string[] words = text.Split(' ', '\n');
 		for (int i = 0; i < text.Length; i++)
 		{
 			char c = text[i];
-			int num3 = 0;
-			if (array.Length > num2)
+			int nextWordLength = 0;
+			if (words.Length > nextWord)
 			{
-				num3 = array[num2].Length;
+				nextWordLength = words[nextWord].Length;
 			}
 			if (c == ' ' || c == '\n')
 			{
-				num2++;
+				nextWord++;
 			}
 			if (c == ' ' || c == '\n')
 			{
 				// Wraps before the next word would reach the limit, and the separator itself is
 				// dropped. A limit of 0 wraps at every space.
-				if (num + num3 >= maxCharsInLine)
+				if (lineLength + nextWordLength >= maxCharsInLine)
 				{
 					AppendLine(stringBuilder);
-					num = 0;
+					lineLength = 0;
 					continue;
 				}
 			}
 			if (c == '\n')
 			{
 				AppendLine(stringBuilder);
-				num = 0;
+				lineLength = 0;
 			}
 			else
 			{
 				stringBuilder.Append(c);
-				num++;
+				lineLength++;
 			}
 		}
 		return stringBuilder.ToString();

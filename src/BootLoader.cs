@@ -15,12 +15,12 @@ public class BootLoader : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		Object @object = null;
+		Object instance = null;
 		if (!instances.ContainsKey(key))
 		{
-			@object = Object.Instantiate(prefab);
-			Object.DontDestroyOnLoad(@object);
-			instances[key] = @object;
+			instance = Object.Instantiate(prefab);
+			Object.DontDestroyOnLoad(instance);
+			instances[key] = instance;
 		}
 		Object.DestroyImmediate(gameObject);
 	}

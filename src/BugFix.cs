@@ -16,7 +16,7 @@ public class BugFix
 	{
 		if (!m_LoggedIDs.Contains(_LogID))
 		{
-			Debug.Log((object)(_LogID + " : " + _message));
+			Debug.Log(_LogID + " : " + _message);
 			m_LoggedIDs.Add(_LogID);
 		}
 	}

@@ -187,7 +187,7 @@ public class Button
 		}
 		if (m_AngleRotDegree != 0f)
 		{
-			GUIUtility.RotateAroundPivot(0f - m_AngleRotDegree, GetTrueRect().center);
+			GUIUtility.RotateAroundPivot(-m_AngleRotDegree, GetTrueRect().center);
 		}
 	}
 

@@ -150,7 +150,7 @@ public class ButtonMgr
             {
                 if (m_BtList[i].m_BtName == _name)
                 {
-                    return m_BtList[i] as Button;
+                    return m_BtList[i];
                 }
             }
             for (int i = 0; i < m_BtListToAdd.Count; i++)

@@ -8,21 +8,21 @@ public class CSVUtil
 	/// </summary>
 	public static string CSVGetNextString(ref int _N, string _Txt)
 	{
-		int num = _N;
-		if (num >= _Txt.Length)
+		int start = _N;
+		if (start >= _Txt.Length)
 		{
 			return string.Empty;
 		}
-		_N = _Txt.IndexOfAny(m_CSVSeparator, num);
+		_N = _Txt.IndexOfAny(m_CSVSeparator, start);
 		string text;
 		if (_N == -1)
 		{
-			text = _Txt.Substring(num);
+			text = _Txt.Substring(start);
 			_N = _Txt.Length;
 		}
 		else
 		{
-			text = _Txt.Substring(num, _N - num);
+			text = _Txt.Substring(start, _N - start);
 		}
 		_N++;
 		// Only a leading quote is checked; the last character is removed whatever it is.

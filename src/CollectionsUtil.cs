@@ -7,16 +7,16 @@ public class CollectionsUtil
 	/// </summary>
 	public static List<T> AddLists<T>(params List<T>[] lists)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (List<T> list in lists)
 		{
-			num += list.Count;
+			count += list.Count;
 		}
-		List<T> list2 = new List<T>(num);
-		foreach (List<T> list3 in lists)
+		List<T> result = new List<T>(count);
+		foreach (List<T> list in lists)
 		{
-			list2.AddRange(list3);
+			result.AddRange(list);
 		}
-		return list2;
+		return result;
 	}
 }

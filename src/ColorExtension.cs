@@ -21,11 +21,11 @@ public static class ColorExtension
 	public static Color DecodeJson(this Color _col, Dictionary<string, object> _dico)
 	{
 		Color result = Color.black;
-		JSONRequest jSONRequest = new JSONRequest(_dico);
-		result.r = jSONRequest.OptionalFloatField("r", m_ColorDefault.r);
-		result.g = jSONRequest.OptionalFloatField("g", m_ColorDefault.g);
-		result.b = jSONRequest.OptionalFloatField("b", m_ColorDefault.b);
-		result.a = jSONRequest.OptionalFloatField("a", m_ColorDefault.a);
+		JSONRequest request = new JSONRequest(_dico);
+		result.r = request.OptionalFloatField("r", m_ColorDefault.r);
+		result.g = request.OptionalFloatField("g", m_ColorDefault.g);
+		result.b = request.OptionalFloatField("b", m_ColorDefault.b);
+		result.a = request.OptionalFloatField("a", m_ColorDefault.a);
 		m_ColorDefault = Color.black;
 		return result;
 	}

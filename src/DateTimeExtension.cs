@@ -19,13 +19,13 @@ public static class DateTimeExtension
 
 	public static DateTime DecodeJson(this DateTime _date, Dictionary<string, object> _dico)
 	{
-		JSONRequest jSONRequest = new JSONRequest(_dico);
-		int day = jSONRequest.OptionalIntField("Day", -1);
-		int month = jSONRequest.OptionalIntField("Month", -1);
-		int year = jSONRequest.OptionalIntField("Year", -1);
-		int minutes = jSONRequest.OptionalIntField("Min", -1);
-		int hours = jSONRequest.OptionalIntField("Hour", -1);
-		int seconds = jSONRequest.OptionalIntField("Sec", -1);
+		JSONRequest request = new JSONRequest(_dico);
+		int day = request.OptionalIntField("Day", -1);
+		int month = request.OptionalIntField("Month", -1);
+		int year = request.OptionalIntField("Year", -1);
+		int minutes = request.OptionalIntField("Min", -1);
+		int hours = request.OptionalIntField("Hour", -1);
+		int seconds = request.OptionalIntField("Sec", -1);
 		// A missing field stays -1, which DateTime rejects by throwing.
 		_date = new DateTime(year, month, day, hours, minutes, seconds);
 		return _date;

@@ -5,7 +5,7 @@ public class EditorLanguageSwitcher : MonoBehaviour
 	private void Awake()
 	{
 		// Disabled from the start; it must be enabled elsewhere to take effect.
-		base.enabled = false;
+		enabled = false;
 	}
 
 	private void Update()

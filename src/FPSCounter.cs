@@ -27,8 +27,8 @@ public class FPSCounter : MonoBehaviour
 			float timeSpan = Time.realtimeSinceStartup - lastTime;
 			int frameCount = Time.frameCount - lastFrameCount;
 			// Frames over real elapsed time, e.g. 30 frames in 0.5 s gives 60 fps.
-			FramesPerSec = Mathf.RoundToInt((float)frameCount / timeSpan);
-			base.gameObject.guiText.text = FramesPerSec + " fps";
+			FramesPerSec = Mathf.RoundToInt(frameCount / timeSpan);
+			gameObject.guiText.text = FramesPerSec + " fps";
 		}
 	}
 }

@@ -74,8 +74,8 @@ public class FadeInOutTexture : MonoBehaviour
 		{
 			// Fast fading makes fade-in 3 times quicker: about 1/3 s instead of 1 s. Fade-out
 			// takes 0.5 s normally and 1/6 s when fast.
-			float num = (m_DoFastFading ? 3f : 1f);
-			m_Color.a = Mathf.Lerp(1f, 0f, (Time.time - m_StartTime) * num);
+			float fadeInSpeed = (m_DoFastFading ? 3f : 1f);
+			m_Color.a = Mathf.Lerp(1f, 0f, (Time.time - m_StartTime) * fadeInSpeed);
 			// Lerp clamps its factor, so the alpha reaches exactly 0 or 1 and completion is
 			// detected.
 			if (m_Color.a == 0f)
@@ -85,8 +85,8 @@ public class FadeInOutTexture : MonoBehaviour
 		}
 		else
 		{
-			float num2 = (m_DoFastFading ? 6f : 2f);
-			m_Color.a = Mathf.Lerp(0f, 1f, (Time.time - m_StartTime) * num2);
+			float fadeOutSpeed = (m_DoFastFading ? 6f : 2f);
+			m_Color.a = Mathf.Lerp(0f, 1f, (Time.time - m_StartTime) * fadeOutSpeed);
 			if (m_Color.a == 1f)
 			{
 				m_FadeCompleted = true;

@@ -50,7 +50,7 @@ public class PlPlayerStatus
 		}
 		LevelDesignStatus status;
 		if (m_LevelDesignStatuses.ContainsKey(m_CurrentLevelDesign)) {
-			status = (LevelDesignStatus) m_LevelDesignStatuses[m_CurrentLevelDesign];
+			status = m_LevelDesignStatuses[m_CurrentLevelDesign];
 		} else {
 			status = new LevelDesignStatus();
 			m_LevelDesignStatuses[m_CurrentLevelDesign] = status;
@@ -439,7 +439,7 @@ public class PlPlayerStatus
 		// them by that prefix.
 		Dictionary<string, object> dict = new Dictionary<string, object>(m_LevelDesignStatuses.Count);
 		foreach (string levelDesign in m_LevelDesignStatuses.Keys) {
-			LevelDesignStatus ldStatus = (LevelDesignStatus) m_LevelDesignStatuses[levelDesign];
+			LevelDesignStatus ldStatus = m_LevelDesignStatuses[levelDesign];
 			Dictionary<string, object> ldDict = LevelDesignStatusToJsonDict(ldStatus);
 			dict.Add("Chapters_" + levelDesign, ldDict);
 		}
@@ -642,7 +642,7 @@ public class PlPlayerStatus
 				LockState lockState = (LockState) IntOf(level["LockState"]);
 				int nbStar = IntOf(level["NbStar"]);
 				LevelStatus levelStatus = GetOrCreateLevelStatus(index, numLevel);
-				levelStatus.SetStatus((LockState) lockState, nbStar);
+				levelStatus.SetStatus(lockState, nbStar);
 			}
 		}
 	}

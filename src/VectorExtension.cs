@@ -27,9 +27,9 @@ public static class VectorExtension
 	public static Vector2 DecodeJson(this Vector2 _vec, Dictionary<string, object> _dico)
 	{
 		Vector2 result = new Vector2(float.NegativeInfinity, float.NegativeInfinity);
-		JSONRequest jSONRequest = new JSONRequest(_dico);
-		result.x = jSONRequest.OptionalFloatField("x", m_Vector2Default.x);
-		result.y = jSONRequest.OptionalFloatField("y", m_Vector2Default.y);
+		JSONRequest request = new JSONRequest(_dico);
+		result.x = request.OptionalFloatField("x", m_Vector2Default.x);
+		result.y = request.OptionalFloatField("y", m_Vector2Default.y);
 		m_Vector2Default = Vector2.zero;
 		return result;
 	}
@@ -46,10 +46,10 @@ public static class VectorExtension
 	public static Vector3 DecodeJson(this Vector3 _vec, Dictionary<string, object> _dico)
 	{
 		Vector3 result = Vector3.zero;
-		JSONRequest jSONRequest = new JSONRequest(_dico);
-		result.x = jSONRequest.OptionalFloatField("x", m_Vector3Default.x);
-		result.y = jSONRequest.OptionalFloatField("y", m_Vector3Default.y);
-		result.z = jSONRequest.OptionalFloatField("z", m_Vector3Default.z);
+		JSONRequest request = new JSONRequest(_dico);
+		result.x = request.OptionalFloatField("x", m_Vector3Default.x);
+		result.y = request.OptionalFloatField("y", m_Vector3Default.y);
+		result.z = request.OptionalFloatField("z", m_Vector3Default.z);
 		m_Vector3Default = Vector3.zero;
 		return result;
 	}
