@@ -58,9 +58,6 @@ public class AutoMultiligual : MonoBehaviour
 			if (c == ' ' || c == '\n')
 			{
 				nextWord++;
-			}
-			if (c == ' ' || c == '\n')
-			{
 				// Wraps before the next word would reach the limit, and the separator itself is
 				// dropped. A limit of 0 wraps at every space.
 				if (lineLength + nextWordLength >= maxCharsInLine)
